@@ -1,0 +1,13 @@
+namespace JaltaVik
+{
+    class GlobalsProvider
+    {
+        public UI UI
+        {
+            get
+            {
+                return Globals.UI;
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace simmanager_lib
+{
+    public enum Method
+    {
+        GET, POST
+    }
+}

@@ -1,0 +1,15 @@
+namespace VoiceConf
+{
+    /// <summary>
+    /// Compressor for the MS-ADPCM codec; the WAVE format tag is 2.
+    /// </summary>
+    class MsAdpcmCompress : Compress
+    {
+        public MsAdpcmCompress()
+        {
+            codecname = "MS-ADPCM";
+            wFormatTagID = 2;
+            formaterType = VoiceConfTypes.SoundFormatterType.MS_ADPCM;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using Microsoft.Win32;
+using System.Windows.Controls;
+
+namespace ObbeNor
+{
+    /// <summary>
+    /// Interaction logic for SimPadSetZalrevelSerialNumber.xaml
+    /// </summary>
+    public partial class SimPadSetZalrevelSerialNumber : UserControl
+    {
+        public SimPadSetZalrevelSerialNumber()
+        {
+            InitializeComponent();
+        }
+
+    }
+}

@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using ICSharpCode.SharpZipLib;
+using System.Security.Cryptography;
+using ICSharpCode.SharpZipLib.Zip;
+
+
+
+namespace ManikinUpdateClient
+{
+    /// <summary>
+    /// Extracts every entry into a new folder named by a fresh GUID under the temp path. It returns
+    /// that folder with a trailing backslash, or an empty string when an entry would land outside
+    /// it or an entry's data ends early.
+    /// </summary>
+    public static class Unzip
+    {
+        public static string UnzipFile(string ZipFileName)
+        {
+            if (!File.Exists(ZipFileName))
+            {
+                throw new FileNotFoundException();
+            }
+            ZipInputStream zipInputStream = new ZipInputStream(File.OpenRead(ZipFileName));
+            string TempFolder = System.IO.Path.GetTempPath();
+            ZipEntry ent;
+            string FileOrDirName;
+            Guid g = Guid.NewGuid();
+            // Taking the directory name of a path ending in a backslash gives the folder itself;
+            // one backslash is then appended so the prefix check and later concatenation see the
+            // same form.
+            FileOrDirName = Path.GetDirectoryName(TempFolder + g.ToString() + "\\") + "\\";
+            string baseFullPath = Path.GetFullPath(FileOrDirName);
+            while ((ent = zipInputStream.GetNextEntry()) != null)
+            {
+                string entryFullPath = Path.GetFullPath(FileOrDirName + ent.Name);
+                // Entry names containing ".." or a rooted path resolve outside the base folder;
+                // the whole extraction is then abandoned.
+                if (!entryFullPath.StartsWith(baseFullPath, StringComparison.OrdinalIgnoreCase))
+                {
+                    zipInputStream.Close();
+                    return string.Empty;
+                }
+                string directorName = Path.GetDirectoryName(entryFullPath);
+                string fileName = Path.GetFileName(ent.Name);
+                // create directory
+                if (!Directory.Exists(directorName))
+                {
+                    Directory.CreateDirectory(directorName);
+                }
+                // Directory entries have an empty file name, so only their folder is created.
+                if (fileName != string.Empty)
+                {
+                    FileStream DestStream = File.Create(directorName + "\\" + fileName);
+                    int Length = 0;
+                    int TotalLength = 0;
+                    byte[] data = new byte[2048];
+                    // Reads until the entry's declared size; a zero-length read before that means
+                    // the data is short.
+                    while (TotalLength < ent.Size)
+                    {
+                        Length = zipInputStream.Read(data, 0, data.Length);
+                        if (Length > 0)
+                        {
+                            DestStream.Write(data, 0, Length);
+                            TotalLength += Length;
+                        }
+                        else
+                        {
+                            return string.Empty;
+                        }
+                    }
+                    DestStream.Close();
+                }
+            }
+            zipInputStream.Close();
+            return FileOrDirName;
+        }        
+    }
+}

@@ -1,0 +1,10 @@
+namespace GalbeZo
+{
+    public class Constants
+    {
+        public Constants()
+        {
+
+        }
+    }
+}
