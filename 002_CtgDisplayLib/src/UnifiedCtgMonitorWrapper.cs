@@ -28,13 +28,13 @@ namespace CtgDisplayLib
 
         public UnifiedCtgMonitorWrapper()
         {
-            AddParamToUnifiedMapping(CtgParameter.DrawDelay, "Laerdal.Control.CTG.DrawDelay");
-            AddParamToUnifiedMapping(CtgParameter.StreamPort, "Laerdal.Control.CTG.StreamPort");
-            AddParamToUnifiedMapping(CtgParameter.StreamIP, "Laerdal.Control.CTG.StreamIP");
-            AddParamToUnifiedMapping(CtgParameter.ProbeConnected, "Laerdal.Control.CTG.ProbeConnected");
-            AddParamToUnifiedMapping(CtgParameter.Region, "Laerdal.Control.CTG.Region");
-            AddParamToUnifiedMapping(CtgParameter.FHR, "Laerdal.Control.CTG.FHR.Rate");
-            AddParamToUnifiedMapping(CtgParameter.FHRBaseline, "Laerdal.Control.CTG.FHR.Baseline");
+            AddParamToUnifiedMapping(CtgParameter.DrawDelay, "Zalrevel.Control.CTG.DrawDelay");
+            AddParamToUnifiedMapping(CtgParameter.StreamPort, "Zalrevel.Control.CTG.StreamPort");
+            AddParamToUnifiedMapping(CtgParameter.StreamIP, "Zalrevel.Control.CTG.StreamIP");
+            AddParamToUnifiedMapping(CtgParameter.ProbeConnected, "Zalrevel.Control.CTG.ProbeConnected");
+            AddParamToUnifiedMapping(CtgParameter.Region, "Zalrevel.Control.CTG.Region");
+            AddParamToUnifiedMapping(CtgParameter.FHR, "Zalrevel.Control.CTG.FHR.Rate");
+            AddParamToUnifiedMapping(CtgParameter.FHRBaseline, "Zalrevel.Control.CTG.FHR.Baseline");
 
             _ctrl.DataContext = vm;
             // Subscribed after the mappings exist, so any change raised from here on can be

@@ -259,11 +259,11 @@ namespace CtgServerApp
             {
               // generate missing ticks
               int nextTick = Timestamp + 100;
-              // One tick per 100 units elapsed: going from 1000 to 1350 runs three ticks, all
-              // passed 1350, and the 50 left over is not carried forward.
+              // One tick per 100 units elapsed: going from 1000 to 1350 runs three ticks, at
+              // 1100, 1200 and 1300, and the 50 left over is not carried forward.
               while (nextTick <= newTime)
               {
-                sender.Tick(newTime);
+                sender.Tick(nextTick);
                 nextTick += 100;
               }
             }
