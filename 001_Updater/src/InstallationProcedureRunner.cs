@@ -614,7 +614,7 @@ namespace Updater
 
             Log.Info("Relaunch GUI after step");
             UnifiedTools.InstallationManager.Instance.Initialize();
-            var install = UnifiedTools.InstallationManager.Instance.GetInstallation(UnifiedTools.InstallationManager.InstallationEnum.LSH);
+            var install = UnifiedTools.InstallationManager.Instance.GetInstallation(UnifiedTools.InstallationManager.InstallationEnum.LLEAPHome);
             install.InitializeAutoUpdate();
             Log.Info("LSH installed?: " + install.Installed.ToString());
             Log.Info("LSH " + install.Version + " installed at " + install.InstallPath);

@@ -79,7 +79,7 @@ namespace ObbeNor
             // the thread culture, so the two can differ.
             System.Configuration.ConfigurationManager.AppSettings["lang"] = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
 
-            var selectedLanguage = InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.Updater).GetProductRegistryEntry(System.IO.Path.Combine("Languages", "Simulator Update"), "Selected");
+            var selectedLanguage = InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.ManikinUpdate).GetProductRegistryEntry(System.IO.Path.Combine("Languages", "Simulator Update"), "Selected");
             // Falls back to English when no language was stored in the registry.
             if (selectedLanguage == null)
             {

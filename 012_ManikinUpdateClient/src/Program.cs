@@ -142,7 +142,7 @@ namespace ManikinUpdateClient
 
             // The thread culture must be set before Resources.Culture copies it, so the forms load
             // strings in the chosen language.
-            string selectedLanguage = InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.INSTRUCTOR_APPLICATION).GetProductRegistryEntry(Path.Combine("Languages", "Instructor Application"), "Selected");
+            string selectedLanguage = InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.InstructorApplication).GetProductRegistryEntry(Path.Combine("Languages", "Instructor Application"), "Selected");
             string selectedLanguageFromArgs = setCultureInfoFromStartArgs(args, selectedLanguage);
 
             Application.EnableVisualStyles();

@@ -52,7 +52,7 @@ namespace PatientMonitorApplication
                     }
                 }
 
-                var installation = InstallationManager.Instance.GetInstallation(InstallationEnum.Saps);
+                var installation = InstallationManager.Instance.GetInstallation(InstallationEnum.PatientMonitor);
                 var selectedLanguageRegistryLookupFolderPath = Path.Combine("Languages", "Patient Monitor");
 
                 var selectedLanguage = installation.GetProductRegistryEntry(selectedLanguageRegistryLookupFolderPath, "Selected");

@@ -46,7 +46,9 @@ namespace UnifiedTools
             ACLS_RQI, BLS_RQI,
 
             // Other products
-            AlsIA, SimMan, SimBaby, SimMom, SimNewB, SimMan3G, ResusciAnne, SimJunior, VitalSim, PCSkillRep
+            AlsIA, SimMan, SimBaby, SimMom, SimNewB, SimMan3G, ResusciAnne, SimJunior, VitalSim, PCSkillRep,
+
+            AuditLogger, INSTRUCTOR_FEEDBACK
         }
 
         /// <summary>
@@ -92,7 +94,7 @@ namespace UnifiedTools
         {
             installations.Clear();
 
-            InstallationProductInfo product = new UpdaterBasedInstallationProductInfo("None");
+            InstallationProductInfo product = new UpdaterBasedInstallationProductInfo("None", null, null, null, null, null);
             product.Installed = true;
             installations[InstallationEnum.None] = product;
 
@@ -310,6 +312,25 @@ namespace UnifiedTools
                                 UINSTALL_REG_BASE_KEY + "BLS 2010 RQI Skills Test Scorm",
                                 "UninstallString",
                                 null
+                ));
+
+            installations.Add(InstallationEnum.AuditLogger, new UpdaterBasedInstallationProductInfo(
+                "Audit Logger",
+                REG_BASE_KEY + "Zalrevel Audit Logger",
+                UINSTALL_REG_BASE_KEY + "Zalrevel Audit Logger",
+                "DisplayVersion",
+                UINSTALL_REG_BASE_KEY + "Zalrevel Audit Logger",
+                "UninstallString",
+                null
+                ));
+            installations.Add(InstallationEnum.INSTRUCTOR_FEEDBACK, new UpdaterBasedInstallationProductInfo(
+                "Instructor Feedback",
+                REG_BASE_KEY + "Zalrevel Instructor Feedback",
+                UINSTALL_REG_BASE_KEY + "Zalrevel Instructor Feedback",
+                "DisplayVersion",
+                UINSTALL_REG_BASE_KEY + "Zalrevel Instructor Feedback",
+                "UninstallString",
+                null
                 ));
         }
 

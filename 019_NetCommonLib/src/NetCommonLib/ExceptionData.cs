@@ -11,14 +11,14 @@ namespace NetCommonLib
 
 		public enum prio_enum {
 			/// <summary>
-			/// PRIO_NOTE is pinned to 2, so the values run NONE=0, NOTE=2, WARNING=3 up to TRACE=9,
-			/// and no member has the value 1.
+			/// Info is pinned to 2, so the values run None=0, Info=2, Warning=3 up to Trace=9,
+			/// and no member has the value 1; Debug, BugHigh and BugMedium follow after Trace.
 			/// </summary>
-			PRIO_NONE, PRIO_NOTE = 2, PRIO_WARNING, PRIO_ERROR, PRIO_CRITICAL, PRIO_FATAL, PRIO_EXCEPTION, PRIO_ASSERT, PRIO_TRACE
+			None, Info = 2, Warning, Error, High, Fatal, Exception, Assert, Trace, Debug, BugHigh, BugMedium
 		};
 		
 		public enum type_enum {
-			TYPE_EXCEPTION, TYPE_CLIENTWARNING, TYPE_DEBUGMESSAGE
+			Exception, ClientWarning, DebugMessage
 		};
 
 		public String mSource;
@@ -42,8 +42,8 @@ namespace NetCommonLib
 			mTargetSite = lEmptyString;
 			mMessage = lEmptyString;
 			mStackTrace = lEmptyString;
-			mPriority = prio_enum.PRIO_NONE;
-			mType = type_enum.TYPE_EXCEPTION;
+			mPriority = prio_enum.None;
+			mType = type_enum.Exception;
 			mDestination = lEmptyString;
 			mParameters = lEmptyString;
 			DateTime lDateTimeNow = System.DateTime.Now;
@@ -69,16 +69,16 @@ namespace NetCommonLib
 		}
 
 		/// <summary>
-		/// Without an explicit priority, these constructors default to PRIO_FATAL and
-		/// TYPE_EXCEPTION.
+		/// Without an explicit priority, these constructors default to Fatal and
+		/// Exception.
 		/// </summary>
 		public ExceptionData(String aMsg, String aSource, String aStackTrace, String aTargetSite) {
 			mMessage = aMsg;
 			mSource = aSource;
 			mStackTrace = aStackTrace;
 			mTargetSite = aTargetSite;
-			mPriority = prio_enum.PRIO_FATAL;
-			mType = type_enum.TYPE_EXCEPTION;
+			mPriority = prio_enum.Fatal;
+			mType = type_enum.Exception;
 			String lEmptyString = "";
 			mDestination = lEmptyString;
 			mParameters = lEmptyString;
@@ -94,8 +94,8 @@ namespace NetCommonLib
 			mTargetSite = lEmptyString;
 			mMessage = aMsg;
 			mStackTrace = lEmptyString;
-			mPriority = prio_enum.PRIO_FATAL;
-			mType = type_enum.TYPE_EXCEPTION;
+			mPriority = prio_enum.Fatal;
+			mType = type_enum.Exception;
 			mDestination = lEmptyString;
 			mParameters = lEmptyString;
 
@@ -113,8 +113,8 @@ namespace NetCommonLib
 			mTargetSite = aException.TargetSite != null ? aException.TargetSite.ToString() : "";
 			mMessage = aException.Message;
 			mStackTrace = aException.StackTrace;
-			mPriority = prio_enum.PRIO_FATAL;
-			mType = type_enum.TYPE_EXCEPTION;
+			mPriority = prio_enum.Fatal;
+			mType = type_enum.Exception;
 			String lEmptyString = "";
 			mDestination = lEmptyString;
 			mParameters = lEmptyString;

@@ -13,5 +13,13 @@ namespace NetCommonLib
             // to the init overload.
             init(System.Globalization.CultureInfo.CurrentCulture.Name);
         }
+
+        /// <summary>
+        /// Makes the named culture the UI culture of the calling thread, so resource lookups use it.
+        /// </summary>
+        public static void init(string aCultureName)
+        {
+            System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo(aCultureName);
+        }
     }
 }

@@ -128,6 +128,39 @@ namespace SaveRestore
 		}
 
 		/// <summary>
+		/// Begins a new log, replacing an earlier one; stopRecording closes it with the 6-byte tail
+		/// that resumeRecording steps back over.
+		/// </summary>
+		public void startRecording()
+		{
+			if(mIsCapableToRecord)
+			{
+				if(mStreamWriter != null)
+				{
+					mStreamWriter.Close();
+				}
+				Directory.CreateDirectory(Path.GetDirectoryName(mFileName));
+				mFileStream = new FileStream(mFileName, FileMode.Create);
+				mStreamWriter = new StreamWriter(mFileStream);
+				mStreamWriter.WriteLine("<log>");
+				mStreamWriter.Flush();
+				mIsPausedRecording = false;
+			}
+		}
+
+		public void stopRecording()
+		{
+			if(mFileStream != null)
+			{
+				mStreamWriter.Write("</log>");
+				mStreamWriter.Close();
+				mStreamWriter = null;
+				mFileStream = null;
+				mIsPausedRecording = true;
+			}
+		}
+
+		/// <summary>
 		/// Writes one event per line, flushed right away, with time being the last value given to
 		/// setTime.
 		/// </summary>

@@ -32,7 +32,7 @@ namespace MyVoiceConfTest
             // Find the selected language from the Instructor tool because
             // this application doesn't have any GUI from where an operator can change language.
             string language = InstallationManager.Instance.
-                GetInstallation(InstallationManager.InstallationEnum.Server).
+                GetInstallation(InstallationManager.InstallationEnum.InstructorApplication).
                 GetProductRegistryEntry(Path.Combine("Languages", "Instructor Application"), "Selected");
 
             Translator.setCultureInfoFromStartArgs(args, language);
