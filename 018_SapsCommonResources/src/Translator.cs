@@ -554,7 +554,7 @@ namespace SapsCommonResources
     {
         // Maps a system LCID to a two-letter code; 0x0804 and 0x0404 both map to "zh". Anything
         // unlisted gives "en".
-        ushort langType = GetSystemDefaultLangID( );
+        ushort langType = Environment.OSVersion.Platform == PlatformID.Win32NT ? GetSystemDefaultLangID( ) : (ushort)CultureInfo.InstalledUICulture.LCID;
         // eg 0x0409 en-US
 
         string sysLocale = "en" ;
@@ -590,7 +590,7 @@ namespace SapsCommonResources
     /// </summary>
     static public bool QueryAboutChangingSystemLocale( string gcLocale, System.Windows.Forms.Form parentForm = null )
     {
-      ushort langType = GetSystemDefaultLangID();
+      ushort langType = Environment.OSVersion.Platform == PlatformID.Win32NT ? GetSystemDefaultLangID() : (ushort)CultureInfo.InstalledUICulture.LCID;
       // eg 0x0409 en-US
 
       string sysLocale ;
