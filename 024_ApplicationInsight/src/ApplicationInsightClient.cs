@@ -123,11 +123,10 @@ namespace ApplicationInsight
 
             ManagementObjectSearcher mos = new ManagementObjectSearcher("Select UUID From Win32_ComputerSystemProduct");
 
-            ManagementObjectCollection moc = mos.Get();
-
             string UUID = "";
             try
             {
+                ManagementObjectCollection moc = mos.Get();
                 // Only the first WMI instance is used. Any failure leaves the user id empty rather
                 // than failing Initialize.
                 foreach (ManagementObject mo in moc)
@@ -530,7 +529,7 @@ namespace ApplicationInsight
                     // bytes are decoded.
                     String jsonStr = System.Text.Encoding.UTF8.GetString(stream1.GetBuffer(), 0, (int)stream1.Length);
 
-                    String response = client.UploadString("https://dc.services.visualstudio.com/v2/track", jsonStr);
+                    String response = client.UploadString(System.Configuration.ConfigurationManager.AppSettings["ApplicationInsightTrackUrl"] ?? "https://dc.services.visualstudio.com/v2/track", jsonStr);
 
                     var responsejson = new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(AIResponse));
                     AIResponse res = responsejson.ReadObject(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(response))) as AIResponse;

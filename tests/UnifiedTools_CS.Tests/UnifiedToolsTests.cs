@@ -11,8 +11,6 @@ using Xunit;
 
 namespace UnifiedTools_CS.Tests
 {
-    // Registry-touching tests share the Connection Service keys, so they run one after another.
-    [Collection("registry")]
     public class UnifiedToolsTests : IDisposable
     {
         const string UninstallKey = "Software\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\Zalrevel Connection Service";

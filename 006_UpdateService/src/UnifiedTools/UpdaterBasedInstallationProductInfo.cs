@@ -37,6 +37,23 @@ namespace UnifiedTools
         private string AutoUpdaterSubPath;
 
         private string infoURL = "";
+
+        /// <summary>
+        /// Gets the installed version read by InitializeAutoUpdate
+        /// </summary>
+        public Version CurrentVersion
+        {
+            get { return this.currentVersion; }
+        }
+
+        /// <summary>
+        /// Gets the installed version text read by InitializeAutoUpdate
+        /// </summary>
+        public string CurrentVersionString
+        {
+            get { return this.sCurrentVersion; }
+        }
+
         /// <summary>
         /// Gets or sets Path to find the installation path from
         /// </summary>

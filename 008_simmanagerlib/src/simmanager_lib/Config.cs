@@ -2,8 +2,8 @@ namespace simmanager_lib
 {
     public static class Config
     {
-        public const string ServerURL = "https://api.training-sim.example";
-        public const string LoginURL = "https://login.identity-provider.example";
+        public static readonly string ServerURL = System.Configuration.ConfigurationManager.AppSettings["SimManagerServerURL"] ?? "https://api.training-sim.example";
+        public static readonly string LoginURL = System.Configuration.ConfigurationManager.AppSettings["SimManagerLoginURL"] ?? "https://login.identity-provider.example";
     }
 
 }

@@ -141,7 +141,7 @@ namespace simmanager_lib
                     if (idx < 0)
                         return s;
 
-                    s = s.Substring(idx + 10);
+                    s = s.Substring(idx + "ZalrevelPre".Length);
                     idx = s.IndexOf("ZalrevelPost");
                     if (idx < 0)
                         return s;
