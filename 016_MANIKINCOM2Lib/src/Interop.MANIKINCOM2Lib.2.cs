@@ -92,6 +92,8 @@ namespace MANIKINCOM2Lib {
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.VariantBool)]
         public virtual extern bool GetNetworkedManikinInfo([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.I4)] int index, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] out string id, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] out string ipAddress, [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.I4)] out int listenPort);
         
+        public virtual extern event _IManikinFactoryEvents_NetworkedManikinsFoundEventHandler NetworkedManikinsFound;
+        
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.VariantBool)]
         public virtual extern bool AllowNetworkManikin([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string id, [System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string ipAddress, [System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.I4)] int port);
@@ -118,6 +120,52 @@ namespace MANIKINCOM2Lib {
     /// </summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public delegate void _IManikinFactoryEvents_NetworkedManikinsFoundEventHandler([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.I4)] int numberOfManikins);
+
+    /// <summary>
+    /// Managed face of the factory's event source: subscribing goes through the event provider,
+    /// which advises a sink on the COM object's connection point.
+    /// </summary>
+    [System.Runtime.InteropServices.ComEventInterfaceAttribute(typeof(_IManikinFactoryEvents), typeof(_IManikinFactoryEvents_EventProvider))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
+    [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+    public interface _IManikinFactoryEvents_Event {
+        
+        event _IManikinFactoryEvents_NetworkedManikinsFoundEventHandler NetworkedManikinsFound;
+    }
+
+    /// <summary>
+    /// The coclass interface: "new ManikinFactory()" creates ManikinFactoryClass through COM.
+    /// </summary>
+    [System.Runtime.InteropServices.GuidAttribute("C8AF2368-27AD-4738-B62B-44EB57AEA64E")]
+    [System.Runtime.InteropServices.CoClassAttribute(typeof(ManikinFactoryClass))]
+    [System.Runtime.InteropServices.ComImportAttribute()]
+    public interface ManikinFactory : IManikinFactory, _IManikinFactoryEvents_Event {
+    }
+
+    /// <summary>
+    /// Event interface of a manikin; the type library declares no methods on it.
+    /// </summary>
+    [System.Runtime.InteropServices.GuidAttribute("3DD9F63F-D884-4666-92EE-DDF6045365A9")]
+    [System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
+    [System.Runtime.InteropServices.ComImportAttribute()]
+    public interface _IZalrevelManikinEvents {
+    }
+
+    [System.Runtime.InteropServices.ComEventInterfaceAttribute(typeof(_IZalrevelManikinEvents), typeof(_IZalrevelManikinEvents_EventProvider))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
+    [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+    public interface _IZalrevelManikinEvents_Event {
+    }
+
+    /// <summary>
+    /// The coclass interface of a manikin, as getManikin returns it.
+    /// </summary>
+    [System.Runtime.InteropServices.GuidAttribute("5DB6FD44-0C3C-416C-9F3F-9A3E4D01707C")]
+    [System.Runtime.InteropServices.CoClassAttribute(typeof(ZalrevelManikinClass))]
+    [System.Runtime.InteropServices.ComImportAttribute()]
+    public interface ZalrevelManikin : IZalrevelManikin, _IZalrevelManikinEvents_Event {
+    }
       
 }
 #pragma warning restore 1591

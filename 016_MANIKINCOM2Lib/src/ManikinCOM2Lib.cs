@@ -94,11 +94,47 @@ namespace MANIKINCOM2Lib
             }
         }
 
+        event _IManikinFactoryEvents_NetworkedManikinsFoundEventHandler _IManikinFactoryEvents_Event.NetworkedManikinsFound
+        {
+            add { add_NetworkedManikinsFound(value); }
+            remove { remove_NetworkedManikinsFound(value); }
+        }
+
         public _IManikinFactoryEvents_EventProvider(object container)
         {
             // The cast throws InvalidCastException if the container does not implement
             // IConnectionPointContainer.
             m_ConnectionPointContainer = (global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)container;
+        }
+
+        /// <summary>
+        /// Unadvises every sink still attached and lets go of the connection point; Dispose runs
+        /// this through reflection. A finalizer must not throw, so failures are dropped.
+        /// </summary>
+        ~_IManikinFactoryEvents_EventProvider()
+        {
+            lock (this)
+            {
+                try
+                {
+                    if (m_ConnectionPoint != null)
+                    {
+                        foreach (_IManikinFactoryEvents_SinkHelper eventSinkHelper in m_aEventSinkHelpers!)
+                        {
+                            m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
+                        }
+                        if (global::System.Runtime.InteropServices.Marshal.IsComObject(m_ConnectionPoint))
+                        {
+                            global::System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                        }
+                        m_ConnectionPoint = null;
+                        m_aEventSinkHelpers = null;
+                    }
+                }
+                catch (global::System.Exception)
+                {
+                }
+            }
         }
 
         public void Dispose()
@@ -133,6 +169,29 @@ namespace MANIKINCOM2Lib
         public _IZalrevelManikinEvents_EventProvider(object container)
         {
             m_ConnectionPointContainer = (global::System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)container;
+        }
+
+        /// <summary>
+        /// Lets go of the connection point if one was taken; the event interface has no events, so
+        /// no sinks are ever advised here.
+        /// </summary>
+        ~_IZalrevelManikinEvents_EventProvider()
+        {
+            lock (this)
+            {
+                try
+                {
+                    if (m_ConnectionPoint != null && global::System.Runtime.InteropServices.Marshal.IsComObject(m_ConnectionPoint))
+                    {
+                        global::System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                    }
+                    m_ConnectionPoint = null;
+                    m_aEventSinkHelpers = null;
+                }
+                catch (global::System.Exception)
+                {
+                }
+            }
         }
 
         public void Dispose()

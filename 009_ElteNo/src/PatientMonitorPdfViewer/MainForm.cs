@@ -15,8 +15,8 @@ namespace PatientMonitorPdfViewer
         }
 
         /// <summary>
-        /// Navigate's result is ignored, so a missing or unreadable file leaves a hidden panel
-        /// while the title still reads "Loaded".
+        /// A missing or unreadable file leaves a hidden panel and the title unchanged; the title
+        /// reads "Loaded" only when Navigate succeeded.
         /// </summary>
         private void Form1_Load(object sender, EventArgs e)
         {
@@ -25,9 +25,10 @@ namespace PatientMonitorPdfViewer
                 // FileLocation stays null unless Program set it before Application.Run.
                 string location = FileLocation;
                 pdfPanel1.ShowPanel();
-                pdfPanel1.Navigate(location);
+                bool loaded = pdfPanel1.Navigate(location);
                 pdfPanel1.BringToFront();
-                this.Text = "Loaded";
+                if (loaded)
+                    this.Text = "Loaded";
             }
             catch (Exception ex)
             {

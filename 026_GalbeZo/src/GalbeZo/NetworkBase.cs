@@ -131,6 +131,7 @@ namespace GalbeZo
                             if (parameterSize < 0 || parameterSize > int.MaxValue - headerSize - tailSize)
                             {
                                 RaiseCommError("Error reading from Network", "Invalid message length: " + parameterSize);
+                                onConnectionClosed(clientData.clientId);
                                 return;
                             }
 
@@ -143,6 +144,7 @@ namespace GalbeZo
                                 catch (OutOfMemoryException e)
                                 {
                                     RaiseCommError("Error reading from Network", e.Message);
+                                    onConnectionClosed(clientData.clientId);
                                     return;
                                 }
                                 bufferSize = parameterSize + headerSize + tailSize;
@@ -209,6 +211,7 @@ namespace GalbeZo
                     }
                 } while (repeat);
             }
+            onConnectionClosed(clientData.clientId);
         }
 
         private void RaiseCommError(string header, string message)
@@ -221,6 +224,8 @@ namespace GalbeZo
         }
 
         protected virtual void handleClientInformationChange(int clientId, Parameter parameter) { }
+
+        protected virtual void onConnectionClosed(int clientId) { }
 
         protected abstract void ParameterReceived(Parameter parameter, NetworkMessageType_t messageType, int clientID);
 
@@ -248,6 +253,17 @@ namespace GalbeZo
             for (int i = 0; i < serializedParameter.Length; i++)
             {
                 sendBuf[i + 3] = serializedParameter[i];
+            }
+            if (serializedParameter.Length > 0xFFFF) // needs the large frame: flag 0x80, 32-bit length and tail
+            {
+                sendBuf = new byte[headerSize_large + serializedParameter.Length + tailSize_large];
+                sendBuf[0] = (byte)((int)messageType | (int)NetworkMessageType_t.LARGE_MESSAGE);
+                sendBuf[1] = (byte)(serializedParameter.Length >> 24);
+                sendBuf[2] = (byte)(serializedParameter.Length >> 16);
+                sendBuf[3] = (byte)(serializedParameter.Length >> 8);
+                sendBuf[4] = (byte)(serializedParameter.Length);
+                Array.Copy(sendBuf, 1, sendBuf, sendBuf.Length - tailSize_large, tailSize_large);
+                Array.Copy(serializedParameter, 0, sendBuf, headerSize_large, serializedParameter.Length);
             }
             try
             {

@@ -6,7 +6,8 @@ namespace GalbeZo
         MASTER_CLIENT_TYPE = 0,
         LISTENER_CLIENT_TYPE,
         DEBUG_CLIENT_TYPE,
-        BRIDGE_CLIENT_TYPE
+        BRIDGE_CLIENT_TYPE,
+        SimulatorGui = BRIDGE_CLIENT_TYPE
     }
 
     public enum ConnectionStates {

@@ -55,6 +55,7 @@ namespace GalbeZo
             listenerPort = a_listenerPort;
             localListenerAddr = IPAddress.Parse(localIpAddr);
             tcpListener = new TcpListener(localListenerAddr, listenerPort);
+            tcpListener.Start(); // listening before the constructor returns; the thread's Start is then a no-op
             
             listenThread = new Thread(new ThreadStart(ListenForClients));; //Create a thread the client will be listening to
             listenThread.IsBackground = true; //If the main threat closes, the thread will close as well
@@ -209,11 +210,11 @@ namespace GalbeZo
                     //Subscribte to value changed events
                     connectionParameterController.ValuesChanged += this.SendUpdatedValuesToClients;
 
-                    // The shared value controller is subscribed only when the first client
-                    // arrives. A later drop back to one client would subscribe it again and send
-                    // each change twice.
+                    // The shared value controller is subscribed when the first client arrives,
+                    // and once only when the count drops back to one.
                     if (1 == activeConnectionList.Count)
                     {
+                        valueParamController.ValuesChanged -= this.SendUpdatedValuesToClients;
                         valueParamController.ValuesChanged += this.SendUpdatedValuesToClients;
                     }
 
@@ -254,6 +255,10 @@ namespace GalbeZo
 
             foreach (Connection connection in activeConnectionList.Values) //All clients
             {
+                if (paramContr != valueParamController && paramContr != connection.ParamController)
+                {
+                    continue; // a client's own connection controller goes to that client only
+                }
                 Int32 clientID = connection.ClientID;
 
                 foreach (Parameter parameter in updatedParameters.Values) //All parameters updated
@@ -271,6 +276,18 @@ namespace GalbeZo
             }
         }
 
+
+        /// <summary>
+        /// A client whose receive loop ended is taken out of the list, so its id can be reused.
+        /// </summary>
+        protected override void onConnectionClosed(int clientId)
+        {
+            Connection connection;
+            if (activeConnectionList.TryRemove(clientId, out connection))
+            {
+                connection.TcpClient.Close();
+            }
+        }
 
         protected override void handleClientInformationChange(int clientId, Parameter parameter)
         {

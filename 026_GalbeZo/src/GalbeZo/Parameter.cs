@@ -183,8 +183,8 @@ namespace GalbeZo
         }
 
         /// <summary>
-        /// Throws NotImplementedException for UNKNOWN_TYPE. Event values are cast to bool, so an
-        /// EventType instance cannot be serialized. Defaults are never written.
+        /// Throws NotImplementedException for UNKNOWN_TYPE. An event is sent with Data true (it
+        /// fired). Defaults are never written.
         /// </summary>
         public void serializeToByteArray(ref byte[] bytes)
         {
@@ -220,7 +220,7 @@ namespace GalbeZo
                         break;
                     case ParameterType_t.EVENT_TYPE:
                         EventMessage.Builder eventMessageBuilder = EventMessage.CreateBuilder();
-                        eventMessageBuilder.SetData((bool)m_Value);
+                        eventMessageBuilder.SetData(true);
                         EventMessage eventMessage = eventMessageBuilder.Build();
                         baseMessageBuilder.SetExtension(Proto.EventMessage.EventMessageExt, eventMessage);
                         break;
@@ -350,7 +350,7 @@ namespace GalbeZo
                 else if (baseMessage.HasExtension(Proto.EventMessage.EventMessageExt))
                 {
                     EventMessage eventMessage = baseMessage.GetExtension(Proto.EventMessage.EventMessageExt);
-                    m_Value = eventMessage.Data;
+                    m_Value = new EventType();
                 }//END eventMessage
                 else if (baseMessage.HasExtension(Proto.Int32Message.Int32MessageExt))
                 {

@@ -47,7 +47,7 @@ namespace GalbeZo
         public ParameterController addNewConnectionParameterController(int a_ClientID, NetworkServer server)
         {
             ParameterController retPar = new ParameterController(server);
-            m_ParameterControllers.Add(a_ClientID, retPar);
+            m_ParameterControllers[a_ClientID] = retPar; // an id freed by a closed connection is reused
             retPar.Add(new Parameter("MessageTypes", 0));
             retPar.Add(new Parameter("ClientID", a_ClientID));
             retPar.Add(new Parameter("AllSendt", false));
@@ -73,7 +73,7 @@ namespace GalbeZo
                         clientInformationUpdate(parameterController, parameter, m_MasterClient, NetworkClientTypes.MASTER_CLIENT_TYPE);
                         break;
                     case NetworkClientTypes.BRIDGE_CLIENT_TYPE:
-                        clientInformationUpdate(parameterController, parameter, m_BridgeClient, NetworkClientTypes.MASTER_CLIENT_TYPE);
+                        clientInformationUpdate(parameterController, parameter, m_BridgeClient, NetworkClientTypes.BRIDGE_CLIENT_TYPE);
                         break;
                     case NetworkClientTypes.DEBUG_CLIENT_TYPE:
                         clientInformationUpdate(parameterController, parameter, m_DebugClient, NetworkClientTypes.DEBUG_CLIENT_TYPE);
