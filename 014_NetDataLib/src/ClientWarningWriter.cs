@@ -93,7 +93,8 @@ namespace NetDataLib
             pathName = Path.Combine(Path.GetTempPath(), SIMSW_FOLDER_NAME, folderName + "Logs");
             // Strips forward slashes from the combined temp path, so a folder name containing one
             // cannot add an extra path level.
-            pathName = pathName.Replace("/", "");
+            if (Path.DirectorySeparatorChar != '/')
+                pathName = pathName.Replace("/", "");
 
             DateTime dt = DateTime.Now;
             fileName = applicationDescription + "_" + dt.ToString("yyyy-MM-dd_HHmmss");
@@ -129,7 +130,7 @@ namespace NetDataLib
 
         public string GetFilePath()
         {
-            return pathName + "\\" + fileName + ".txt";
+            return Path.Combine(pathName, fileName + ".txt");
         }
         
         public static string TryGetBaseFolder()
@@ -221,6 +222,9 @@ namespace NetDataLib
             // yet. On failure (length 0) the long name is returned unchanged.
             string shortPath = Path.GetDirectoryName(longName);
             StringBuilder lpszShortPath = new StringBuilder(300);
+            // Short (8.3) names exist only on Windows; elsewhere the long name is used as it is.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                return longName;
             long length = GetShortPathName(shortPath, lpszShortPath, 300u);
             if (length != 0L)
             {
@@ -256,7 +260,8 @@ namespace NetDataLib
         }
         public static void DebugOutput(string text)
         {
-            OutputDebugString(text);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                OutputDebugString(text);
             System.Diagnostics.Trace.WriteLine(text);
         }
 

@@ -35,7 +35,22 @@ namespace NetDataLib
         FILE_BIN = 16,
         MULTIMEDIA = 32,
         EXCEPTION = 64,
-        APP_ERROR = 128
+        APP_ERROR = 128,
+        /// <summary>
+        /// Names VoiceConf uses. Voice shares the multimedia bit, which VoiceConf's receive filter
+        /// 227 lets through; configuration travels on VoiceConf's own TCP links under two names,
+        /// sent as CONFIGURATION and handled as CONFIGURATION_DATA.
+        /// </summary>
+        VOICECONF_DATA = MULTIMEDIA,
+        CONFIGURATION_DATA = 256,
+        CONFIGURATION = CONFIGURATION_DATA,
+        /// <summary>
+        /// Names the patient monitor's receive filter uses, on the bits of the types above.
+        /// </summary>
+        ParameterDefinition = RPC,
+        ParameterValue = PAR,
+        CprMonitorData = MULTIMEDIA,
+        Warning = EXCEPTION
     };
 
     /// <summary>
@@ -44,7 +59,8 @@ namespace NetDataLib
     public enum SimCodec
     {
         UNDEFINED = 0,
-        OPUS = 1
+        OPUS = 1,
+        SPEEX = 2
     }
 
     /// <summary>
@@ -115,7 +131,13 @@ namespace NetDataLib
         MS_ADPCM = 0x200,
         GSM_6_10 = 0x400,
         SPEEX = 0x800,
-        OPUS = 0x1000
+        OPUS = 0x1000,
+        /// <summary>
+        /// Codec names VoiceConf advertises for its voice service.
+        /// </summary>
+        COMPRESSED_SPEEX = SPEEX,
+        COMPRESSED_OPUS = OPUS,
+        COMPRESSED_G729 = 0x2000
     };
 
     [Serializable]
@@ -136,6 +158,11 @@ namespace NetDataLib
         /// <summary>
         /// STREAM is set to 4 explicitly; the three earlier members take 0, 1 and 2.
         /// </summary>
-        STREAM = 4
+        STREAM = 4,
+        /// <summary>
+        /// Layouts of VoiceConf's directed voice packets and its binary configuration packets.
+        /// </summary>
+        DIRECTED = 3,
+        VCA_BINARY = 5
     };
 }

@@ -131,7 +131,7 @@ namespace NetDataLib
     /// <param name="aReplacementString">The string to replace occurences of 'localhost' with.</param>
     /// <param name="aReplaceNullStrings">If true, aReplacementString is returned instead of null when the given uri is null or an empty string.</param>
     /// <returns>A localhost-URI with the text 'localhost' substituted with the value of aReplacementString.</returns>
-    public static string ReplaceLocalHostSynonymsWith(string aUri, string aReplacementString, Boolean aReplaceNullStrings)
+    public static string ReplaceLocalHostSynonymsWith(string aUri, string aReplacementString, Boolean aReplaceNullStrings = false)
     {
       if (null == aUri || 0 == aUri.Length)
       {

@@ -467,7 +467,10 @@ namespace NetDataLib
         if (e.ErrorCode == 10035) // WSAEWOULDBLOCK
         {
           // Use Select to determine if the socket is still connecting
-          if (!socket.Poll(timeout * 1000, SelectMode.SelectWrite))
+          // A refused connect also makes the socket writable on some stacks; its error option
+          // tells it apart.
+          if (!socket.Poll(timeout * 1000, SelectMode.SelectWrite)
+              || 0 != (int)socket.GetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Error))
           {
             socket.Close();
             return false;

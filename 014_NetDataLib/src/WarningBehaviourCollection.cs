@@ -69,7 +69,7 @@ namespace NetDataLib
             data.Show = aShow;
             return true;
         }
-        public void AddBehaviour(String aName, Boolean aLog, Boolean aSend, Boolean aShow)
+        public void AddBehaviour(String aName, Boolean aShow, Boolean aLog, Boolean aSend)
         {
             AddBehaviour(new WarningBehaviourData(aName, aLog, aSend, aShow));
         }

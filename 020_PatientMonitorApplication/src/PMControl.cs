@@ -13,7 +13,6 @@ using Zalrevel.ScenarioFileLib;
 using Zalrevel.ScenarioFileLib.Enumerations;
 using UnifiedTools;
 using Zalrevel.ManikinCapabilitiesHelper;
-using Zalrevel.Launcher;
 using System.Configuration;
 using NetParamLibCS;
 using System.IO;
@@ -151,10 +150,8 @@ namespace PatientMonitorApplication
 		{
 			try
 			{
-				// Stores the UI language in AppSettings before the adapter is created, so anything
-				// that reads the "lang" setting during creation sees the current culture.
-				ConfigurationManager.AppSettings["lang"] = System.Threading.Thread.CurrentThread.CurrentUICulture.
-			TwoLetterISOLanguageName;
+				// The adapter is created on this thread and so runs under its UI culture; AppSettings
+				// are read-only at run time, so the language is not stored there.
 
 				// Needs _connection from ConnectionObtained and the session EFM mode before this
 				// runs; a failure is reported and leaves the adapter null, and every method that

@@ -14,6 +14,7 @@ using System.Windows.Forms;
 using Zalrevel.Startup;
 using ElteNo;
 using ElteNoPublic.Startup;
+using ElteNoPublic.Tools;
 using ElteNoWPF.InputDialog;
 using ElteNoWPF.Manikin_PC_Status;
 using ZalrevelUtil;
@@ -126,22 +127,19 @@ namespace PatientMonitorApplication
                 Log.Info(ex.ToString());
             }
 
-            // Enable PupilMonitor routines
-            ConfigurationManager.AppSettings["enablePupilMonitor"] = "true";
+            // Enable PupilMonitor routines: "enablePupilMonitor" is set in App.config, as AppSettings
+            // are read-only at run time and the log writer reads it before this form exists.
             
             InitializeComponent();
-            Name = AssemblyInfo.GetAssemblyInfo(AssemblyInfoEnum.ApplicationName);
+            Name = AssemblyInfo.GetAssemblyInfo(AssemblyInfoEnum.ProgramName);
             pmControl = new PMControl(this);
             monitorPanel.Controls.Add(pmControl);
 
-            // WPF dialogs need a System.Windows.Application. OnExplicitShutdown stops it from
-            // ending the process when a WPF window closes.
-            if (System.Windows.Application.Current == null)
+            // WPF dialogs need a System.Windows.Application; WPF exists on Windows only, and its
+            // types are touched in a method of their own so the form builds elsewhere too.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
             {
-                new System.Windows.Application
-                {
-                    ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown
-                };
+                CreateWpfApplication();
             }
 
             inputDialog = new InputDialog_VM();
@@ -164,6 +162,21 @@ namespace PatientMonitorApplication
 
             Icon = Resources.PM;
             WLan.configureWLAN();
+        }
+
+        /// <summary>
+        /// OnExplicitShutdown stops the WPF application from ending the process when a WPF window
+        /// closes.
+        /// </summary>
+        private static void CreateWpfApplication()
+        {
+            if (System.Windows.Application.Current == null)
+            {
+                new System.Windows.Application
+                {
+                    ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown
+                };
+            }
         }
 
         void splashTimer_Elapsed(object sender, ElapsedEventArgs e)
@@ -231,9 +244,10 @@ namespace PatientMonitorApplication
 
             if (!LicenseLib.CheckAndSetSessionLicense())
             {
-                // Exit does not stop this method, so the startup loop below still runs after a
-                // licence failure.
+                // Exit does not stop this method, so it returns here: the startup loop below must
+                // not run after a licence failure.
                 Exit(true);
+                return;
             }
 
             // Keeps retrying until startup either succeeds or returns false. Any exception shows a
@@ -278,10 +292,10 @@ namespace PatientMonitorApplication
                 // Only parameter definitions, CPR monitor data, parameter values and warnings are
                 // received.
                 ClientFacade.sGet().SetReceiveContentFilter(
-                    (uint)(ClientFacade.Content.ParameterDefinition |
-                    ClientFacade.Content.CprMonitorData |
-                    ClientFacade.Content.ParameterValue |
-                    ClientFacade.Content.Warning));
+                    (uint)(ContentsType.ParameterDefinition |
+                    ContentsType.CprMonitorData |
+                    ContentsType.ParameterValue |
+                    ContentsType.Warning));
 
                 StartupLib.SetReconnectDelegates(ConnectionLost, ConnectionRestored);
                 StartupLib.StartParameterUpdate();

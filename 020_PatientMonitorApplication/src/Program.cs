@@ -10,9 +10,9 @@ using ZalrevelUtil;
 using NetClientLib;
 using PatientMonitorApplication.Properties;
 using UnifiedTools;
-using UnifiedTools.MsiHandler.Manager;
 using static UnifiedTools.InstallationManager;
 using SapsCommonResources;
+using NetDataLib;
 
 namespace PatientMonitorApplication
 {
@@ -82,13 +82,13 @@ namespace PatientMonitorApplication
                     }
                 }
 
-                var applicationName = AssemblyInfo.GetAssemblyInfo(AssemblyInfoEnum.ApplicationName);
+                var applicationName = AssemblyInfo.GetAssemblyInfo(AssemblyInfoEnum.ProgramName);
                 if (bEFMMode)
                     applicationName = applicationName.Replace("Zalrevel ", "Zalrevel EFM ");
                 StartupLib.Initialize(applicationName);
 
-                Log.Info("Application Version: " + AssemblyInfo.GetAssemblyInfo(AssemblyInfoEnum.VersionNumber));
-                Log.Info("Application BuildDate: " + AssemblyInfo.GetAssemblyInfo(AssemblyInfoEnum.VersionNumberBuildDate));
+                Log.Info("Application Version: " + AssemblyInfo.GetAssemblyInfo(AssemblyInfoEnum.Version));
+                Log.Info("Application BuildDate: " + AssemblyInfo.GetAssemblyInfo(AssemblyInfoEnum.BuildDate));
 
                 // An EFM start sets the mode only for this run. The other branches also save the
                 // choice as the new default.
