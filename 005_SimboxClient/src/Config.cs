@@ -76,6 +76,7 @@ namespace Simbox.Client
                 folder = Path.Combine(Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
                     "Zalrevel Medical"), productname), subfolder);
             }
+            folder = folder.Replace('\\', Path.DirectorySeparatorChar);
             // CreateDirectory does nothing when the folder already exists, so calling this on
             // every access is harmless.
             Directory.CreateDirectory(folder);
@@ -199,6 +200,7 @@ namespace Simbox.Client
                     folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), @"SimSW\userdata\SimStore Scenarios\");
                 }
             }
+            folder = folder.Replace('\\', Path.DirectorySeparatorChar);
             Directory.CreateDirectory(folder);
             return folder;
         }

@@ -263,7 +263,7 @@ namespace Simbox.Client
                 }
 
                 using (FileStream fs = new FileStream(System.IO.Path.Combine(tracePath, timestamp + "_task.xml"), FileMode.Create))
-                using (System.Xml.XmlWriter w = System.Xml.XmlWriter.Create(fs, Util.DefaultXmlWriterSettings))
+                using (System.Xml.XmlWriter w = System.Xml.XmlWriter.Create(fs, Simbox.Util.DefaultXmlWriterSettings))
                 {
                     result.asXml(w);
                 }

@@ -686,7 +686,7 @@ namespace Simbox.Client
                 {
                     using (var fs = File.OpenRead(fileName))
                     {
-                        using (var cs = new Crypt(fs, Crypt.Direction.Decrypt))
+                        using (var cs = new Crypt(fs, Crypt.Direction.Decrypting))
                         {
                             using (var r = new XmlTextReader(cs))
                             {
@@ -852,7 +852,7 @@ namespace Simbox.Client
                     // file that fails its checksum on the next read.
                     using (var fs = File.Create(fileName))      //overwrite
                     {
-                        using (var cs = new Crypt(fs, Crypt.Direction.Encrypt))
+                        using (var cs = new Crypt(fs, Crypt.Direction.Encrypting))
                         {
                             using (XmlWriter w = XmlWriter.Create(cs, Simbox.Util.DefaultXmlWriterSettings))
                             {

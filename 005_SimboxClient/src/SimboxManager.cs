@@ -549,9 +549,9 @@ namespace Simbox.Client
 					// unchanged.
 					if (e is Return.FileNotFound || e is Return.NoLicense || e is Return.DeviceIDError || e is Return.WhitelistNotFound)
 					{
-						// A product name of SimSW has nothing to fall back to, so the original
-						// error is rethrown.
-						if (productname != "SimSW") //if not already SimSW, then try this license
+						// A product name of SimSW, or a device without a SimSW id, has nothing to fall back
+						// to, so the original error is rethrown.
+						if (productname != "SimSW" && Config.HasDeviceId("SimSW")) //if not already SimSW, then try this license
 						{
 							//then check if the scenario has a SimSW license (currently used by some central applications)
 							Whitelist whitelist = new Whitelist("SimSW");
@@ -1335,9 +1335,7 @@ namespace Simbox.Client
 		private static byte[] DecryptScenarioScript(string folder, Guid guidFromHeader)
 		{
 			byte[] bytes = null;
-			// Uses a literal backslash instead of Path.Combine, so the folder must not already end
-			// with a separator.
-			var filename = folder + @"\scenario.tcl.cy8";
+			var filename = Path.Combine(folder, "scenario.tcl.cy8");
 			try
 			{
 				using (var stream = File.OpenRead(filename))
@@ -1415,9 +1413,10 @@ namespace Simbox.Client
 						//read/check simstore header guid
 						byte[] guid = new byte[16];
 						int offset = 0;
+						int bytesRead;
 						while (offset < guid.Length)
 						{
-							int bytesRead = cry.Read(guid, offset, guid.Length - offset);
+							bytesRead = cry.Read(guid, offset, guid.Length - offset);
 							if (bytesRead == 0)
 								throw new Return.CorruptedData();
 							offset += bytesRead;
@@ -1428,12 +1427,14 @@ namespace Simbox.Client
 						//read the actual scripting here
 						const int bufferSize = 256;
 						var buffer = new byte[bufferSize];
-						int bytesRead;
+						// One decoder for all chunks, so a UTF-8 character split between two reads stays whole.
+						var decoder = encoding.GetDecoder();
+						var chars = new char[encoding.GetMaxCharCount(bufferSize)];
 						do
 						{
 							bytesRead = cry.Read(buffer, 0, bufferSize);
 							if (bytesRead > 0)
-								sb.Append(encoding.GetString(buffer, 0, bytesRead));
+								sb.Append(chars, 0, decoder.GetChars(buffer, 0, bytesRead, chars, 0));
 
 						} while (bytesRead > 0);
 						if (!cry.FlushFinal())

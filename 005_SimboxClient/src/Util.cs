@@ -212,7 +212,7 @@ namespace Simbox.Client
                 bool created = false;
                 while (!created)
                 {
-                    s = tempFolder + "\\t" + Guid.NewGuid().ToString();
+                    s = Path.Combine(tempFolder, "t" + Guid.NewGuid().ToString());
                     if (!Directory.Exists(s) && !File.Exists(s))
                     {
                         Directory.CreateDirectory(s);

@@ -105,7 +105,9 @@ namespace NetLicenses
 		LLEAP = 125,
 		LLEAPReserved = 126,
 		LLEAPIntroductionOffer = 127,
-		LLEAP_SDK = 128
+		LLEAP_SDK = 128,
+		Verbose = 2,
+		Custom = 3
 	}
 
 	/// <summary>
@@ -201,6 +203,11 @@ namespace NetLicenses
 		LLEAP = 960,
 		LLEAPReserved = 961,
 		LLEAP_SDK = 962,
+		ELS = 1,
+		FEMale = 2,
+		FEMaleSide = 3,
+		GUI = 16,
+		AutoDebriefingViewer = 17,
 		Unknown = -1
 	}
 
@@ -217,9 +224,9 @@ namespace NetLicenses
 
 		public string UseAlternativeSimboxDevice;
 
-		private static string OLDSTORAGEFILE = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\SimSW\\payloads.txt";
+		private static string OLDSTORAGEFILE = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "SimSW", "payloads.txt");
 
-		private static string STORAGEFILE = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Zalrevel Medical\\SimSW\\payloads.txt";
+		private static string STORAGEFILE = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Zalrevel Medical", "SimSW", "payloads.txt");
 
 		private static string STORAGEKEY = "SOFTWARE\\Zalrevel Medical\\SimSW";
 
@@ -241,7 +248,7 @@ namespace NetLicenses
 
 		private static string OLDSTORAGEVALUE = "INITIAL";
 
-		private unsafe LicenseHandler* storage;
+		private LicenseHandler storage;
 
 		private ushort simStoreBasedMachineId;
 
@@ -381,9 +388,7 @@ namespace NetLicenses
 		{
 			if (storage != null)
 			{
-				LicenseHandler* ptr = storage;
-				Module1.xe(ptr);
-				Module1.delete(ptr, 68u);
+				storage.Dispose();
 				storage = null;
 			}
 		}
@@ -398,7 +403,7 @@ namespace NetLicenses
 
 		public unsafe void deleteAllKeys()
 		{
-			Module1.aud(storage);
+			storage.deleteAllKeys();
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]

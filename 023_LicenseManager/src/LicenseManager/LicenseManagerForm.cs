@@ -124,12 +124,12 @@ namespace LicenseManager
 
         private string GetSelectedKey()
         {
-            return licenseDataGridView.SelectedRows[0].Cells[1].Value.ToString();
+            return licenseDataGridView.SelectedRows[0].Cells[4].Value.ToString();
         }
 
         private void activateButton_Click(object sender, EventArgs e)
         {
-            var enterLicenseKeyForm = new EnterLicenseKey();
+            var enterLicenseKeyForm = new EnterLicenseKey(licenses);
             if (enterLicenseKeyForm.ShowDialog() == DialogResult.OK)
             {
                 var activatedLicenseForm = new LicenseActivatedForm();

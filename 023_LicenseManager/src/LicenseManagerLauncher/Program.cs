@@ -45,7 +45,7 @@ namespace LicenseManagerLauncher
                 appPath = Path.Combine(licManDir, "LicenseManager.exe");
             }
 
-            if (!File.Exists(appPath) && !File.Exists(appPath))
+            if (!File.Exists(appPath))
             {
                 MessageBox.Show("Unable to start program '" + appPath + "'");
                 return;
