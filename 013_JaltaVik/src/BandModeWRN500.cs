@@ -9,7 +9,7 @@ namespace JaltaVik
     internal class BandModeWRN500 : IRouterPage
     {
         /// <summary>
-        /// Set from the page by Parse, or to BG_N by SetDefault; left at whatever Enum_TryParse
+        /// Set from the page by Parse, or to SelectiveMode by SetDefault; left at whatever Enum_TryParse
         /// writes when the page cannot be read.
         /// </summary>
         private BandModeEnum bandMode;
@@ -24,7 +24,7 @@ namespace JaltaVik
 
         public void SetDefault()
         {
-            bandMode = BandModeEnum.BG_N;
+            bandMode = BandModeEnum.SelectiveMode;
         }
 
         public string Description
@@ -58,7 +58,7 @@ namespace JaltaVik
             // The pattern needs the space before the semicolon; a page without that exact spacing
             // yields no match and an error.
             string result = Tools.GetRegex(page, "wlBandMode = ([0-9]+) ;");
-            if (!Tools.Enum_TryParse<BandModeEnum>(result, out bandMode))
+            if (!Tools.Enum_TryParse<BandModeEnum>(result, ref bandMode))
                 errors.Add("Failed to parse band mode in band mode page");
 
             return errors.Count == 0;
@@ -67,8 +67,8 @@ namespace JaltaVik
         public static string CreateSubmitString(BandSupportEnum supportedBand)
         {
             return String.Format("wlBandMode={0}&band_mode_24g_on={1}&submit-url=%2Fwlbandmode.asp&apply=Apply+Changes",
-                ((int)BandModeEnum.BG_N).ToString(), 
-                supportedBand == BandSupportEnum.B2G_A5G ? "enable" : "disable");
+                ((int)BandModeEnum.SelectiveMode).ToString(), 
+                supportedBand == BandSupportEnum.Band5G ? "enable" : "disable");
         }
     }
 }

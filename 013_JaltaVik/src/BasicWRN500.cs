@@ -76,10 +76,10 @@ namespace JaltaVik
         {
             channel = 0;
             // Defaults describe a 2.4 GHz only setup with the SSID "SimMan3G" on wlan0.
-            bandSupport = BandSupportEnum.B2G_N;
+            bandSupport = BandSupportEnum.Band2G;
             ssid = "SimMan3G";
             hiddenSsid = false;
-            band = Band.G5011;
+            band = Band.Band_5G_AN;
             wlanNum = 0;
         }
 
@@ -162,10 +162,10 @@ namespace JaltaVik
              */
             errors = new List<string>();
 
-            // Only a single digit is matched, and the page must have a space before the semicolon.
-            string result = Tools.GetRegex(page, "var wlan_idx= ([0-9]) ;");
+            // Only a single digit is matched; a space before the semicolon is allowed.
+            string result = Tools.GetRegex(page, "var wlan_idx= ([0-9]) ?;");
             if (result == null)
-                errors.Add("Failed to parse encryption in security page");
+                errors.Add("Failed to parse wlan index in basic page");
             else
                 wlanNum = int.Parse(result);
 
@@ -174,7 +174,7 @@ namespace JaltaVik
                 Log.Error("wlanNum is {0} but should have been zero in the basic page.", wlanNum);
 
             /* We find the channel for wlan0 */
-            result = Tools.GetRegex(page, @"defaultChan\[wlan_idx\]=([0-9]+);");
+            result = Tools.GetRegex(page, @"var defaultChan=\[([0-9]+)");
             if(result == null)
                 errors.Add("Failed to parse channel in basic page");
             else
@@ -185,15 +185,15 @@ namespace JaltaVik
             }
 
             /* But we find the band mode we are using in Aux(2)-Basic, so this is orthogonal with the above. */
-            result = Tools.GetRegex(page, @"<INPUT type=hidden name=Band2G5GSupport value=([0-9]+)>");
+            result = Tools.GetRegex(page, @"var Band2G5GSupport = ([0-9]+) ;");
             // Later steps use bandSupport even when this fails, so an unparsed value still picks
             // an SSID field and a band.
-            if (!Tools.Enum_TryParse<BandSupportEnum>(result, out bandSupport))
+            if (!Tools.Enum_TryParse<BandSupportEnum>(result, ref bandSupport))
                 errors.Add("Failed to parse band support in basic page");
 
-            // With 2.4 GHz only (B2G_N) the SSID is read from ssid_5g, otherwise from ssid_2g; the
+            // With 2.4 GHz only (Band2G) the SSID is read from ssid_5g, otherwise from ssid_2g; the
             // field named after the other band is used.
-            string otherStr = bandSupport == BandSupportEnum.B2G_N ? "5" : "2";
+            string otherStr = bandSupport == BandSupportEnum.Band2G ? "5" : "2";
 
             // The greedy capture assumes the page has a single match on the line; the value is
             // HTML-decoded because the page escapes it.
@@ -211,8 +211,8 @@ namespace JaltaVik
 
             result = Tools.GetRegex(page, @"bandIdx\[wlan_idx\]=([0-9]+);");
             // The band number only makes sense together with the band support, so both are passed.
-            if (!BandManager.TryParseBand(result, bandSupport, out band))
-                errors.Add("Failed to parse band support in basic page");
+            if (!BandManager.TryParseBand(result, bandSupport, ref band))
+                errors.Add("Failed to parse band in basic page");
 
             // The check is an exact text match on the page; different attribute order or quoting
             // reads as enabled.
@@ -254,7 +254,7 @@ namespace JaltaVik
             buffer.Add("dsf_enable=1");
 
             /* Band selection dropdown is set to 802.11 B/G/N = 3 */
-            buffer.Add("wlBandMode=" + (int)BandModeEnum.BG_N);
+            buffer.Add("wlBandMode=" + (int)BandModeEnum.SelectiveMode);
 
             // When disabling, no SSID, channel or band fields are sent, so the router keeps its
             // previous values for them.

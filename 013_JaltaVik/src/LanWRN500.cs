@@ -131,23 +131,23 @@ namespace JaltaVik
             // last value on that line; ".*" is greedy, so if the line holds more than one value
             // the last one wins.
             string result = Tools.GetRegex(page, @"name=""lan_ip"" .* value=""([0-9\.]*)"">");
-            if (!NetworkTools.IPAddress_TryParse(result, out ip))
+            if (!NetworkTools.IPAddress_TryParse(result, ref ip))
                 errors.Add("Failed to get IP address");
 
             result = Tools.GetRegex(page, @"name=""lan_mask"" .* value=""([0-9\.]*)"">");
-            if (!NetworkTools.IPAddress_TryParse(result, out mask))
+            if (!NetworkTools.IPAddress_TryParse(result, ref mask))
                 errors.Add("Failed to get subnet mask");
 
             result = Tools.GetRegex(page, @"name=""lan_gateway"" .* value=""([0-9\.]*)"">");
-            if (!NetworkTools.IPAddress_TryParse(result, out gateway))
+            if (!NetworkTools.IPAddress_TryParse(result, ref gateway))
                 errors.Add("Failed to get default gateway");
 
             result = Tools.GetRegex(page, @"name=""dhcpRangeStart"" .* value=""([0-9\.]*)"">");
-            if (!NetworkTools.IPAddress_TryParse(result, out dhcpRangeStart))
+            if (!NetworkTools.IPAddress_TryParse(result, ref dhcpRangeStart))
                 errors.Add("Failed to get dhcp range start");
 
             result = Tools.GetRegex(page, @"name=""dhcpRangeEnd"" .* value=""([0-9\.]*)"">");
-            if (!NetworkTools.IPAddress_TryParse(result, out dhcpRangeEnd))
+            if (!NetworkTools.IPAddress_TryParse(result, ref dhcpRangeEnd))
                 errors.Add("Failed to get dhcp range stop");
 
             // Checked in the order Server, Client, Disabled; if none is found dhcpMode keeps its
@@ -157,7 +157,7 @@ namespace JaltaVik
             else if (page.Contains(@"selected value=""1"" id=""Client"""))
                 dhcpMode = DhcpModeEnum.Client;
             else if (page.Contains(@"selected value=""0"" id=""Disabled"""))
-                dhcpMode = DhcpModeEnum.Disabled;
+                dhcpMode = DhcpModeEnum.Disable;
 
             return errors.Count == 0;
         }

@@ -8,7 +8,7 @@ namespace JaltaVik
     internal class RouterModeWRN500 : IRouterPage
     {
         /// <summary>
-        /// AccessPoint after SetDefault, otherwise the value parsed from the page.
+        /// AP after SetDefault, otherwise the value parsed from the page.
         /// </summary>
         private RouterModeEnum routerMode;
 
@@ -46,7 +46,7 @@ namespace JaltaVik
 
         public void SetDefault()
         {
-            routerMode = RouterModeEnum.AccessPoint;
+            routerMode = RouterModeEnum.AP;
         }
 
         public bool Parse(string page, out List<string> errors)
@@ -56,7 +56,7 @@ namespace JaltaVik
             /* var pocketRouter_Mode="5"*1; */
             
             string result = Tools.GetRegex(page, @"var pocketRouter_Mode=""([0-9])""\*1;");
-            if (!Tools.Enum_TryParse<RouterModeEnum>(result, out routerMode))
+            if (!Tools.Enum_TryParse<RouterModeEnum>(result, ref routerMode))
                 errors.Add("Failed to get router mode");
 
             return errors.Count == 0;

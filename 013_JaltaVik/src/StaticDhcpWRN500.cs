@@ -35,8 +35,7 @@ namespace JaltaVik
         }
 
         /// <summary>
-        /// Rows 0 to 8 are headers and the last row is skipped by the loop bound, so a page with
-        /// ten rows yields at most one entry. Rows with fewer than four cells are logged and
+        /// Rows 0 to 8 are headers, so a page with ten rows yields at most one entry. Rows with fewer than four cells are logged and
         /// skipped.
         /// </summary>
         static List<StaticDhcpEntry> GetEntries(string html)
@@ -53,7 +52,7 @@ namespace JaltaVik
                 return entries;
 
             //Skip the first 9 rows (they are header rows).
-            for (int i = 9; i < trNodes.Count - 1; i++)
+            for (int i = 9; i < trNodes.Count; i++)
             {
                 var row = trNodes[i];
                 var tds = row.SelectNodes("td");

@@ -21,52 +21,6 @@ namespace JaltaVik
         WPAMixed = 0x0006
     }
 
-    public enum WepAuthEnum
-    {
-        [StringValue("Auto")]
-        Auto = 0,
-        [StringValue("Open")]
-        Open = 1,
-        [StringValue("Shared")]
-        Shared = 2
-    }
-
-    public enum WepKeyLengthEnum
-    {
-        [StringValue("64 Bit")]
-        KeyLength64Bit = 1,
-        [StringValue("128 Bit")]
-        KeyLength128Bit = 2
-    }
-
-    public enum WepFormatEnum
-    {
-        [StringValue("ASCII")]
-        ASCII = 0,
-        [StringValue("Hex")]
-        Hex = 1
-    }
-
-    /// <summary>
-    /// AES is 1 and TKIP is 0, so default(WpaCipherEnum) is TKIP.
-    /// </summary>
-    public enum WpaCipherEnum
-    {
-        [StringValue("AES")]
-        AES = 1,
-        [StringValue("TKIP")]
-        TKIP = 0
-    }
-
-    public enum WpaFormatEnum
-    {
-        [StringValue("Hex")]
-        HexString = 0,
-        [StringValue("Passphrase")]
-        Passphrase = 1
-    }
-
-
     public enum DhcpModeEnum
     {
         [StringValue("Disable")]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows;
 
@@ -83,7 +84,10 @@ namespace JaltaVik
             // The bracketed number is milliseconds since the first log write, not since the
             // process started.
             string text = string.Format("[{0} {1}] {2}", watch.ElapsedMilliseconds, level.ToString(), message);
-            OutputDebugString(text);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                OutputDebugString(text);
+            else
+                Debug.WriteLine(text);
 
             writer.WriteLine(text);
         }
@@ -120,8 +124,15 @@ namespace JaltaVik
             catch (Exception e)
             {
                 // Any logging failure is reported in a dialog rather than thrown to the caller.
-                MessageBox.Show(string.Format("Failed to write to log at location '{0}' with exception: '{1}'", path, e.Message));
+                ShowError(string.Format("Failed to write to log at location '{0}' with exception: '{1}'", path, e.Message));
             }
+        }
+
+        // Kept apart so that WPF is loaded only when a dialog is shown.
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static private void ShowError(string text)
+        {
+            MessageBox.Show(text);
         }
 
         static private string GetExceptionText(Exception ex, string message)

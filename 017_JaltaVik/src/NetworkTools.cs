@@ -132,7 +132,10 @@ namespace JaltaVik
                     return false;
                 }
                 // Poll takes microseconds, so a timeout of 3000 ms becomes 3,000,000.
-                if (!socket.Poll(timeout * 1000, SelectMode.SelectWrite))
+                // A refused connect also reports writable on some systems (Linux), so the
+                // socket's pending error is checked too.
+                if (!socket.Poll(timeout * 1000, SelectMode.SelectWrite) ||
+                    (int)socket.GetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Error) != 0)
                 {
                     socket.Close();
                     return false;

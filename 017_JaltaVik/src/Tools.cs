@@ -38,8 +38,8 @@ namespace JaltaVik
             var regex = Regex.Match(page, pattern);
 
             // Gives the first capture group only when the pattern has exactly one group. A failed
-            // match gives an empty string, not null.
-            if (regex.Groups.Count == 2)
+            // match gives null, which the page parsers report as an error.
+            if (regex.Success && regex.Groups.Count == 2)
                 return regex.Groups[1].Value;
 
             return null;
