@@ -41,7 +41,8 @@ namespace Updater
             _procedure.Steps = steps;
 
             XmlSerializer _xmlSer = new XmlSerializer(typeof(UnifiedTools_CS.InstallationProcedure));
-            _xmlSer.Serialize(System.IO.File.CreateText(GetStoredProcedureFilename()), _procedure);
+            using (StreamWriter sw = System.IO.File.CreateText(GetStoredProcedureFilename()))
+                _xmlSer.Serialize(sw, _procedure);
         }
 
         private void LoadStoredProcedure()
@@ -192,7 +193,7 @@ namespace Updater
                 steps.Add(step);
             }
 
-            string cmdFullPath = Environment.ExpandEnvironmentVariables("%windir%") + "\\sysnative\\cmd.exe";
+            string cmdFullPath = Path.Combine(Environment.ExpandEnvironmentVariables("%windir%"), "sysnative", "cmd.exe");
 
             _callback = doneCallback;
 
@@ -412,10 +413,10 @@ namespace Updater
                             Log.Info("=> " + sLastRet);
                             switch (step.Condition.Operator)
                             {
-                                case InstallationConditionOperatorEnum.Equals:
+                                case InstallationConditionOperatorEnum.EQUAL:
                                     conditionReached = sLastRet.Equals(step.Condition.Value);
                                     break;
-                                case InstallationConditionOperatorEnum.NotEquals:
+                                case InstallationConditionOperatorEnum.NOT_EQUAL:
                                     conditionReached = !sLastRet.Equals(step.Condition.Value);
                                     break;
                             }
@@ -433,10 +434,10 @@ namespace Updater
                                 Log.Info("=> " + val);
                                 switch (step.Condition.Operator)
                                 {
-                                    case InstallationConditionOperatorEnum.Equals:
+                                    case InstallationConditionOperatorEnum.EQUAL:
                                         conditionReached |= val.Equals(step.Condition.Value);
                                         break;
-                                    case InstallationConditionOperatorEnum.NotEquals:
+                                    case InstallationConditionOperatorEnum.NOT_EQUAL:
                                         conditionReached |= !val.Equals(step.Condition.Value);
                                         break;
                                 }
@@ -488,6 +489,7 @@ namespace Updater
                                 }
                                 sRet += tmp;
                             }
+                            p.WaitForExit();
                             retVal = p.ExitCode;
 
                             if (retVal == 3010)

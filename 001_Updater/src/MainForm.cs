@@ -84,13 +84,13 @@ namespace Updater
                     catch (Exception) { }
                     try
                     {
-                        File.Delete(Path.GetDirectoryName(Application.ExecutablePath) + "\\updater.txt");
+                        File.Delete(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Updater.txt"));
                     }
                     catch (Exception) { }
                     try
                     {
-                        if (File.Exists(Path.GetDirectoryName(Application.ExecutablePath) + "\\launch.txt"))
-                            File.Delete(Path.GetDirectoryName(Application.ExecutablePath) + "\\launch.txt");
+                        if (File.Exists(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "launch.txt")))
+                            File.Delete(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "launch.txt"));
 
                     }
                     catch (Exception) { }
@@ -105,7 +105,7 @@ namespace Updater
             if (installPath != "")
             {
                 updaterManager.ResetAutoUpdateLocation();
-                string updaterpath = installPath + "\\updater.exe";
+                string updaterpath = Path.Combine(installPath, "Updater.exe");
                 if (File.Exists(updaterpath))
                 {
                     Process p = Process.Start(updaterpath);
@@ -186,9 +186,9 @@ namespace Updater
                     bestUpdater.updateURL,
                     bestUpdater.Info);
             }
-            foreach (Process OtherPro in Process.GetProcesses())
+            foreach (Process OtherPro in Process.GetProcessesByName("Updater"))
             {
-                if (OtherPro.ProcessName == "Updater" && OtherPro.Id != Process.GetCurrentProcess().Id && OtherPro.MainWindowTitle == Process.GetCurrentProcess().MainWindowTitle)
+                if (OtherPro.Id != Process.GetCurrentProcess().Id && OtherPro.MainWindowTitle == Process.GetCurrentProcess().MainWindowTitle)
                 {
                     Invoke(new Action(Close));
                     return;
@@ -227,7 +227,7 @@ namespace Updater
         private void downloadButton_Click(object sender, EventArgs e)
         {
             if (rememberChoice.Checked)
-                updaterManager.SetUpdateChoice(UpdaterManager.UpdateChoiceEnum.YesPlease, Version.ToString());
+                updaterManager.SetUpdateChoice(UpdaterManager.UpdateChoiceEnum.YesPlease, bestUpdater.AvailableVersion.ToString());
 
 
             WindowState = FormWindowState.Minimized;
@@ -362,9 +362,8 @@ namespace Updater
                         }
 
                         sawInstallUpdate = false;
-                        foreach (var process in Process.GetProcesses())
+                        foreach (var process in Process.GetProcessesByName("installUpdate"))
                         {
-                            if (process.ProcessName == "installUpdate")
                             {
                                 sawInstallUpdate = true;
                                 break;
@@ -384,11 +383,11 @@ namespace Updater
                         File.Copy(dllfile, Path.Combine(Path.GetDirectoryName(installerExe), Path.GetFileName(dllfile)), true);
                     }
 
-                    File.Copy(Path.GetDirectoryName(Application.ExecutablePath) + "\\updater.txt",
-                        Path.Combine(path,"updater.txt"), true);
+                    File.Copy(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Updater.txt"),
+                        Path.Combine(path,"Updater.txt"), true);
                     
-                    if (File.Exists(Path.GetDirectoryName(Application.ExecutablePath) + "\\launch.txt"))
-                        File.Copy(Path.GetDirectoryName(Application.ExecutablePath) + "\\launch.txt",
+                    if (File.Exists(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "launch.txt")))
+                        File.Copy(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "launch.txt"),
                             Path.Combine(path, "launch.txt"), true);
 
                     ProcessStartInfo processInfo = new ProcessStartInfo(installerExe);

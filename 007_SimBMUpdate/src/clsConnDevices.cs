@@ -53,7 +53,7 @@ namespace SimBMUpdate
 
         /// <summary>
         /// A duplicate Device key throws inside the try block, and the exception is swallowed. The
-        /// return value is false on success and on failure alike.
+        /// return value is true when the device was added.
         /// </summary>
         public bool Add(ref T_DEV_STATUS DeviceStat)
         {
@@ -62,6 +62,7 @@ namespace SimBMUpdate
             try
             {
                 mcolConnDevices.Add(DeviceStat, Conversions.ToString((int)DeviceStat.Device));
+                returnValue = true;
             }
             catch (Exception ex)
             {
@@ -80,9 +81,8 @@ namespace SimBMUpdate
             bool returnValue = default;
             try
             {
-                // Removal uses an integer here, which Collection treats as a position rather than
-                // the string key used by Add.
-                mcolConnDevices.Remove((int)DeviceStat.Device);
+                mcolConnDevices.Remove(Conversions.ToString((int)DeviceStat.Device));
+                returnValue = true;
             }
             catch (Exception ex)
             {
@@ -104,10 +104,7 @@ namespace SimBMUpdate
         public void Clear()
         {
             // delete all elements in the collection:
-            foreach (T_DEV_STATUS TempDeviceStat in mcolConnDevices)
-            {
-                mcolConnDevices.Remove(Conversions.ToString((int)TempDeviceStat.Device));
-            }
+            mcolConnDevices.Clear();
         }
 
         public object GetAllStatus()

@@ -39,6 +39,8 @@ namespace SimBMUpdate
 		[STAThread()]
 		public static void Main()
 		{
+			// The form's title reads the product while the form is created
+			globals_Renamed.ManikinMode = FileHandler.getProduct();
 			Application.Run(MyProject.Forms.frmMain);
 		}
 
@@ -652,7 +654,7 @@ namespace SimBMUpdate
 						// When the path contains "\bin", images are read from the folder above it,
 						// so they work from a build output folder.
 						if (MyProject.Application.Info.DirectoryPath.IndexOf("\\bin") < 0) {
-							pctConnDevice.Image = Image.FromFile(MyProject.Application.Info.DirectoryPath + "\\" + file);
+							pctConnDevice.Image = Image.FromFile(System.IO.Path.Combine(MyProject.Application.Info.DirectoryPath, file));
 						}
 						else {
 							pctConnDevice.Image = Image.FromFile(MyProject.Application.Info.DirectoryPath.Substring(0, MyProject.Application.Info.DirectoryPath.IndexOf("\\bin")) + "\\" + file);
@@ -667,7 +669,7 @@ namespace SimBMUpdate
 							file = "SimBabyDis.jpg";
 						}
 						if (MyProject.Application.Info.DirectoryPath.IndexOf("\\bin") < 0) {
-							pctConnDevice.Image = Image.FromFile(MyProject.Application.Info.DirectoryPath + "\\" + file);
+							pctConnDevice.Image = Image.FromFile(System.IO.Path.Combine(MyProject.Application.Info.DirectoryPath, file));
 						}
 						else {
 							pctConnDevice.Image = Image.FromFile(MyProject.Application.Info.DirectoryPath.Substring(0, MyProject.Application.Info.DirectoryPath.IndexOf("\\bin")) + "\\" + file);
@@ -682,7 +684,7 @@ namespace SimBMUpdate
 							file = "SimManDis.jpg";
 						}
 						if (MyProject.Application.Info.DirectoryPath.IndexOf("\\bin") < 0) {
-							pctConnDevice.Image = Image.FromFile(MyProject.Application.Info.DirectoryPath + "\\" + file);
+							pctConnDevice.Image = Image.FromFile(System.IO.Path.Combine(MyProject.Application.Info.DirectoryPath, file));
 						}
 						else {
 							pctConnDevice.Image = Image.FromFile(MyProject.Application.Info.DirectoryPath.Substring(0, MyProject.Application.Info.DirectoryPath.IndexOf("\\bin")) + "\\" + file);
@@ -3045,6 +3047,80 @@ namespace SimBMUpdate
 			}
 
 			return result;
+		}
+
+		/// <summary>
+		/// Probes every serial port at 19200 8N1: a link box, a monitor, and a SimBaby or SimMan
+		/// manikin with its boards. The versions and the latest update file of each device found
+		/// are read; when the set of devices changed, it is reported and becomes connDevices.
+		/// </summary>
+		private void scanDevices()
+		{
+			var nowDevs = new clsConnDevices();
+			var manikin = globals_Renamed.T_DEVICES.DevNo;
+			globals_Renamed.T_DEVICES dev;
+
+			foreach (string portName in SerialPort.GetPortNames()) {
+				// On Windows only the ports the registry lists as serial ports are probed.
+				if (Environment.OSVersion.Platform == PlatformID.Win32NT && !Registry.ValidComPort(portName)) {
+					continue;
+				}
+				activePortName = portName;
+				try {
+					setupComPort(19200, 3000, true);
+				}
+				catch (Exception) {
+					continue;
+				}
+
+				dev = globals_Renamed.T_DEVICES.DevLinkBox;
+				bool linkBox = checkForDevice(ref dev);
+				if (linkBox) {
+					addDevice(ref dev, ref nowDevs);
+					manikin = dev;
+				}
+				else {
+					dev = globals_Renamed.T_DEVICES.DevMonitor;
+					if (checkForDevice(ref dev)) {
+						addDevice(ref dev, ref nowDevs);
+						comPort.Close();
+						continue;
+					}
+				}
+
+				dev = globals_Renamed.T_DEVICES.DevSimBaby;
+				if (checkForDevice(ref dev)) {
+					manikin = dev;
+					dev = globals_Renamed.T_DEVICES.DevSimBabyMainBoard;
+					addDevice(ref dev, ref nowDevs);
+					dev = globals_Renamed.T_DEVICES.DevSimBabyHeadboard;
+					addDevice(ref dev, ref nowDevs);
+				}
+				else {
+					dev = globals_Renamed.T_DEVICES.DevSimMan;
+					if (checkForDevice(ref dev)) {
+						manikin = dev;
+						dev = globals_Renamed.T_DEVICES.DevSimManMainboard;
+						addDevice(ref dev, ref nowDevs);
+						dev = globals_Renamed.T_DEVICES.DevSimManPedalPulseBoard;
+						if (!checkForDevice(ref dev)) {
+							dev = globals_Renamed.T_DEVICES.DevSimManPedalPulseBoardNoProg;
+						}
+						if (checkForDevice(ref dev)) {
+							addDevice(ref dev, ref nowDevs);
+						}
+					}
+				}
+				comPort.Close();
+			}
+
+			if (manikin != activeManikin) {
+				activeManikin = manikin;
+				setConnectionPicture(ref activeManikin, true);
+			}
+			if (connDeviceChange(ref connDevices, ref nowDevs)) {
+				UpdateDevStatus(ref connDevices, ref nowDevs);
+			}
 		}
 
 		private void tmrGetDevice_Tick(object eventSender, System.EventArgs eventArgs)

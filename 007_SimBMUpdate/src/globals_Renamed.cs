@@ -36,6 +36,10 @@ namespace SimBMUpdate
 		public const int DLE = 0x10;
 		public const int Chk = 0x3;
 		public const int CR = 0xD;
+		public const int ASCII_STX = STX;
+		public const int ASCII_ETX = Chk;
+		public const int ASCII_DLE = DLE;
+		public const int ASCII_CR = CR;
 		
 		public const Int16 D_PCTOMON_CONTINUE_DOWNLOAD = 0x2;
 		public const Int16 D_PCTOMON_SWITCH_TO_ORDINARY = 0x3;
@@ -201,8 +205,7 @@ namespace SimBMUpdate
 		}
 				
 		//** Func for getting windows TickCount
-		[DllImport("kernel32", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true)]
-		public static extern int GetTickCount();
+		public static int GetTickCount() { return Environment.TickCount; }
 		
 		//** Func for Windows's Common control starting method
 		[DllImport("comctl32.dll", CharSet = CharSet.Ansi, SetLastError = true, ExactSpelling = true)]
@@ -212,7 +215,8 @@ namespace SimBMUpdate
 		public static void Main()
 		{
 			// Common controls are initialised before any form is created.
-			InitCommonControls();
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+				InitCommonControls();
 			
 			//## Try to find connected manikins...
 			ManikinMode = FileHandler.getProduct();
@@ -909,6 +913,8 @@ namespace SimBMUpdate
 					// In the interactive window, the Start button is enabled only once the found
 					// devices allow it.
 					sbModF.checkEnableStartBtn(ref sbModF.connDevices);
+					// From now on the devices are looked for every 2 s.
+					sbModF.tmrGetDevice.Enabled = true;
 				}
 			}
 			sbModF = null;

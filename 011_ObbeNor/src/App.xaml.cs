@@ -70,14 +70,15 @@ namespace ObbeNor
         }
 
         public static string SelectedLanguage;
+        public static string SystemLanguage;
 
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
 
-            // Sets the "lang" setting from the system UI culture before the saved choice replaces
-            // the thread culture, so the two can differ.
-            System.Configuration.ConfigurationManager.AppSettings["lang"] = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
+            // Keeps the system UI language before the saved choice replaces the thread culture, so
+            // the two can differ (app settings are read-only at run time).
+            SystemLanguage = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
 
             var selectedLanguage = InstallationManager.Instance.GetInstallation(InstallationManager.InstallationEnum.ManikinUpdate).GetProductRegistryEntry(System.IO.Path.Combine("Languages", "Simulator Update"), "Selected");
             // Falls back to English when no language was stored in the registry.

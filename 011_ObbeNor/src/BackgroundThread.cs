@@ -3,7 +3,6 @@ using System.Threading;
 using System.Windows;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using System.Applications.Patterns;
 using System.Globalization;
 
 namespace ObbeNor

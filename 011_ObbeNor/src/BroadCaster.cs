@@ -30,7 +30,7 @@ namespace ObbeNor
 
 			m_UdpClient = new UdpClient(localEP);
 
-			m_IPEndPoint = new IPEndPoint(IPAddress.Broadcast, Tools.GetAppSettingOrDefault("BroadCastToPort", 6797));
+			m_IPEndPoint = new IPEndPoint(IPAddress.Parse(Tools.GetAppSettingOrDefault("BroadCastToAddress", IPAddress.Broadcast.ToString())), Tools.GetAppSettingOrDefault("BroadCastToPort", 6797));
 			m_UdpClient.EnableBroadcast = true;
 		}
 

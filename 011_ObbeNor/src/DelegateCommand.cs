@@ -13,6 +13,11 @@ namespace ObbeNor
         private Action<object> executeAction;
         private bool canExecuteCache;
 
+        public DelegateCommand(Action<object> executeAction)
+            : this(executeAction, null)
+        {
+        }
+
         public DelegateCommand(Action<object> executeAction, Func<object, bool> canExecute)
         {
             this.executeAction = executeAction;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq.Expressions;
-using System.Applications.Patterns;
 using System.Threading;
 using System.Windows;
 using System.Windows.Input;

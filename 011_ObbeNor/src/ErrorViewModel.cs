@@ -1,6 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using System.Applications.Patterns;
 using System.Threading;
 
 namespace ObbeNor

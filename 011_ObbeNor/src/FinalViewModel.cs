@@ -1,6 +1,5 @@
 using System.Threading;
 using System.Windows.Input;
-using System.Applications.Patterns;
 using System.IO;
 
 namespace ObbeNor

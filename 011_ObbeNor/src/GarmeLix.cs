@@ -79,6 +79,11 @@ namespace ObbeNor
 
             this.vsNetworkClient = null;
             this.sink.disconnectedOut();
+            if (this.ConnectionDisconnected != null)
+            {
+                this.ConnectionDisconnected(this, EventArgs.Empty);
+            }
+
             this.Reset();
         }
 
@@ -111,6 +116,10 @@ namespace ObbeNor
         {
             this.connectedToVS2 = true;
             this.sink.connectionEstablishedOut();
+            if (this.ConnectionEstablished != null)
+            {
+                this.ConnectionEstablished(this, EventArgs.Empty);
+            }
         }
 
         private void vsNetworkClient_ConnectedToServer(object sender, EventArgs e)

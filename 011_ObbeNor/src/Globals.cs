@@ -1,5 +1,4 @@
 using System.Linq.Expressions;
-using System.Applications.Patterns;
 
 namespace ObbeNor
 {

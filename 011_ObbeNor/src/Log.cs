@@ -92,7 +92,10 @@ namespace ObbeNor
         private static void WriteRawLine(StreamWriter writer, LogLevel level, String message)
         {
             String output = String.Format("[{0} {1}] {2}", watch.ElapsedMilliseconds, level.ToString(), message);
-            OutputDebugString(output);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                OutputDebugString(output);
+            else
+                Debugger.Log(0, null, output + Environment.NewLine);
             writer.WriteLine(output);
         }
 
@@ -131,7 +134,7 @@ namespace ObbeNor
             {
                 // A logging failure is shown in a MessageBox and not rethrown. It appears once per
                 // failed line, and on a non-UI thread it may not display as expected.
-                MessageBox.Show(String.Format("Failed to write to log at location '{0}' with exception: '{1}'", path, e.Message));
+                System.Windows.Forms.MessageBox.Show(String.Format("Failed to write to log at location '{0}' with exception: '{1}'", path, e.Message));
             }
 
         }

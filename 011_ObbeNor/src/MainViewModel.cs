@@ -1,4 +1,3 @@
-using Common.Log;
 using System;
 using System.Windows;
 using System.Windows.Input;
@@ -8,8 +7,6 @@ using System.Linq.Expressions;
 using System.Timers;
 using System.Management;
 using System.ComponentModel;
-using UnifiedTools_CS.AppTools;
-using UnifiedTools_CS.WPF;
 using Renci.SshNet;
 
 namespace ObbeNor
@@ -36,7 +33,7 @@ namespace ObbeNor
 
 		public bool Start()
 		{
-			Log.Info(UnifiedTools_CS.AppTools.AboutViewModel.GetFullDescription());
+			Log.Info(AboutViewModel.GetFullDescription());
 			BackgroundThread.Instance.PropertyChanged += BackgroundThread_PropertyChanged;
 
 			backSteps.Clear();

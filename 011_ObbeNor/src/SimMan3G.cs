@@ -107,6 +107,18 @@ namespace ObbeNor
 
             lock (manikins)
             {
+                // Replies that arrived before the handler above was attached are only in the lists.
+                foreach (var task in tasks)
+                {
+                    foreach (var item in task.GetList)
+                    {
+                        if (!manikins.ContainsKey(item.Key))
+                        {
+                            manikins.Add(item.Key, item.Value);
+                        }
+                    }
+                }
+
                 // Make a copy of the data
                 allManikins = new SortedList<string, System.Net.IPAddress>();
                 foreach (var manikin in manikins)

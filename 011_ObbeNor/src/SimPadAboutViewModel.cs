@@ -353,7 +353,7 @@ namespace ObbeNor
         /// </summary>
         public override void Stop(StopMethod stopMethod)
         {
-            if (stopMethod != StopMethod.Complete)
+            if (stopMethod != StopMethod.Next)
             {
                 this.garmelix.Disconnect();
             }

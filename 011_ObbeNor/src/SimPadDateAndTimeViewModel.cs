@@ -291,9 +291,9 @@ namespace ObbeNor
 
 		public override void Stop(StopMethod stopMethod)
 		{
-			// On Cancel the connection is left open; on any other stop it is closed before the
-			// base handling.
-			if (stopMethod != StopMethod.Cancel)
+			// On Back (to the device menu) the connection is left open; on any other stop it is closed
+			// before the base handling.
+			if (stopMethod != StopMethod.Back)
 			{
 				this.garmelix.Disconnect();
 			}

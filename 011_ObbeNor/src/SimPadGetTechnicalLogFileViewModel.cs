@@ -102,7 +102,7 @@ namespace ObbeNor
                 string file = System.IO.Path.GetFileName(srcFile);
                 // Only the file name is kept, so the local copy is "<folder>\spu-sysinfo.dat". An
                 // existing file is overwritten only after the user agrees.
-                if (System.IO.File.Exists(dstFolder + "\\" + file))
+                if (System.IO.File.Exists(System.IO.Path.Combine(dstFolder, file)))
                 {
                     if (System.Windows.Forms.MessageBox.Show(string.Format(Resources.Warning_FileExistsOverwriteOrCancelFormatPlus, file), Resources.Warning_FileExistsOverwriteOrCancelTitle,
                             System.Windows.Forms.MessageBoxButtons.OKCancel) == System.Windows.Forms.DialogResult.Cancel)
@@ -113,7 +113,7 @@ namespace ObbeNor
                 }
 
                 SetMessage(MessageEnum.Message, Localization.Translate(Resources.InfoDownloadingOpenDetails, file));
-                uploader.Download(device.Platform, srcFile, dstFolder + "\\" + file);
+                uploader.Download(device.Platform, srcFile, System.IO.Path.Combine(dstFolder, file));
                 if (uploader.ServerStatus == SimPadServerStatus.Error)
                 {
                     SetMessage(MessageEnum.Message, Localization.Translate("Downloading {0} from {1} has failed. See 'Details' or program log for more information.", file, deviceTypeName));

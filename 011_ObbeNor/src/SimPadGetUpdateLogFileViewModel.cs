@@ -73,7 +73,7 @@ namespace ObbeNor
 
                 // For the fixed-name platforms only the first file is checked. Otherwise an
                 // existing copy of either file asks for confirmation.
-                if (System.IO.File.Exists(dstFolder + "\\" + srcFile1) || (!isSent2020 && System.IO.File.Exists(dstFolder + "\\" + srcFile2)))
+                if (System.IO.File.Exists(System.IO.Path.Combine(dstFolder, srcFile1)) || (!isSent2020 && System.IO.File.Exists(System.IO.Path.Combine(dstFolder, srcFile2))))
                 {
                     // Both names are passed as format arguments. The single-file format presumably
                     // uses only the first.
@@ -86,7 +86,7 @@ namespace ObbeNor
                 }
 
                 SetMessage(MessageEnum.Message, Localization.Translate(Resources.InfoDownloadingOpenDetails, srcFile1));
-                uploader.Download(device.Platform, Constants.SimPadUpgradeLogFolder(device.Platform) + srcFile1, dstFolder + "\\" + srcFile1);
+                uploader.Download(device.Platform, Constants.SimPadUpgradeLogFolder(device.Platform) + srcFile1, System.IO.Path.Combine(dstFolder, srcFile1));
                 if (uploader.ServerStatus == SimPadServerStatus.Error)
                 {
                     SetMessage(MessageEnum.Message, Localization.Translate("Downloading {0} from {1} has failed. See 'Details' or program log for more information.", srcFile1, deviceTypeName));
@@ -99,7 +99,7 @@ namespace ObbeNor
                 if (!isSent2020)
                 {
                     SetMessage(MessageEnum.Message, Localization.Translate(Resources.InfoDownloadingOpenDetails, srcFile2));
-                    uploader.Download(device.Platform, Constants.SimPadUpgradeLogFolder(device.Platform) + srcFile2, dstFolder + "\\" + srcFile2);
+                    uploader.Download(device.Platform, Constants.SimPadUpgradeLogFolder(device.Platform) + srcFile2, System.IO.Path.Combine(dstFolder, srcFile2));
                     if (uploader.ServerStatus == SimPadServerStatus.Error)
                     {
                         SetMessage(MessageEnum.Message, Localization.Translate("Downloading {0} from {1} has failed. See 'Details' or program log for more information.", srcFile2, deviceTypeName));

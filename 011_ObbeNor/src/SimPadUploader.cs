@@ -187,6 +187,11 @@ namespace ObbeNor
                 Thread.Sleep(3000);
                 Log.Info("Disconnect");
                 scpClient.Disconnect();
+                // Error stays set only when nothing (or an error event) answered.
+                if (serverStatus != SimPadServerStatus.Error)
+                {
+                    RaiseStatusChanged(SimPadServerStatus.Succeeded, Localization.Translate("Finished uploading {0}", dstfile));
+                }
             }
             catch (Exception ex)
             {
@@ -219,6 +224,11 @@ namespace ObbeNor
                 Thread.Sleep(3000);
                 Log.Info("Disconnect");
                 scpClient.Disconnect();
+                // Error stays set only when nothing (or an error event) answered.
+                if (serverStatus != SimPadServerStatus.Error)
+                {
+                    RaiseStatusChanged(SimPadServerStatus.Succeeded, Localization.Translate("Finished downloading {0}", dstfile));
+                }
             }
             catch (Exception ex)
             {
@@ -321,7 +331,7 @@ namespace ObbeNor
                 sshClient = ConnectSsh(platform);
 
                 SshCommand result = sshClient.RunCommand("sudo " + Constants.SimPadInstallerCommand(platform) + " install "
-                    + Constants.SimPadUpgradeFolder(platform) + Constants.SimUpdateUpgradeFileName(platformType)
+                    + Constants.SimPadUpgradeFolder(platform) + Constants.SimUpdateUpgradeFileName(platform)
                     + " --quiet --detach --logging --nofail --delete");
                 if (result.ExitStatus == 0)
                 {

@@ -969,14 +969,14 @@ namespace ObbeNor
             }
         }
 
-        public override void Stop(Updater.WizardViewModel.StopMethod stopMethod)
+        public override void Stop(StopMethod stopMethod)
         {
             lock (scanningTimer)
             {
                 scanningTimer.Stop();
             }
             // The device link is closed unless the wizard is finishing.
-            if (stopMethod != Updater.WizardViewModel.StopMethod.FinishWizard)
+            if (stopMethod != StopMethod.Next)
             {
                 garmelix.Disconnect();
             }

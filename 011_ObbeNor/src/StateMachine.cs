@@ -107,9 +107,8 @@ namespace ObbeNor
 
                 if (discovery.ManikinInfo.Type == ManikinFamilyType.SimPadUSB)
                 {
-                    // For USB devices the Source is expected to be a string; "as" yields null for
-                    // any other type.
-                    return new SimPadUSBViewModel(discovery.ManikinInfo.Source as string);
+                    // For USB devices the Source is the DriveInfo of the drive; its text is the drive name.
+                    return new SimPadUSBViewModel(discovery.ManikinInfo.Source.ToString());
                 }
 
                 if (discovery.ManikinInfo.Type == ManikinFamilyType.LinkBox || discovery.ManikinInfo.Type == ManikinFamilyType.SimPad || discovery.ManikinInfo.Type == ManikinFamilyType.CPUModule)
@@ -118,7 +117,7 @@ namespace ObbeNor
                     return new SimPadViewModel(discovery.ManikinInfo.Source as SimPadDevice) { CanGoBack = false };
                 }
 
-                if (discovery.ManikinInfo.Type == ManikinFamilyType.SimMan3G)
+                if (discovery.ManikinInfo.Type == ManikinFamilyType.SimMan3GFamily)
                 {
                     return new HelpFind3GViewModel(discovery.ManikinInfo);
                 }

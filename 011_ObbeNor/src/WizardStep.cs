@@ -2,10 +2,6 @@ using System.Threading;
 
 namespace ObbeNor
 {
-    public delegate void NextEventHandler(WizardStep sender);
-    public delegate void RetryEventHandler(WizardStep sender);
-    public delegate void CanGoBackChangedHandler(WizardStep sender);
-    public delegate void IsReadyForNextChangedHandler(WizardStep sender);
 
     /// <summary>
     /// Base for every wizard page. Setters return early when the value is unchanged, so no

@@ -9,7 +9,6 @@ using System.Runtime.Serialization.Json;
 using System.Timers;
 using System.Threading;
 using System.Windows.Threading;
-using UnifiedTools_CS.WPF;
 
 namespace ObbeNor.SimPad
 {
@@ -256,7 +255,7 @@ namespace ObbeNor.SimPad
 				}
 				catch (Exception ex)
 				{
-					Common.Log.Log.Error(ex, "Error while looking for SimPad linkbox updates");
+					Log.Error(ex, "Error while looking for SimPad linkbox updates");
 					IsDownloading = false;
 					IsDownloadFailed = true;
 				}
@@ -265,7 +264,7 @@ namespace ObbeNor.SimPad
 
 		public static AvailableUpdate GetAvailableDownloadVersion(bool isPlusPlatform)
 		{
-			string updateJsonURL = "http://updates-cdn.example/software/{0}/SimPad/Updates/updates.json";
+			string updateJsonURL = Tools.GetAppSettingOrDefault("SimPadUpdatesUrl", "http://updates-cdn.example/software/{0}/SimPad/Updates/updates.json");
 			updateJsonURL = updateJsonURL.Replace("{0}", "release");
 			try
 			{
@@ -355,7 +354,7 @@ namespace ObbeNor.SimPad
 			}
 			catch (Exception ex)
 			{
-				Common.Log.Log.Error(ex, "Error while looking for SimPad linkbox updates at: " + updateJsonURL);
+				Log.Error(ex, "Error while looking for SimPad linkbox updates at: " + updateJsonURL);
 			}
 
 			return null;
@@ -436,7 +435,7 @@ namespace ObbeNor.SimPad
 			StopDownload();
 			IsDownloading = false;
 			IsDownloadFailed = true;
-			Common.Log.Log.Error(obj);
+			Log.Error(obj);
 		}
 
 		private void Downloader_DownloadComplete(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
@@ -471,7 +470,7 @@ namespace ObbeNor.SimPad
 					var installer = Directory.CreateDirectory(Path.Combine(programFiles, "Zalrevel Medical", "SFNW", "Updates"));
 					foreach (var download in _downloaders)
 					{
-						Microsoft.VisualBasic.FileIO.FileSystem.CopyFile(download.Item1.target, installer.FullName + "\\" + Path.GetFileName(download.Item1.target),
+						Microsoft.VisualBasic.FileIO.FileSystem.CopyFile(download.Item1.target, Path.Combine(installer.FullName, Path.GetFileName(download.Item1.target)),
 								Microsoft.VisualBasic.FileIO.UIOption.AllDialogs);
 					}
 					IsDownloading = false;
@@ -485,7 +484,7 @@ namespace ObbeNor.SimPad
 			}
 			catch (Exception ex)
 			{
-				Common.Log.Log.Error(ex, "Error installing files");
+				Log.Error(ex, "Error installing files");
 			}
 		}
 
@@ -552,7 +551,7 @@ namespace ObbeNor.SimPad
 			}
 			catch(Exception er)
 			{
-				Common.Log.Log.Error(er, "Error looking for USB drives");
+				Log.Error(er, "Error looking for USB drives");
 			}
 		}
 
@@ -584,7 +583,7 @@ namespace ObbeNor.SimPad
 			}
 			catch (Exception er)
 			{
-				Common.Log.Log.Error(er, "Error copying USB images");
+				Log.Error(er, "Error copying USB images");
 				System.Windows.Input.Mouse.OverrideCursor = null;
 				_closeAction(false);
 				return;
