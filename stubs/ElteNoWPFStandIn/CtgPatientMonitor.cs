@@ -1,6 +1,6 @@
 // Stand-in for the CTG monitor view and view model of the ElteNoWPF renderer library, which is not in this
 // repository. It only lets 002_CtgDisplayLib build and run its calls: the view draws nothing, the view model
-// keeps the unified values it is given and the last tick.
+// keeps the unified values it is given.
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -30,18 +30,13 @@ namespace ElteNoWPF.Ctg
     public bool ShowFhrNumeric { get; set; }
     public bool Mute { get; set; }
     public int Volume { get; set; }
-    public int Timestamp { get; private set; }
 
     public void Reset()
     {
       values.Clear();
-      Timestamp = 0;
     }
 
-    public void Tick(int timestamp)
-    {
-      Timestamp = timestamp;
-    }
+    public void Tick(int timestamp) { }
 
     public string GetUnified(string unifiedId)
     {

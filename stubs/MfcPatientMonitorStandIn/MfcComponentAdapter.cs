@@ -19,14 +19,11 @@ namespace Zalrevel.MfcPatientMonitor
 
   public class MfcComponentAdapter : IMfcComponentAdapter
   {
-    public IWndManager WndManager { get; private set; }
-    public INetClient Connection { get; private set; }
-    public string Arguments { get; private set; }
-    public string ConnectionString { get; private set; }
+    IWndManager WndManager;
 
     public static IMfcComponentAdapter CreateInstance(IWndManager wndManager, INetClient connection, string arguments)
     {
-      return new MfcComponentAdapter { WndManager = wndManager, Connection = connection, Arguments = arguments };
+      return new MfcComponentAdapter { WndManager = wndManager };
     }
 
     public void resizeWindow(int x, int y, int width, int height) { }
@@ -40,7 +37,7 @@ namespace Zalrevel.MfcPatientMonitor
       Control frame = Control.FromHandle(getLabWindow());
       return frame.RectangleToScreen(frame.ClientRectangle).Right;
     }
-    public void setConnectionString(string connectionString) { ConnectionString = connectionString; }
+    public void setConnectionString(string connectionString) { }
     public void setupParameters() { }
     public void CyanosisControlVisibleState(int state) { }
   }

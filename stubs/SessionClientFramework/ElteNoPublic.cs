@@ -91,8 +91,7 @@ namespace ElteNoWPF.Manikin_PC_Status
   public class Manikin_PC_StatusManager
   {
     public static Manikin_PC_StatusManager Instance { get; } = new Manikin_PC_StatusManager();
-    public bool SimEngineConnected { get; private set; } = true;
-    public void SimEngineLostConnection() { SimEngineConnected = false; }
+    public void SimEngineLostConnection() { }
   }
 }
 

@@ -29,6 +29,7 @@ namespace NetClientLib
 
     public void connect(string address)
     {
+      Console.WriteLine("Connecting to " + address);
       Client = new NetClient(address);
       Log.Info("Connected to " + address);
     }

@@ -28,7 +28,7 @@ namespace Zalrevel.Startup
     static string autoConnectHost = "";
 
     public static string ApplicationName { get; private set; }
-    public static bool IsConnectedDirectlyToSimPadLinkBox { get; set; }
+    public static bool IsConnectedDirectlyToSimPadLinkBox { get { return false; } }
 
     public static void Initialize(string applicationName)
     {

@@ -24,7 +24,6 @@ namespace ZalrevelUtil
 
     public string PatientMonitorEFMMode { get; set; }
     public ManikinType ManikinType { get; set; }
-    public INetClient Connection { get; private set; }
     public int CurrentSimulationID { get; set; }
     public int LastStartedSimulationID { get; set; }
 
@@ -34,7 +33,8 @@ namespace ZalrevelUtil
     public LicenseType SessionLicense
     {
       get { return sessionLicense; }
-      set
+      // Only the licence check of this framework sets it (its server always refuses).
+      internal set
       {
         if (sessionLicense == value)
           return;
@@ -45,7 +45,7 @@ namespace ZalrevelUtil
 
     public int getCurrentSimulationID() { return CurrentSimulationID; }
     public int getLastStartedSimulationID() { return LastStartedSimulationID; }
-    public void ConnectionObtained(INetClient connection) { Connection = connection; }
+    public void ConnectionObtained(INetClient connection) { }
 
     /// <summary>Copies the layout files of the folder to the session's folder on the server.</summary>
     public void copyLayoutsToServer(string localDirPath)
@@ -62,8 +62,7 @@ namespace ZalrevelUtil
     static readonly UserManager instance = new UserManager();
     public static UserManager get() { return instance; }
 
-    public INetClient Connection { get; private set; }
-    public void ConnectionObtained(INetClient connection) { Connection = connection; }
+    public void ConnectionObtained(INetClient connection) { }
   }
 
   /// <summary>Per-client folders under %TEMP%\SimSW.</summary>
@@ -80,23 +79,12 @@ namespace ZalrevelUtil
     public string getServerMonitorFileDirectory() { return Path.Combine(Path.GetTempPath(), "SimSW", "Server", "Monitor"); }
   }
 
-  /// <summary>Looks texts up in the resource managers added, in order; an unknown key comes back as it is.</summary>
+  /// <summary>Keeps the resource managers the application adds for its texts.</summary>
   public class ZalrevelTranslator
   {
     readonly List<ResourceManager> managers = new List<ResourceManager>();
 
     public void addResourceManager(ResourceManager manager) { managers.Add(manager); }
-
-    public string translate(string key)
-    {
-      foreach (var manager in managers)
-      {
-        string text = manager.GetString(key);
-        if (text != null)
-          return text;
-      }
-      return key;
-    }
   }
 }
 

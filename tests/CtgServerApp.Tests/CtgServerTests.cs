@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using CtgServerApp;
 using CtgStreaming;
 using Xunit;
@@ -71,6 +72,9 @@ namespace CtgServerApp.Tests
 
             writer.WriteLine("Shutdown;0");
             Assert.Empty(Ack(reader));
+            // The Ack goes out just before ShutdownEvent is raised on the pipe thread.
+            for (int i = 0; i < 50 && !shutdown; i++)
+              Thread.Sleep(20);
             Assert.True(shutdown);
           }
         }
@@ -82,24 +86,25 @@ namespace CtgServerApp.Tests
     }
 
     [Fact]
-    public void PublisherAnswersWithTheCurrentStreamPort()
+    public void StartPublishesTheStreamPortAndOpensThePipe()
     {
-      using (var publisher = new CtgServerPublisher { StreamPort = "15030", DiscoveryPort = 15129 })
-      using (var client = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+      var server = new CtgServer();
+      try
       {
-        publisher.Publish();
-        client.Client.ReceiveTimeout = 5000;
-        Func<string> ask = () =>
+        using (var client = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+        using (var pipe = new NamedPipeClientStream(".", "CtgControlPipe", PipeDirection.InOut))
         {
+          client.Client.ReceiveTimeout = 5000;
           byte[] q = Encoding.ASCII.GetBytes("CTG_STREAM?");
-          client.Send(q, q.Length, new IPEndPoint(IPAddress.Loopback, 15129));
+          client.Send(q, q.Length, new IPEndPoint(IPAddress.Loopback, 15029));
           IPEndPoint from = null;
-          return Encoding.ASCII.GetString(client.Receive(ref from));
-        };
-        Assert.Equal("CTG_STREAM 15030", ask());
-        publisher.StreamPort = "15031";
-        publisher.Publish();
-        Assert.Equal("CTG_STREAM 15031", ask());
+          Assert.Equal("CTG_STREAM 15030", Encoding.ASCII.GetString(client.Receive(ref from)));
+          pipe.Connect(5000);
+        }
+      }
+      finally
+      {
+        server.Dispose();
       }
     }
 

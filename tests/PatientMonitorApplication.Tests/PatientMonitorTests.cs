@@ -46,9 +46,13 @@ namespace PatientMonitorApplication.Tests
       };
       using (Process process = Process.Start(psi))
       {
+        // Past a refusal the start would go on to connect to the simulation server.
+        if (!process.WaitForExit(60000))
+          process.Kill();
+        Assert.True(process.HasExited && process.ExitCode == 0);
         string output = process.StandardOutput.ReadToEnd();
-        Assert.True(process.WaitForExit(60000));
         Assert.Contains("Not allowed to connect", output);
+        Assert.DoesNotContain("Connecting to", output);
       }
     }
 
@@ -57,7 +61,6 @@ namespace PatientMonitorApplication.Tests
     {
       using (var form = new PatientMonitorApplicationForm())
       {
-        form.Show();
         SessionManager.get().PatientMonitorEFMMode = "PM";
         Settings.Default.MySize = new Size(900, 700);
         SessionManager.get().PatientMonitorEFMMode = "EFM";

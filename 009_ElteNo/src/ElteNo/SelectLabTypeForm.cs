@@ -36,18 +36,6 @@ namespace ElteNo
             };
         }
 
-        /// <summary>The panels checked, as flags.</summary>
-        public VenousPanels SelectedPanels
-        {
-            get
-            {
-                VenousPanels panels = VenousPanels.NO_PANEL;
-                foreach (VenousPanels panel in panelList.CheckedItems)
-                    panels |= panel;
-                return panels;
-            }
-        }
-
         /// <summary>Fills the list with the single panels; runs again on each new connection.</summary>
         public void SetupParameters()
         {
