@@ -229,7 +229,7 @@ namespace JaltaVik
                 SetMessage(MessageEnum.Error, Localization.Translate("Failed to set network addresses"));
             }
 
-            bool wasRouterRestarted = router.RouterState == RouterState.DeviceIsStartingOrGoingDown;
+            bool wasRouterRestarted = router.RouterState == RouterState.Restarting;
 
 
             if (cancellationToken.IsCancellationRequested)

@@ -49,7 +49,7 @@ namespace JaltaVik
 
         public void CreateApplyData(out string basicApplyData, out string securityApplyData)
         {
-            BandSupportEnum bandSupport = this.UserChannel.Is5G ? BandSupportEnum.BAND_5G_SUPPORT : BandSupportEnum.BAND_2G_SUPPORT;
+            BandSupportEnum bandSupport = this.UserChannel.Is5G ? BandSupportEnum.Band5G : BandSupportEnum.Band2G;
             // The country flag is passed as false, so it is not changed. Hidden SSID is the
             // inverse of BroadcastSSID.
             basicApplyData = routerData.CreateBasicApplyData(bandSupport, WirelessOff, SSID, !BroadcastSSID, UserChannel.Channel, false /* Don't change the country*/);
@@ -69,7 +69,7 @@ namespace JaltaVik
         {
             this.routerData = routerData;
 
-            bool currentRouterBandSupport5G = routerData.BandSupport == BandSupportEnum.BAND_5G_SUPPORT;
+            bool currentRouterBandSupport5G = routerData.BandSupport == BandSupportEnum.Band5G;
             int currentRouterBandSupportChannel = routerData.Channel;
 
             bool foundRouterChannelInUserChannels = false;

@@ -240,7 +240,7 @@ namespace JaltaVik
       }
 
       // lan string is the new ip addresses for the router
-      lanString = routerData.CreateLanApplyData(NewRouterIP, Constants.SubnetMask, IPAddress.Any, AssembleIPAddress(Constants.DhcpIPStart), AssembleIPAddress(Constants.DhcpIPEnd), DhcpModeEnum.Static);
+      lanString = routerData.CreateLanApplyData(NewRouterIP, Constants.SubnetMask, IPAddress.Any, AssembleIPAddress(Constants.DhcpIPStart), AssembleIPAddress(Constants.DhcpIPEnd), DhcpModeEnum.Server);
       Log.Info("Created lan submit string: {0}", lanString);
 
       // if manikin is not at the manikin fixed address, we must remove it 

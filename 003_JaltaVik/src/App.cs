@@ -20,7 +20,6 @@ namespace JaltaVik {
     /// Interaction logic for App.xaml
     /// </summary>
     public partial class App : Application {
-        public static string SelectedLanguage;
 
         private static bool StartupCheck(MainWindow window) {
 			List<int> processIds;
@@ -37,13 +36,13 @@ namespace JaltaVik {
 						}
 					}
 				} else {
-					MessageBox.Show(window, string.Format(Properties.Resources.cannotRunWhileConfigToolIsRunning, AppTools.ProgramName));
+					MessageBox.Show(window, string.Format(JaltaVik.Properties.Resources.cannotRunWhileConfigToolIsRunning, AppTools.ProgramName));
 					return false;
 				}
 
 			}
             if (Tools.IsAlreadyRunning(out processIds)) {
-                if (MessageBox.Show(window, string.Format(Properties.Resources.questionKillOtherInstanceOfApp, AppTools.ProgramName), AppTools.ProgramName, MessageBoxButton.OKCancel) == MessageBoxResult.OK) {
+                if (MessageBox.Show(window, string.Format(JaltaVik.Properties.Resources.questionKillOtherInstanceOfApp, AppTools.ProgramName), AppTools.ProgramName, MessageBoxButton.OKCancel) == MessageBoxResult.OK) {
                     // Repeats until no other instance is found, so instances started meanwhile are
                     // killed too; this does not finish while another copy keeps coming back.
                     while (Tools.IsAlreadyRunning(out processIds)) {
@@ -58,7 +57,6 @@ namespace JaltaVik {
 
         protected override void OnStartup(StartupEventArgs e) {
             base.OnStartup(e);
-            ConfigurationManager.AppSettings["lang"] = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
             // The stored language choice takes precedence over the system UI culture; "en" is used
             // when none is stored.
             var lang = InstallationManager.Instance.GetInstallation((InstallationManager.InstallationEnum)5).GetProductRegistryEntry(Path.Combine("Languages", "3G Network Configuration"), "Selected");

@@ -25,9 +25,10 @@ namespace JaltaVik
             IPEndPoint ipep = new IPEndPoint(m_LocalIP, m_LocalPort);
 
             m_UdpClient = new UdpClient(ipep);
-            // Sends to the limited broadcast address. The port comes from the BroadCastToPort app
-            // setting and defaults to 6797.
-            m_IPEndPoint = new IPEndPoint(IPAddress.Broadcast, Tools.GetAppSettingOrDefault("BroadCastToPort", 6797));
+            // Sends to the limited broadcast address unless the BroadCastAddress app setting names
+            // another. The port comes from the BroadCastToPort app setting and defaults to 6797.
+            m_IPEndPoint = new IPEndPoint(IPAddress.Parse(Tools.GetAppSettingOrDefault("BroadCastAddress", IPAddress.Broadcast.ToString())),
+                Tools.GetAppSettingOrDefault("BroadCastToPort", 6797));
             
             // Without EnableBroadcast, sending to the broadcast address fails with a socket error.
             m_UdpClient.EnableBroadcast = true;

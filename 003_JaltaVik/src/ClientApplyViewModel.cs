@@ -59,7 +59,7 @@ namespace JaltaVik
             if (cancellationToken.IsCancellationRequested) return;
             SetMessage(MessageEnum.Message, Localization.Translate("Setting network addresses..."));
             applyData = routerData.CreateLanApplyData(Constants.RouterIPAddress, Constants.SubnetMask, Constants.RouterIPAddress,
-                Constants.DhcpIPStartAddress, Constants.DhcpIPEndAddress, DhcpModeEnum.Default);
+                Constants.DhcpIPStartAddress, Constants.DhcpIPEndAddress, DhcpModeEnum.Disable);
             if (!routerData.ApplyLan(cancellationToken, router, applyData))
             {
                 SetMessage(MessageEnum.Error, Localization.Translate("Failed to set network addresses."));
@@ -67,7 +67,7 @@ namespace JaltaVik
 
             // Read before the restart, since the restart may change the router state this depends
             // on.
-            bool restartCable = (router.RouterState == RouterState.External);
+            bool restartCable = (router.RouterState == RouterState.Restarting);
 
             if (cancellationToken.IsCancellationRequested) return;
             APApplyViewModel.RestartRouter(cancellationToken, SetMessage, router, routerData, false, restartCable);

@@ -43,7 +43,7 @@ namespace JaltaVik
 
       // The router restarts after a band change, so its pages are only re-read after the
       // countdown.
-      ConfigurationApplyViewModel.RestartRouterCountdown(cancellationToken, ConfigurationApplyViewModel.BandRestartTime, SetMessage);
+      ConfigurationApplyViewModel.RestartRouterCountdown(cancellationToken, Constants.BandApplyRestartTime, SetMessage);
 
       if (cancellationToken.IsCancellationRequested) { return; }
       SetMessage(MessageEnum.Message, Localization.Translate("Refreshing information from router."));

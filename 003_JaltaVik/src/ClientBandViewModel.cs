@@ -43,18 +43,18 @@ namespace JaltaVik
       // A disabled WLAN takes precedence over whatever band the router reports.
       if (this.routerData.DisableWlan)
       {
-        this.originalNetworkSupport = NetworkSupportEnum.Disabled;
+        this.originalNetworkSupport = NetworkSupportEnum.CableOnly;
       }
       else
       {
-        if (this.routerData.BandSupport == BandSupportEnum.WNG)
+        if (this.routerData.BandSupport == BandSupportEnum.Band2G)
         {
-          this.originalNetworkSupport = NetworkSupportEnum.G;
+          this.originalNetworkSupport = NetworkSupportEnum.CableAndBand2G;
         }
         else
         { 
-          // Every band other than WNG is shown as N.
-          this.originalNetworkSupport = NetworkSupportEnum.N;
+          // Every band other than Band2G is shown as CableAndBand5G.
+          this.originalNetworkSupport = NetworkSupportEnum.CableAndBand5G;
         }
       }
       this.networkSupport = this.originalNetworkSupport;

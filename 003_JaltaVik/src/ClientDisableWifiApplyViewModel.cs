@@ -27,7 +27,7 @@ namespace JaltaVik
       this.routerData = routerData;
 
       // Arguments are passed through as given; only the last one is read here as the disable flag.
-      applyData = routerData.CreateBasicApplyData(BandSupportEnum.WNG, true, "", false, 1, true);
+      applyData = routerData.CreateBasicApplyData(BandSupportEnum.Band2G, true, "", false, 1, true);
     }
 
     public override void Start(CancellationToken cancellationToken)
@@ -39,7 +39,7 @@ namespace JaltaVik
       SetMessage(MessageEnum.Message, Localization.Translate("Setting network addresses..."));
       // The LAN settings are rewritten to the constant addresses with DHCP mode before wireless is
       // switched off.
-      string LanApplyData = routerData.CreateLanApplyData(Constants.RouterIPAddress, Constants.SubnetMask, Constants.RouterIPAddress, Constants.DhcpIPStartAddress, Constants.DhcpIPEndAddress, DhcpModeEnum.Dhcp);
+      string LanApplyData = routerData.CreateLanApplyData(Constants.RouterIPAddress, Constants.SubnetMask, Constants.RouterIPAddress, Constants.DhcpIPStartAddress, Constants.DhcpIPEndAddress, DhcpModeEnum.Server);
       if (!routerData.ApplyLan(cancellationToken, router, LanApplyData))
       {
         SetMessage(MessageEnum.Error, Localization.Translate("Failed to set network addresses."));

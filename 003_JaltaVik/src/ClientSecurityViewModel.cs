@@ -70,7 +70,7 @@ namespace JaltaVik
         public List<EncryptionEnum> EncryptionItems
         {
             // A fixed list, unlike the other choices which list every enum name.
-            get { return new List<EncryptionEnum> { EncryptionEnum.None, EncryptionEnum.WEP, EncryptionEnum.WPA, EncryptionEnum.WPA2 }; }
+            get { return new List<EncryptionEnum> { EncryptionEnum.Disabled, EncryptionEnum.WEP, EncryptionEnum.WPA, EncryptionEnum.WPA2 }; }
         }
 
         public WpaCipherEnum WpaCipher
@@ -135,7 +135,7 @@ namespace JaltaVik
         public List<WepKeyLengthEnum> WepKeyLengthItems
         {
             // Only the 5 and 13 byte key lengths are offered.
-            get { return new List<WepKeyLengthEnum> { WepKeyLengthEnum.Len5, WepKeyLengthEnum.Len13 }; }
+            get { return new List<WepKeyLengthEnum> { WepKeyLengthEnum.KeyLength64Bit, WepKeyLengthEnum.KeyLength128Bit }; }
         }
 
         public WepFormatEnum WepFormat
@@ -201,25 +201,24 @@ namespace JaltaVik
         }
 
         /// <summary>
-        /// Only upper-case digits pass: "0a1B" fails on 'a'. An empty string passes, so callers
-        /// check the length first.
+        /// Digits of either case pass. An empty string passes, so callers check the length first.
         /// </summary>
         static bool IsHex(string s)
         {
             foreach (var ch in s)
             {
                 // The Contains call is the LINQ extension over the string's characters.
-                if (!"0123456789ABCDEF".Contains(ch)) return false;
+                if (!"0123456789ABCDEFabcdef".Contains(ch)) return false;
             }
             return true;
         }
 
         bool ValidateWep()
         {
-            if (WepFormat == WepFormatEnum.Ascii)
+            if (WepFormat == WepFormatEnum.ASCII)
             {
                 // ASCII keys use one character per byte: 5 or 13 characters.
-                int len = WepKeyLength == WepKeyLengthEnum.Len13 ? 13 : 5;
+                int len = WepKeyLength == WepKeyLengthEnum.KeyLength128Bit ? 13 : 5;
                 WepPassphraseHelpText = Localization.Translate("Please enter {0} characters.", len);
                 if (WepPassphrase == null || WepPassphrase.Length != len)
                 {
@@ -230,7 +229,7 @@ namespace JaltaVik
             else 
             {
                 // Hex keys use two digits per byte: 5 bytes gives 10 digits, 13 bytes gives 26.
-                int len = WepKeyLength == WepKeyLengthEnum.Len13 ? 26 : 10;
+                int len = WepKeyLength == WepKeyLengthEnum.KeyLength128Bit ? 26 : 10;
                 WepPassphraseHelpText = Localization.Translate("Please enter {0} hexadecimal digits.", len);
                 if (WepPassphrase == null || WepPassphrase.Length != len || !IsHex(WepPassphrase))
                 {
@@ -245,7 +244,7 @@ namespace JaltaVik
         {
             // ASCII passphrases must be 8 to 63 characters; the other format needs exactly 64 hex
             // digits.
-            if (WpaFormat == WpaFormatEnum.Ascii)
+            if (WpaFormat == WpaFormatEnum.Passphrase)
             {
                 WpaPassphraseHelpText = Localization.Translate("Please enter between 8 and 63 characters.");
                 if (WpaPassphrase == null || WpaPassphrase.Length < 8 || WpaPassphrase.Length > 63)
@@ -254,7 +253,7 @@ namespace JaltaVik
                     return false;
                 }
                 // Double quotation marks are refused here.
-                if (WpaPassphrase.Contains('\"') || WpaPassphrase.Contains('\"'))
+                if (WpaPassphrase.Contains('\"') || WpaPassphrase.Contains('\u201d'))
                 {
                     ValidationText = Localization.Translate("The passphrase can't contain double quotation marks (\")");
                     return false;
@@ -282,7 +281,7 @@ namespace JaltaVik
             {
                 if (!ValidateWep()) return false;
             }
-            else if(Encryption == EncryptionEnum.WPA || Encryption == EncryptionEnum.WPA2)
+            else if(Encryption == EncryptionEnum.WPA || Encryption == EncryptionEnum.WPA2 || Encryption == EncryptionEnum.WPAMixed)
             {
                 if (!ValidateWpa()) return false;
             }

@@ -59,7 +59,7 @@ namespace JaltaVik
                     return false; //invalid state
                 }
 
-                if (routerData.DhcpMode != DhcpModeEnum.None)
+                if (routerData.DhcpMode != DhcpModeEnum.Disable)
                 {
                     Log.Info("Configuration is invalid because DHCP mode must be disabled in Client mode.");
                     return false; //invalid state

@@ -35,7 +35,7 @@ namespace JaltaVik {
 		/// Typical use of the DelegateCommand: 
 		/// _QueryCommand = new DelegateCommand((a)=>this.ExecuteQuery(), (a)=>this.CanQueryAccounts); 
 		/// </example> 
-		public DelegateCommand(Action<object> executeAction, Func<object, bool> canExecute) {
+		public DelegateCommand(Action<object> executeAction, Func<object, bool> canExecute = null) {
 			this.executeAction = executeAction;
 			this.canExecute = canExecute;
 		}

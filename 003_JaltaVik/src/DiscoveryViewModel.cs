@@ -388,7 +388,7 @@ namespace JaltaVik {
             if (isRouterFound) {
                 // Found router
                 messages.Add(Localization.Translate("Router is found."));
-                if (this.RouterData.RouterMode == RouterModeEnum.Infrastructure) {
+                if (this.RouterData.RouterMode == RouterModeEnum.Client) {
                     string SSID = this.RouterData.SSID;
                     if (this.RouterData.IsConnected) {
                         messages.Add(Localization.Translate("The router is connected to the external network {0}.", SSID));
@@ -399,12 +399,12 @@ namespace JaltaVik {
                 }
                 // In client mode this computer must join the same external network to reach the
                 // simulator.
-                if (!isManikinFound && this.RouterData.RouterMode == RouterModeEnum.Infrastructure && this.RouterData.IsConnected) {
+                if (!isManikinFound && this.RouterData.RouterMode == RouterModeEnum.Client && this.RouterData.IsConnected) {
                     messages.Add(""); // new paragraph
                     messages.Add(Localization.Translate("The router is in client mode and connected to an external network. Your computer needs to be connected to the same external network to be able to see the patient simulator."));
 
                 }
-                if (this.RouterData.RouterMode == RouterModeEnum.AccessPoint && this.RouterData.DefaultGateway.ToString() != IPAddress.Any.ToString()) {
+                if (this.RouterData.RouterMode == RouterModeEnum.AP && this.RouterData.DefaultGateway.ToString() != IPAddress.Any.ToString()) {
                     Log.Info("The router is in AP mode and gateway is different from 0.0.0.0. The router must be reset to factory defaults.");
                     messages.Add(""); // new paragraph
                     messages.Add(Localization.Translate("The router must be reset to factory defaults."));
@@ -413,11 +413,11 @@ namespace JaltaVik {
                 // Preparation hints are shown only when no reset is needed.
                 if (!this.requireConfigurationReset) {
                     var hintText = " " + Localization.Translate("Please select 'Configure Network' in the next wizard step and apply changes.");
-                    if (this.RouterData.RouterMode == RouterModeEnum.AccessPoint && this.RouterData.DhcpMode != DhcpModeEnum.DhcpClient) {
+                    if (this.RouterData.RouterMode == RouterModeEnum.AP && this.RouterData.DhcpMode != DhcpModeEnum.Server) {
                         messages.Add(""); // new paragraph
                         messages.Add(Localization.Translate("The router is in AP mode but has not been prepared for this mode yet.") + hintText);
                     }
-                    if (this.RouterData.RouterMode == RouterModeEnum.Infrastructure && this.RouterData.DhcpMode != DhcpModeEnum.Disabled) {
+                    if (this.RouterData.RouterMode == RouterModeEnum.Client && this.RouterData.DhcpMode != DhcpModeEnum.Disable) {
                         messages.Add(""); // new paragraph
                         messages.Add(Localization.Translate("The router is in Client mode but has not been prepared for this mode yet.") + hintText);
                     }

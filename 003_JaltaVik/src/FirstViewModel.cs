@@ -2,7 +2,6 @@ namespace JaltaVik {
     using System.Net;
     using System.Threading;
     using System.Net.NetworkInformation;
-    using WpfCommon;
 
     class FirstViewModel : WizardStep {
         private string validationMessage;
@@ -39,7 +38,7 @@ namespace JaltaVik {
             // Cleared first so an old error does not stay after a valid entry.
             ValidationMessage = "";
 
-            if (this.DetectionMode == DetectionModeEnum.Automatic) {
+            if (this.DetectionMode == DetectionModeEnum.Auto) {
                 return true;
             }
 

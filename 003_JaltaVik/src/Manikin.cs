@@ -137,11 +137,11 @@ namespace JaltaVik
         }
         public SimMan.NetworkSpeed CurrentNetworkSpeed { get { return currentNetworkSpeed; } }
         /// <summary>
-        /// NotSet means the speed has not been read yet. Every value other than NotSet counts as
+        /// NotRetrieved means the speed has not been read yet. Every other value counts as
         /// retrieved.
         /// </summary>
-        public bool IsOptimizedRetrieved { get { return currentNetworkSpeed != SimMan.NetworkSpeed.NotSet; } }
-        public bool CanOptimize { get { return currentNetworkSpeed != SimMan.NetworkSpeed.NotSet && currentNetworkSpeed != SimMan.NetworkSpeed.NotApplicable; } }
+        public bool IsOptimizedRetrieved { get { return currentNetworkSpeed != SimMan.NetworkSpeed.NotRetrieved; } }
+        public bool CanOptimize { get { return currentNetworkSpeed != SimMan.NetworkSpeed.NotRetrieved && currentNetworkSpeed != SimMan.NetworkSpeed.NotApplicable; } }
         /// <summary>
         /// NotApplicable is treated as already optimized, so no choice is offered for it.
         /// </summary>
@@ -166,7 +166,7 @@ namespace JaltaVik
             {
                 // A speed that was never read or does not apply is never reported as a pending
                 // change, even if it differs from the current value.
-                if (changedNetworkSpeed == SimMan.NetworkSpeed.NotSet || changedNetworkSpeed == SimMan.NetworkSpeed.NotApplicable)
+                if (changedNetworkSpeed == SimMan.NetworkSpeed.NotRetrieved || changedNetworkSpeed == SimMan.NetworkSpeed.NotApplicable)
                     return false;
                 return currentNetworkSpeed != changedNetworkSpeed;
             }

@@ -56,9 +56,6 @@ namespace JaltaVik
           else
           {
             changed++;
-
-            // after name change, commit and restart
-            manikin.CommitAndRestart();
           }
         }
         if (cancellationToken.IsCancellationRequested) { return; }

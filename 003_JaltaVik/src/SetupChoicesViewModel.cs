@@ -88,7 +88,7 @@ namespace JaltaVik
             {
                 var requireConfigureNetwork =
                     (routerData.RouterMode == RouterModeEnum.AP && routerData.DhcpMode != DhcpModeEnum.Server) ||
-                    (routerData.RouterMode == RouterModeEnum.Client && routerData.DhcpMode != DhcpModeEnum.None);
+                    (routerData.RouterMode == RouterModeEnum.Client && routerData.DhcpMode != DhcpModeEnum.Disable);
                 return requireConfigureNetwork && isRouterFound && !requireConfigurationReset;
             }
         }

@@ -65,11 +65,11 @@ namespace JaltaVik
 					// A fresh CancellationToken cannot be cancelled, so the restart request runs
 					// without a way to abort it.
 					discovery.RouterData.ApplyRestart(new System.Threading.CancellationToken(),discovery.Router);
-					return GetError(null, UnifiedTools.Localization.Translate("Router needs to be restarted"), UnifiedTools.Localization.Translate("Please wait a minute for the router to restart."));
+					return GetError(null, Localization.Translate("Router needs to be restarted"), Localization.Translate("Please wait a minute for the router to restart."));
 				}
 				else if(discovery.IsRouterFound && discovery.RouterData.RouterMode==RouterModeEnum.Router)
 				{
-					return GetError(null,UnifiedTools.Localization.Translate("Router mode is not supported"), UnifiedTools.Localization.Translate("The router has its hardware switch set to 'Router' mode, but only 'AP' and 'Client' is supported by this application. Please locate the router inside the patient simulator (a white box the size of a cell phone), and change the switch on the side of it to one of those two modes."));
+					return GetError(null,Localization.Translate("Router mode is not supported"), Localization.Translate("The router has its hardware switch set to 'Router' mode, but only 'AP' and 'Client' is supported by this application. Please locate the router inside the patient simulator (a white box the size of a cell phone), and change the switch on the side of it to one of those two modes."));
 				}
 				else
 				{
@@ -88,7 +88,7 @@ namespace JaltaVik
 				SetupChoicesViewModel model = step as SetupChoicesViewModel;
 				switch (model.SetupChoice)
 				{
-					case SetupChoicesEnum.BasicOptions:
+					case SetupChoicesEnum.ConfigureNetwork:
 						{
 							if (discovery.RouterData.RouterMode == RouterModeEnum.Client)
 							{
@@ -238,7 +238,7 @@ namespace JaltaVik
 				// When the band was changed it is applied right away, and the wizard only then
 				// moves to network selection, with no way back.
 				bool bandChanged = model.Changed;
-				bool none = model.NetworkSupport == NetworkSupportEnum.None;
+				bool none = model.NetworkSupport == NetworkSupportEnum.CableOnly;
 				if (bandChanged)
 				{
 					if (none)
@@ -247,9 +247,9 @@ namespace JaltaVik
 					}
 					else
 					{
-						// Every setting other than TwoGigahertz maps to FiveGigahertz; None has
+						// Every setting other than CableAndBand2G maps to Band5G; CableOnly has
 						// already been handled above.
-						BandSupportEnum band = (model.NetworkSupport == NetworkSupportEnum.TwoGigahertz) ? BandSupportEnum.TwoGigahertz : BandSupportEnum.FiveGigahertz;
+						BandSupportEnum band = (model.NetworkSupport == NetworkSupportEnum.CableAndBand2G) ? BandSupportEnum.Band2G : BandSupportEnum.Band5G;
 						return new ClientBandApplyViewModel(discovery.Router, discovery.RouterData, band) { CanGoBack = false };
 					}
 				}
@@ -259,7 +259,7 @@ namespace JaltaVik
 				}
 				else
 				{
-					// With the band unchanged and set to None there is nothing to configure, so
+					// With the band unchanged and set to CableOnly there is nothing to configure, so
 					// the wizard ends.
 					return new FinalViewModel(Properties.Resources.finalMessage) { IsFinal = true };
 				}

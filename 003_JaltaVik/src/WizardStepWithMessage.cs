@@ -4,6 +4,9 @@ namespace JaltaVik
 {
     abstract class WizardStepWithMessage : WizardStep
     {
+        private string message;
+        private string details;
+
         public string Message
         {
             get { return message; }

@@ -31,7 +31,7 @@ namespace ManikinUpdateClient
 
             IPEndPoint bindEP = new IPEndPoint(m_LocalIP, m_LocalPort);
             m_UdpClient = new UdpClient(bindEP);
-            m_IPEndPoint = new IPEndPoint(IPAddress.Broadcast, Convert.ToInt32(ConfigurationManager.AppSettings.Get("BroadCastToPort")));
+            m_IPEndPoint = new IPEndPoint(IPAddress.Parse(ConfigurationManager.AppSettings.Get("BroadCastAddress") ?? IPAddress.Broadcast.ToString()), Convert.ToInt32(ConfigurationManager.AppSettings.Get("BroadCastToPort")));
             m_UdpClient.EnableBroadcast = true;
         }
 

@@ -52,7 +52,7 @@ namespace ManikinUpdateClient
             }
         }
 
-        public void ReadProductInformation(UnifiedTools_CS.SOMApplication info)
+        public void ReadProductInformation(SOMApplication info)
         {
             m_VersionText = new StringBuilder();
             m_VersionText.Append(info.ProductInfo.Version);

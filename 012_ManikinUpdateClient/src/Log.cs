@@ -76,7 +76,7 @@ namespace ManikinUpdateClient
         static void WriteRawLine(StreamWriter writer, LogLevel level, string message)
         {
             string text = string.Format("[{0} {1}] {2}", watch.ElapsedMilliseconds, level.ToString(), message);
-            OutputDebugString(text);
+            Trace.WriteLine(text);
             writer.WriteLine(text);
         }
 

@@ -1247,7 +1247,7 @@ namespace ManikinUpdateClient
 		{
 			// FileMode.Create replaces the previous file, so it holds only the messages from the
 			// latest run in the user's documents folder.
-			FileStream stream1 = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.Personal)+"\\SapsManikinUpdateLastExceptions.log",FileMode.Create);
+			FileStream stream1 = new FileStream(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "SapsManikinUpdateLastExceptions.log"),FileMode.Create);
 			// ASCII encoding turns any non-ASCII character in the messages into '?'.
 			byte[] ExceptionBytes = System.Text.Encoding.ASCII.GetBytes(m_ExceptionMessages.ToString());
 			stream1.Write(ExceptionBytes,0,ExceptionBytes.Length);

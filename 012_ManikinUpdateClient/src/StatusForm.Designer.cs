@@ -296,6 +296,7 @@ namespace ManikinUpdateClient
             this.MinimizeBox = false;
             this.Name = "StatusForm";
             this.Load += new System.EventHandler(this.StatusForm_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.StatusForm_Closing);
             ((System.ComponentModel.ISupportInitialize)(this.VersionGrid)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.helpPictureBox)).EndInit();
             this.ResumeLayout(false);

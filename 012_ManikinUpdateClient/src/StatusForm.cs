@@ -426,7 +426,7 @@ namespace ManikinUpdateClient
 
         void ShowHelp()
         {
-            Help.ShowHelp(this, "manikinUpdateHelp", "StatusForm");
+            Help.ShowHelp("manikinUpdateHelp", "StatusForm");
         }
 
         private void helpPictureBox_Click(object sender, EventArgs e)
@@ -465,17 +465,17 @@ namespace ManikinUpdateClient
         {
             switch (stats.ManikinPower)
             {
-                case UpdateService.T_BATTERIES_STAT.ManikinPowerEnum.AC_POWER:
+                case UpdateService.T_BATTERIES_STAT.ManikinPowerEnum.AC:
                     {
                         setManikinPower(Resources.STATUS_ACPower);
                         break;
                     }
-                case UpdateService.T_BATTERIES_STAT.ManikinPowerEnum.BATTERIES_POWER:
+                case UpdateService.T_BATTERIES_STAT.ManikinPowerEnum.Batteries:
                     {
                         setManikinPower(Resources.STATUS_Batteries);
                         break;
                     }
-                case UpdateService.T_BATTERIES_STAT.ManikinPowerEnum.UNKNOWN_POWER:
+                case UpdateService.T_BATTERIES_STAT.ManikinPowerEnum.Unknown:
                     {
                         setManikinPower(Resources.STATUS_Unknown);
                         break;
@@ -633,12 +633,12 @@ namespace ManikinUpdateClient
                             // On battery power the Update button stays disabled. Unknown power
                             // gives a warning but still enables it.
                             if (updateSAPS.BatteriesStats.ManikinPower
-                                == UpdateService.T_BATTERIES_STAT.ManikinPowerEnum.BATTERIES_POWER)
+                                == UpdateService.T_BATTERIES_STAT.ManikinPowerEnum.Batteries)
                             {
                                 MessageBox.Show(Resources.WarningManikinIsBatteryPowered);
                             }
                             else if (updateSAPS.BatteriesStats.ManikinPower
-                                     == UpdateService.T_BATTERIES_STAT.ManikinPowerEnum.UNKNOWN_POWER)
+                                     == UpdateService.T_BATTERIES_STAT.ManikinPowerEnum.Unknown)
                             {
                                 MessageBox.Show(Resources.WarningMakeSureManikinHasExternalPower);
                                 EnableUpdateBtn();
@@ -786,7 +786,7 @@ namespace ManikinUpdateClient
             // A first line without spaces is returned whole. With several words, "Build" must
             // start the first or second word, otherwise "N/A" is returned. An empty file makes
             // ReadLine return null, and the catch then gives "N/A".
-            String fileName = Application.StartupPath + @"\ver.txt";
+            String fileName = System.IO.Path.Combine(Application.StartupPath, "ver.txt");
             if (System.IO.File.Exists(fileName))
             {
 

@@ -26,10 +26,9 @@ namespace ManikinUpdateClient
             ZipEntry ent;
             string FileOrDirName;
             Guid g = Guid.NewGuid();
-            // Taking the directory name of a path ending in a backslash gives the folder itself;
-            // one backslash is then appended so the prefix check and later concatenation see the
+            // One separator is appended so the prefix check and later concatenation see the
             // same form.
-            FileOrDirName = Path.GetDirectoryName(TempFolder + g.ToString() + "\\") + "\\";
+            FileOrDirName = Path.Combine(TempFolder, g.ToString()) + Path.DirectorySeparatorChar;
             string baseFullPath = Path.GetFullPath(FileOrDirName);
             while ((ent = zipInputStream.GetNextEntry()) != null)
             {
@@ -51,7 +50,7 @@ namespace ManikinUpdateClient
                 // Directory entries have an empty file name, so only their folder is created.
                 if (fileName != string.Empty)
                 {
-                    FileStream DestStream = File.Create(directorName + "\\" + fileName);
+                    FileStream DestStream = File.Create(Path.Combine(directorName, fileName));
                     int Length = 0;
                     int TotalLength = 0;
                     byte[] data = new byte[2048];

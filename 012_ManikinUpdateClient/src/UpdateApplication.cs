@@ -80,7 +80,7 @@ namespace ManikinUpdateClient
             MemoryStream strw = new MemoryStream();
             ser.Serialize(strw, info);
 
-            string infoOutput = Encoding.UTF8.GetString(strw.GetBuffer());
+            string infoOutput = Encoding.UTF8.GetString(strw.ToArray());
 
             remClient.SetParameter("info", infoOutput);
 

@@ -28,7 +28,9 @@ namespace ManikinUpdateClient
             // remoting proxy.
             m_TransferFile = (TransferFileToFS)Activator.GetObject(typeof(TransferFileToFS), "tcp://" + ipAddress.ToString() + ":" + ConfigurationManager.AppSettings.Get("RemotingTCPChannelPort") + "/TransferFileToFS");
             // Remote calls through this proxy time out after 90,000 ms.
-            ChannelServices.GetChannelSinkProperties(m_TransferFile)[@"timeout"] = TimeSpan.FromSeconds(90).TotalMilliseconds;
+            // Mono's sink properties are read-only (NotSupportedException); there the channel's default timeout stays
+            if (Type.GetType("Mono.Runtime") == null)
+                ChannelServices.GetChannelSinkProperties(m_TransferFile)[@"timeout"] = TimeSpan.FromSeconds(90).TotalMilliseconds;
         }
 
         /// <summary>
@@ -182,7 +184,7 @@ namespace ManikinUpdateClient
                     return false;
                 }
 
-                DirectoryInfo dirInfo = new DirectoryInfo(Path.GetDirectoryName(strUnzippedFolder + "\\"));
+                DirectoryInfo dirInfo = new DirectoryInfo(Path.GetDirectoryName(strUnzippedFolder));
 
                 // Scan a file which is used to determine how many bytes are to be transferred
                 setProgressText = Resources.ProgressPrepCopy;

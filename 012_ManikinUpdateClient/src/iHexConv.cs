@@ -171,7 +171,7 @@ namespace ManikinUpdateClient
             for (uint i = currLine; i < currLine + RowHexLines; i++)
             {
                 // Check whether this is out of baseAddress 
-                if (RECTYPE_EXTLINADDR == this.getRecTypeFromHexLine(this.fileData[currLine]))
+                if ((this.fileData[i] != null) && RECTYPE_EXTLINADDR == this.getRecTypeFromHexLine(this.fileData[i]))
                 {
                     // Hit the next address range
                     this.err = true;
@@ -181,7 +181,7 @@ namespace ManikinUpdateClient
                 {
                     tmpData = this.getDataFromHexLine(this.fileData[i]);
                     baseAddress = this.addH;
-                    baseAddress += this.getAddrFromHexLine(this.fileData[currLine]);
+                    baseAddress += this.getAddrFromHexLine(this.fileData[i]);
                     // Data above UserProgEndAddrRow is sent as 0xFF rather than as its file
                     // contents.
                     if (baseAddress > UserProgEndAddrRow)		// Check is out of programming range
@@ -438,6 +438,7 @@ namespace ManikinUpdateClient
 
                             // A fresh row holds only its header at this point, so returning loses
                             // no data.
+                            Crc = calcRowsCRC(rows);
                             return rows;
 
                         case RECTYPE_EXTLINADDR:
@@ -569,7 +570,23 @@ namespace ManikinUpdateClient
                 rows.Add(forT1);							// Add byteSend to rows
             }
 
+            Crc = calcRowsCRC(rows);
             return rows;
+        }
+
+        /// <summary>
+        /// CRC over all rows back to back, as makePIC24Hrows takes it
+        /// </summary>
+        private ushort calcRowsCRC(ArrayList rows)
+        {
+            ArrayList arrayCrc = new ArrayList();
+            foreach (byte[] row in rows)
+            {
+                arrayCrc.AddRange(row);
+            }
+            byte[] Crcbyte = new byte[arrayCrc.Count];
+            arrayCrc.CopyTo(Crcbyte);
+            return new CalculateCRC().CalcCRC(Crcbyte);
         }
     }
 }

@@ -76,8 +76,10 @@ namespace NetDataLib
       if (null == mLocalComputerName)
       {
         // Resolves "localhost" through DNS. It can throw if resolution fails, and the result is
-        // cached.
-        mLocalComputerName = Dns.GetHostEntry("localhost").HostName;
+        // cached. Elsewhere than on Windows "localhost" resolves to "localhost", so the host name
+        // is taken instead.
+        mLocalComputerName = Environment.OSVersion.Platform == PlatformID.Win32NT
+          ? Dns.GetHostEntry("localhost").HostName : Dns.GetHostName();
       }
       return mLocalComputerName;
     }

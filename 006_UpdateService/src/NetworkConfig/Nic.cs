@@ -303,7 +303,7 @@ namespace NetworkConfig
             if (wlanGuid != null)
             {
                 List<WlanData> ws = new List<WlanData>();
-                List<String> wlanProfiles = WlanData.GetWlanProfilesFromHardware((Guid)wlanGuid);
+                List<String> wlanProfiles = new List<String>(WlanData.GetWlanProfilesFromHardware((Guid)wlanGuid));
                 foreach (String wlanProfile in wlanProfiles)
                 {
                     if (wlanProfile != null)

@@ -94,8 +94,9 @@ namespace UpdateService
 
         public String GetVer()
         {
-            String key = Path.GetDirectoryName(info.InstalledVersionRegistryLocation);
-            String value = Path.GetFileName(info.InstalledVersionRegistryLocation);
+            // a registry path is split at its last backslash (Path splits at '\\' only on Windows)
+            String key = info.InstalledVersionRegistryLocation.Substring(0, info.InstalledVersionRegistryLocation.LastIndexOf('\\'));
+            String value = info.InstalledVersionRegistryLocation.Substring(info.InstalledVersionRegistryLocation.LastIndexOf('\\') + 1);
             String version = Microsoft.Win32.Registry.GetValue(key, value, "").ToString();            
             return name + ";-;" + version;
         }
@@ -107,8 +108,9 @@ namespace UpdateService
 
         public String[] GetVerRaw()
         {
-            String key = Path.GetDirectoryName(info.InstalledVersionRegistryLocation);
-            String value = Path.GetFileName(info.InstalledVersionRegistryLocation);
+            // a registry path is split at its last backslash (Path splits at '\\' only on Windows)
+            String key = info.InstalledVersionRegistryLocation.Substring(0, info.InstalledVersionRegistryLocation.LastIndexOf('\\'));
+            String value = info.InstalledVersionRegistryLocation.Substring(info.InstalledVersionRegistryLocation.LastIndexOf('\\') + 1);
             return Microsoft.Win32.Registry.GetValue(key, value, "").ToString().Split('.');
         }
 

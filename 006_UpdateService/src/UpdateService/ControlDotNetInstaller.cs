@@ -77,7 +77,7 @@ namespace UpdateService
         {
             // startinstall will delete the subfolders in the install path, thereby deleting m_InstallerPath
             // therefore first remove previous install folders, then install, and then afterwards remove all install folders
-            string[] dirs = Directory.GetDirectories("c:\\");
+            string[] dirs = Directory.GetDirectories(Path.GetPathRoot(Path.GetTempPath()));
             foreach (string dirName in dirs)
             {
                 if (File.Exists(Path.Combine(dirName, "netfx_Core_x86.msi")))
@@ -93,7 +93,7 @@ namespace UpdateService
             // do finally because it may be locked when uninstalling
             try
             {
-                dirs = Directory.GetDirectories("c:\\");
+                dirs = Directory.GetDirectories(Path.GetPathRoot(Path.GetTempPath()));
                 foreach (string dirName in dirs)
                 {
                     if (File.Exists(Path.Combine(dirName, "netfx_Core_x86.msi")))

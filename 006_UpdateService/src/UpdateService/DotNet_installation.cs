@@ -35,7 +35,7 @@ namespace UpdateService {
 			retString.Append('.');
 			retString.Append(int.Parse(versionRaw[2]).ToString()); // and here
 			retString.Append(" (Build ");
-			retString.Append(int.Parse(versionRaw[3]).ToString()); // and here
+			retString.Append(int.Parse(versionRaw.Length > 3 ? versionRaw[3] : "0").ToString()); // and here (the .NET 4 version has 3 parts)
 			retString.Append(')');
 
 			return retString.ToString();

@@ -18,6 +18,7 @@ namespace UpdateService
             {
                 ChannelServices.RegisterChannel(new TcpChannel(), false);
             }
+            channel = (TcpChannel)ChannelServices.GetChannel("tcp");
 
             remObj = (ServerObject)Activator.GetObject(typeof(ServerObject), "tcp://" +
                                                             serverIP.ToString() + ":" +
@@ -25,7 +26,9 @@ namespace UpdateService
                                                             + "/UpdateService");
 
 
-            ChannelServices.GetChannelSinkProperties(remObj)["timeout"] = TimeSpan.FromSeconds(60 * 2).TotalMilliseconds;
+            // Mono's sink properties are read-only (NotSupportedException); there the channel's default timeout stays
+            if (Type.GetType("Mono.Runtime") == null)
+                ChannelServices.GetChannelSinkProperties(remObj)["timeout"] = TimeSpan.FromSeconds(60 * 2).TotalMilliseconds;
         }
 
         public bool SelectModule(string ModuleName)

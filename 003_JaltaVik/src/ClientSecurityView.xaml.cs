@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace JaltaVik
+{
+    public partial class ClientSecurityView : UserControl
+    {
+        public ClientSecurityView()
+        {
+            InitializeComponent();
+        }
+    }
+}

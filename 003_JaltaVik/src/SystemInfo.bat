@@ -1,0 +1,3 @@
+@echo off
+rem Network state written to the log when the wizard looks for the router (NetworkTools.GetSystemInformation).
+ipconfig /all
