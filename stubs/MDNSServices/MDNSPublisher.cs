@@ -27,14 +27,14 @@ namespace MDNSServices
         private ServiceProfile mProfile;
 
         /// <summary>
-        /// aName is the instance name; null gives the computer's DNS name (the name "localhost"
-        /// resolves to).
+        /// aName is the instance name; null gives the computer's host name, so each station
+        /// publishes under a name of its own.
         /// </summary>
         public mDNSPublisher(mZalrevelDNSTypes aType, string aName, int aPort)
         {
             mServiceType = aType.ToString().Replace("_tcp", "._tcp");
             mPort = (ushort)aPort;
-            Id = string.IsNullOrEmpty(aName) ? Dns.GetHostEntry("localhost").HostName : aName;
+            Id = string.IsNullOrEmpty(aName) ? Dns.GetHostName() : aName;
         }
 
         public string Id { get; private set; }
@@ -89,7 +89,13 @@ namespace MDNSServices
             lock (mRecords)
             {
                 if (mMdns == null) return;
-                if (mProfile != null) mDiscovery.Unadvertise(mProfile);
+                if (mProfile != null)
+                {
+                    mDiscovery.Unadvertise(mProfile);
+                    // Unadvertise takes only the service's PTR out of the name server; the old TXT
+                    // (and SRV, address) records would still be answered beside the new ones.
+                    foreach (ResourceRecord lRecord in mProfile.Resources) mDiscovery.NameServer.Catalog.TryRemove(lRecord.Name, out _);
+                }
                 AdvertiseLocked();
             }
         }

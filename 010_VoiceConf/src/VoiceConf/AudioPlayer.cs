@@ -116,7 +116,7 @@ namespace VoiceConf
                 }
                srcIndex += bytesToCopy;
 
-               player.AddData(buffer, senderid, packetId++, senderid, VoiceConfTypes.SoundFormatterType.PCM_UNCOMPRESSED, false);
+               player.AddData(buffer, senderid, packetId++, senderid, NetDataLib.FormatterType.PCM_UNCOMPRESSED, false);
                this.lastBufferWasSilence = false;
 
                if (bytesToCopy == 0)

@@ -88,12 +88,12 @@ namespace VoiceConf
             if (fileData.Length - srcIndex > BUFFERSIZE)
             {
                 Array.Copy(fileData, srcIndex, dataToPlay, 0, BUFFERSIZE);
-                player.AddData(dataToPlay, "TESTAUDIO", this.packetId++, "TESTAUDIO", VoiceConfTypes.SoundFormatterType.PCM_UNCOMPRESSED, false);
+                player.AddData(dataToPlay, "TESTAUDIO", this.packetId++, "TESTAUDIO", NetDataLib.FormatterType.PCM_UNCOMPRESSED, false);
                 srcIndex += BUFFERSIZE;
             }
             else if (addSilenceCounter++ < silenceFrames)
             {
-                player.AddData(silenceBuff, "TESTAUDIO", this.packetId++, "TESTAUDIO", VoiceConfTypes.SoundFormatterType.PCM_UNCOMPRESSED, false);
+                player.AddData(silenceBuff, "TESTAUDIO", this.packetId++, "TESTAUDIO", NetDataLib.FormatterType.PCM_UNCOMPRESSED, false);
             }
             else
             {

@@ -24,7 +24,7 @@ namespace VoiceConf
         private Byte[] srcDataToCompress = null;
         private Byte[] dstData;
         private AudioManagerNative.ACMSTREAMHEADER strhdr;
-        public VoiceConfTypes.SoundFormatterType formaterType = VoiceConfTypes.SoundFormatterType.MS_ADPCM;
+        public NetDataLib.FormatterType formaterType = NetDataLib.FormatterType.MS_ADPCM;
 
         private AudioManagerNative.DriverEnumDelegate dEnumDel;
         private AudioManagerNative.FormatEnumDelegate dFormatDel;

@@ -324,6 +324,15 @@ namespace VoiceConf
                 {
                     handleVolumeConfig(clientServerCommInfo.volumeOpInfo);
                 }
+                else if (clientServerCommInfo.infoType == CommInfoType.VOLUMEOP_INFO &&
+                         clientServerCommInfo.volumeOpInfo.volumeSetting == VolumeOperations.DIALOGVOLUME)
+                {
+                    // The volume of the sound files played on this station (the pipe's Start), in percent;
+                    // the players mix under the names of their AudioPlayerChannel.
+                    float dialogVolume = clientServerCommInfo.volumeOpInfo.volumeLevel / 100f;
+                    VoiceManager.sGet().SetAttendeeVolume(AudioPlayerChannel.Local.ToString(), dialogVolume);
+                    VoiceManager.sGet().SetAttendeeVolume(AudioPlayerChannel.AudioRoute.ToString(), dialogVolume);
+                }
             }
         }
 
@@ -1225,7 +1234,7 @@ namespace VoiceConf
         public static int avgJbLenFactor = Int32.TryParse(ConfigurationManager.AppSettings.Get("avgJbLenFactor"), out tempInt) ? tempInt : 500;
         public static bool shrinkToPrefetchDelOldest = Boolean.TryParse(ConfigurationManager.AppSettings.Get("shrinkToPrefetchDelOldest"), out tempBool) ? tempBool : true;
         public static int shrinkToPrefetchDelOldestInterval = Int32.TryParse(ConfigurationManager.AppSettings.Get("shrinkToPrefetchDelOldestInterval"), out tempInt) ? tempInt : 10;
-        public static bool shrinkToPrefetchDelSilence = Boolean.TryParse(ConfigurationManager.AppSettings.Get("shrinkTo    PrefetchDelSilence"), out tempBool) ? tempBool : false;
+        public static bool shrinkToPrefetchDelSilence = Boolean.TryParse(ConfigurationManager.AppSettings.Get("shrinkToPrefetchDelSilence"), out tempBool) ? tempBool : false;
         public static int pcmSilenceLevel = Int32.TryParse(ConfigurationManager.AppSettings.Get("pcmSilenceLevel"), out tempInt) ? tempInt : 50;
         public static bool calcAvgPcmSampleValue = Boolean.TryParse(ConfigurationManager.AppSettings.Get("calcMeanPcmSampleValue"), out tempBool) ? tempBool : true;
         public static int shrinkToPrefetchStartBorder = Int32.TryParse(ConfigurationManager.AppSettings.Get("shrinkToPrefetchStartBorder"), out tempInt) ? tempInt : 90;

@@ -23,7 +23,7 @@ namespace VoiceConf
         protected ushort wFormatTagID;
         CompressLib.AudioManagerNative.ACMSTREAMHEADER strhdr;
         byte[] dstData;
-        public SoundFormatterType formaterType;
+        public NetDataLib.FormatterType formaterType;
         ConfigManager CM;
        
         AudioManagerNative.DriverEnumDelegate dEnumDel;
@@ -40,7 +40,7 @@ namespace VoiceConf
             myInstance = ((IntPtr)GCHandle.Alloc(this));
             pwf = IntPtr.Zero;
             wFormatTagID = WaveLib.WAVE_FORMATmp.WAVE_FORMAT_ADPCM;
-            formaterType = SoundFormatterType.MS_ADPCM;
+            formaterType = NetDataLib.FormatterType.MS_ADPCM;
             // The delegates live in fields so they are not collected while native code still holds
             // them as callbacks.
             dEnumDel = new AudioManagerNative.DriverEnumDelegate(DriverEnumProcCallback);

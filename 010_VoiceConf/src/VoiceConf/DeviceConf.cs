@@ -309,8 +309,8 @@ namespace VoiceConf {
                 if (device.GuidString().Equals(guid)) return device;
             }
 
-            // Falls back to the first device; with no devices at all this index throws.
-            return devList[0];
+            // Falls back to the first device; with no devices at all there is none.
+            return devList.Count > 0 ? devList[0] : null;
         }
 
         /*
@@ -324,7 +324,7 @@ namespace VoiceConf {
                 if (device.GuidString().Equals(guid)) return device;
             }
 
-            return devList[0];
+            return devList.Count > 0 ? devList[0] : null;
         }
 
         /*
@@ -337,7 +337,7 @@ namespace VoiceConf {
                 if (device.GuidString().Equals(guid)) return device;
             }
 
-            return devList[0];
+            return devList.Count > 0 ? devList[0] : null;
         }
 
         /*
@@ -430,12 +430,12 @@ namespace VoiceConf {
                     // A newly appeared device wins and becomes the output. Otherwise, if the
                     // current device has gone, the first device is used. Either way the master
                     // speaker is rebuilt.
-                    if (!stillThere)
+                    if (!stillThere && i < dCOutNew.Count)
                     {
                         outputDevice = new AudioOutputDevice(dCOutNew[i]);
                         VoiceManager.sGet().reinitiateMasterSpeaker();
                     }
-                    else if (missingOld || outputDevice == null)
+                    else if ((missingOld || outputDevice == null) && dCOutNew.Count > 0)
                     {
                         outputDevice = new AudioOutputDevice(dCOutNew[0]);
                         VoiceManager.sGet().reinitiateMasterSpeaker();
@@ -458,12 +458,12 @@ namespace VoiceConf {
 
                     // The same rule applies to capture: a new microphone is adopted, a vanished
                     // one falls back to the first, and the mic is reinitiated.
-                    if (!stillThere)
+                    if (!stillThere && i < dCInNew.Count)
                     {
                         inputDevice = new AudioInputDevice(dCInNew[i]);
                         VoiceManager.sGet().reinitiateMic();
                     }
-                    else if (missingOld || inputDevice == null)
+                    else if ((missingOld || inputDevice == null) && dCInNew.Count > 0)
                     {
                         inputDevice = new AudioInputDevice(dCInNew[0]);
                         VoiceManager.sGet().reinitiateMic();

@@ -16,7 +16,7 @@ namespace VoiceConf
             // now.
             codecname = "Microsoft GSM 6.10";
             wFormatTagID = WaveLib.WAVE_FORMATmp.WAVE_FORMAT_GSM610;
-            formaterType = SoundFormatterType.GSM_6_10;
+            formaterType = NetDataLib.FormatterType.GSM_6_10;
 
         }
     }

@@ -9,7 +9,7 @@ namespace VoiceConf
         {
             codecname = "MS-ADPCM";
             wFormatTagID = 2;
-            formaterType = VoiceConfTypes.SoundFormatterType.MS_ADPCM;
+            formaterType = NetDataLib.FormatterType.MS_ADPCM;
         }
     }
 }

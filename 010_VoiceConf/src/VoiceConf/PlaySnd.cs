@@ -1999,7 +1999,7 @@ namespace VoiceConf
                 // The uint cast maps the sequence number into 0..4294967295 before it is widened
                 // to long.
                 long packetId = (uint)aPacket.mContentsData.mSequenceNumber;
-                VoiceConfTypes.SoundFormatterType fType = aPacket.mContentsData.mFormatterType;
+                NetDataLib.FormatterType fType = aPacket.mContentsData.mFormatterType;
                 byte[] rtpFrame = aPacket.mContentsData.GetBinary();
 
                 // statistics
@@ -2037,7 +2037,7 @@ namespace VoiceConf
                 // decode the frame before it is stored
                 string senderId = aPacket.mSenderId;
                 long packetId = (uint)aPacket.mContentsData.mSequenceNumber;
-                VoiceConfTypes.SoundFormatterType fType = aPacket.mContentsData.mFormatterType;
+                NetDataLib.FormatterType fType = aPacket.mContentsData.mFormatterType;
                 byte[] data = aPacket.mContentsData.GetBinary();
 
                 // statistics
@@ -2068,7 +2068,7 @@ namespace VoiceConf
                 SoundFilter soundFilter = getSoundFilter(channel, senderId);
                 
                 // Uncompressed PCM is queued as received.
-                if (fType == VoiceConfTypes.SoundFormatterType.PCM_UNCOMPRESSED)
+                if (fType == NetDataLib.FormatterType.PCM_UNCOMPRESSED)
                 {
                     // dont decompress, raw sound
                     output = data;
@@ -2093,14 +2093,14 @@ namespace VoiceConf
                     {
                         output = decompArrayList[i].DeCompSound(this.compressWaveFormat, data, data.Length);
                     }
-                    else if (fType == VoiceConfTypes.SoundFormatterType.SPEEX)
+                    else if (fType == NetDataLib.FormatterType.SPEEX)
                     {
                         // fDecompressedSound is kept so the fade step below can use the floats
                         // without converting again.
                         fDecompressedSound = vm.getSpeexDecompressor(senderId).DecompressSound(data);
                         output = ConvertFloatArrayToByteArray(fDecompressedSound);
                     }
-                    else if (fType == VoiceConfTypes.SoundFormatterType.OPUS)
+                    else if (fType == NetDataLib.FormatterType.OPUS)
                     {
                         fDecompressedSound = vm.getOpusDecompressor(senderId).DecodePacketFloat(data);
                         output = ConvertFloatArrayToByteArray(fDecompressedSound);
@@ -2122,9 +2122,9 @@ namespace VoiceConf
                     // dekompressed including gsm and adpcm
                     switch (fType)
                     {
-                        case VoiceConfTypes.SoundFormatterType.SPEEX:
+                        case NetDataLib.FormatterType.SPEEX:
                             break;
-                        case VoiceConfTypes.SoundFormatterType.OPUS:
+                        case NetDataLib.FormatterType.OPUS:
                             break;
                         default:     // .GSM and .WAV
                             // Speex and Opus already have float samples in fDecompressedSound.
@@ -2184,7 +2184,7 @@ namespace VoiceConf
         /// <param name="data">the data bytearray</param>
         /// <param name="id">the sender (id)</param>
         /// <param name="fType">the sound format of the data</param>
-        public void AddData(byte[] data, string id, long packetId, string channel, VoiceConfTypes.SoundFormatterType fType, bool playSilence)
+        public void AddData(byte[] data, string id, long packetId, string channel, NetDataLib.FormatterType fType, bool playSilence)
         {
             TimeSpan laddT = DateTime.Now - lastAddDataTime;
             if (ConfigManager.logRxAddDataLock)

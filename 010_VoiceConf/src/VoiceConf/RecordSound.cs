@@ -33,7 +33,7 @@ namespace VoiceConf
         private bool isFinished;
         private VoiceManager vManager;
         private ArrayList codecArrayList;
-        private SoundFormatterType mActiveCodec;
+        private NetDataLib.FormatterType mActiveCodec;
 
         private int silentCounter = 0;
         private bool useAutoMute = false;
@@ -96,7 +96,7 @@ namespace VoiceConf
             codecArrayList.Add(new MsAdpcmCompress());
             codecArrayList.Add(new GSMCompress());
 
-            mActiveCodec = SoundFormatterType.PCM_UNCOMPRESSED;
+            mActiveCodec = NetDataLib.FormatterType.PCM_UNCOMPRESSED;
 
             initializeAudio();
             SetAudioDevice(captureDevice);
@@ -160,13 +160,13 @@ namespace VoiceConf
             String codecString = ConfigManager.Compression;
 
             if (codecString == "adpcm")
-                mActiveCodec = SoundFormatterType.MS_ADPCM;
+                mActiveCodec = NetDataLib.FormatterType.MS_ADPCM;
             else if (codecString == "gsm")
-                mActiveCodec = SoundFormatterType.GSM_6_10;
+                mActiveCodec = NetDataLib.FormatterType.GSM_6_10;
             else if (codecString == "speex")
-                mActiveCodec = SoundFormatterType.SPEEX;
+                mActiveCodec = NetDataLib.FormatterType.SPEEX;
             else if (codecString == "opus")
-                mActiveCodec = SoundFormatterType.OPUS;
+                mActiveCodec = NetDataLib.FormatterType.OPUS;
 
             if (ConfigManager.wavTxFromFile)
             {
@@ -387,9 +387,10 @@ namespace VoiceConf
                         // most 3000 ms, after which the thread is aborted below.
                         recorderThread.Join(3000);
                     }
-                    // Kills the timer on every full stop, also when the thread mode was used;
-                    // fetchAudioFrameTimer is then still 0 or an earlier id.
-                    timeKillEvent(fetchAudioFrameTimer);
+                    // Kills the timer on every full stop where one was ever set; in the thread
+                    // mode fetchAudioFrameTimer stays 0 and winmm is not called.
+                    if (fetchAudioFrameTimer != 0)
+                        timeKillEvent(fetchAudioFrameTimer);
                     TimeSpan recordingTime = (DateTime.Now - startRecordingTime);
                     // Guards the division so a zero-length recording or zero frames gives 0
                     // instead of infinity or NaN.
@@ -870,7 +871,7 @@ namespace VoiceConf
                 }
             }
 
-            SoundFormatterType fType = mActiveCodec;
+            NetDataLib.FormatterType fType = mActiveCodec;
             int formatterId;
             // Looks for a codec object for the active type. If it runs to Count, none matched, and
             // one of the branches below handles it.
@@ -891,7 +892,7 @@ namespace VoiceConf
                 vManager.sendMessage(sendData, fType);
                 ClientWarningManager.get().reportTrace("TX20 RecSnd RecSnd-AUDIO");
             }
-            else if (fType == SoundFormatterType.SPEEX)
+            else if (fType == NetDataLib.FormatterType.SPEEX)
             {
                 // Speex
                 TimeSpan durationSinceLastTx = DateTime.Now - lastAudioSendTime;
@@ -916,7 +917,7 @@ namespace VoiceConf
                 ClientWarningManager.get().reportTrace("TX22 RecSnd " + durationSinceLastTx.TotalMilliseconds);
                 lastAudioSendTime = DateTime.Now;
             }
-            else if (fType == SoundFormatterType.OPUS)
+            else if (fType == NetDataLib.FormatterType.OPUS)
             {
                 if(vManager.newWebRTCInitRequired)
                 {
@@ -1035,7 +1036,7 @@ namespace VoiceConf
                 // PCM
                 sendData = ConvertFloatArrayToByteArray(handleFading(data));
                 ClientWarningManager.get().reportTrace("TX23 RecSnd-PCM");
-                vManager.sendMessage(sendData, SoundFormatterType.PCM_UNCOMPRESSED);
+                vManager.sendMessage(sendData, NetDataLib.FormatterType.PCM_UNCOMPRESSED);
             }
         }
         private FileStream outFile;
@@ -1129,12 +1130,12 @@ namespace VoiceConf
         }
         
         // Set active Codec
-        public void SetActiveCodec(SoundFormatterType fType)
+        public void SetActiveCodec(NetDataLib.FormatterType fType)
         {
             mActiveCodec = fType;
         }
 
-        public SoundFormatterType GetActiveCodec()
+        public NetDataLib.FormatterType GetActiveCodec()
         {
             return mActiveCodec;
         }

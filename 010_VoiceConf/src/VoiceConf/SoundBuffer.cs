@@ -107,7 +107,7 @@ namespace VoiceConf
             return ret;
         }
 
-        public void addDataToBuff(byte[] data, long packetId, string channel, VoiceConfTypes.SoundFormatterType fType, bool playSilence)
+        public void addDataToBuff(byte[] data, long packetId, string channel, NetDataLib.FormatterType fType, bool playSilence)
         {
             try
             {
@@ -331,7 +331,7 @@ namespace VoiceConf
             bool ret = false;
             data = null;
             channel = null;
-            VoiceConfTypes.SoundFormatterType compressFormatType;
+            NetDataLib.FormatterType compressFormatType;
             bool playSilence = false;
             byte[] soundData;
             try
@@ -421,7 +421,7 @@ namespace VoiceConf
                                     // bara för floatar
                                     float[] floatArray = new float[1];
                                     SoundFilter sf = buffOwner.getSoundFilter(channel, senderId);
-                                    if (compressFormatType == VoiceConfTypes.SoundFormatterType.PCM_UNCOMPRESSED)
+                                    if (compressFormatType == NetDataLib.FormatterType.PCM_UNCOMPRESSED)
                                     {
                                         data = soundData;
                                         ret = true;
@@ -444,13 +444,13 @@ namespace VoiceConf
                                             data = decompArray[i].DeCompSound(buffOwner.compressWaveFormat, soundData, soundData.Length);
                                             ret = true;
                                         }
-                                        else if (compressFormatType == VoiceConfTypes.SoundFormatterType.SPEEX)
+                                        else if (compressFormatType == NetDataLib.FormatterType.SPEEX)
                                         {
                                             floatArray = buffOwner.vm.getSpeexDecompressor(senderId).DecompressSound(soundData);
                                             data = buffOwner.ConvertFloatArrayToByteArray(floatArray);
                                             ret = true;
                                         }
-                                        else if (compressFormatType == VoiceConfTypes.SoundFormatterType.OPUS)
+                                        else if (compressFormatType == NetDataLib.FormatterType.OPUS)
                                         {
                                             POpusCodec.OpusDecoder decUtht = buffOwner.vm.getOpusDecompressor(senderId);
                                             floatArray = buffOwner.ConvertShortArrayToFloatArray(decUtht.DecodePacket(soundData));
@@ -566,9 +566,9 @@ namespace VoiceConf
                                             // placeholder and is not refreshed.
                                             switch (compressFormatType)
                                             {
-                                                case VoiceConfTypes.SoundFormatterType.SPEEX:
+                                                case NetDataLib.FormatterType.SPEEX:
                                                     break;
-                                                case VoiceConfTypes.SoundFormatterType.OPUS:
+                                                case NetDataLib.FormatterType.OPUS:
                                                     break;
                                                 default:
                                                     floatArray = buffOwner.ConvertByteArrayToFloatArray(data);
@@ -876,12 +876,12 @@ namespace VoiceConf
             int size;
             byte[] data;
             private string Channel;
-            private VoiceConfTypes.SoundFormatterType fType;
+            private NetDataLib.FormatterType fType;
             private bool playSilence;
 
             public SoundData(byte[] _data,
                              string _channel,
-                             VoiceConfTypes.SoundFormatterType _fType,
+                             NetDataLib.FormatterType _fType,
                              bool _playSilence)
             {
                 size = _data.Length;
@@ -907,7 +907,7 @@ namespace VoiceConf
                 get { return size; }
             }
 
-            public VoiceConfTypes.SoundFormatterType FType
+            public NetDataLib.FormatterType FType
             {
                 get
                 {

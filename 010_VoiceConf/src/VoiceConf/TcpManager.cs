@@ -95,6 +95,28 @@ namespace VoiceConf
             return Connect(aUri, new IPAddress(0));
         }
 
+        /// <summary>
+        /// Outgoing connect on a socket of its own (mSocket stays the listener). Returns 0 once the
+        /// connect is started; OnConnect adds the connection or raises ConnectionFailed.
+        /// </summary>
+        public override int Connect(Uri aUri, IPAddress aLocalEndpoint)
+        {
+            try
+            {
+                ConnectionState state = new ConnectionState();
+                state.remoteIP = aUri.Host;
+                state.socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                state.socket.Bind(new IPEndPoint(aLocalEndpoint, 0));
+                state.socket.BeginConnect(new IPEndPoint(IPAddress.Parse(aUri.Host), aUri.Port), OnConnect, state);
+                return 0;
+            }
+            catch (Exception e)
+            {
+                ClientWarningManager.get().reportException(e, "Client connect failed!: " + e.Message);
+            }
+            return -1;
+        }
+
         public int StartSetupSocket(Uri aUri)
         {
             try
@@ -164,7 +186,16 @@ namespace VoiceConf
                 {
                     Socket sock = client.GetSocket();
 
-                    string ip = sock.RemoteEndPoint.ToString();
+                    // A socket whose peer has gone may have no remote end point any more (Mono
+                    // returns null or throws); it is closed below like any other disconnected client.
+                    EndPoint remote = null;
+                    try { remote = sock.RemoteEndPoint; } catch (SocketException) { }
+                    if (remote == null)
+                    {
+                        closeSocketList.Add(client);
+                        continue;
+                    }
+                    string ip = remote.ToString();
                     if (ip.IndexOf(":") > 0)
                     {
                         ip = ip.Substring(0, ip.IndexOf(":"));
@@ -220,7 +251,16 @@ namespace VoiceConf
                     SocketReceiver client = mClientsList[i - 1];
                     Socket sock = client.GetSocket();
 
-                    string ip = sock.RemoteEndPoint.ToString();
+                    // A socket whose peer has gone may have no remote end point any more (Mono
+                    // returns null or throws); it is closed below like any other disconnected client.
+                    EndPoint remote = null;
+                    try { remote = sock.RemoteEndPoint; } catch (SocketException) { }
+                    if (remote == null)
+                    {
+                        closeSocketList.Add(client);
+                        continue;
+                    }
+                    string ip = remote.ToString();
                     if (ip.IndexOf(":") > 0)
                     {
                         ip = ip.Substring(0, ip.IndexOf(":"));

@@ -10,7 +10,7 @@ using POpusCodec.Enums;
 using NetDataLib;
 using Speex;
 using VoiceConfTypes;
-using VoiceConfTypes.Delegates;
+using static VoiceConfTypes.Delegates;
 using WaveLib.MixerLib;
 using WebRTC_CSWrapper;
 using Aldetra.Threading;
@@ -1483,7 +1483,7 @@ namespace VoiceConf
             {
                 ContentsData data = new ContentsData();
                 data.mType = ContentsType.VOICECONF_DATA;
-                data.mLayoutKind = LayoutKind.DIRECTED;
+                data.mLayoutKind = NetDataLib.LayoutKind.DIRECTED;
                 data.mFormatterVersion = "";
                 data.mReceivers = new string[] { channelName, attendee, configMngr.getLocalIpAddress() };
 
@@ -1511,7 +1511,7 @@ namespace VoiceConf
             {
                 ContentsData data = new ContentsData();
                 data.mType = ContentsType.VOICECONF_DATA;
-                data.mLayoutKind = LayoutKind.DIRECTED;
+                data.mLayoutKind = NetDataLib.LayoutKind.DIRECTED;
                 data.mFormatterVersion = "";
                 if (mSoundData != null)
                 {
@@ -2203,7 +2203,7 @@ namespace VoiceConf
                 if (checkDiscardPacket(aPacket))
                     isLinkBoxPacket = true;
 
-                if (player != null && aPacket.mContentsData.mFormatterType == SoundFormatterType.SPEEX)
+                if (player != null && aPacket.mContentsData.mFormatterType == NetDataLib.FormatterType.SPEEX)
                 {
                     TimeSpan ts = DateTime.Now - VoiceManager.appStartTime;
                     TimeSpan timeSpan = DateTime.Now - lastSpeexReceiveTime;
@@ -2270,13 +2270,13 @@ namespace VoiceConf
             return 0;
         }
 
-        public void sendMessage(byte[] msg, SoundFormatterType fType)
+        public void sendMessage(byte[] msg, NetDataLib.FormatterType fType)
         {
             if (mVoiceSendJobChatUDP != null || mVoiceSendJobChatTCP != null)
             {
                 ContentsData data = new ContentsData();
                 data.mType = ContentsType.VOICECONF_DATA;
-                data.mLayoutKind = LayoutKind.DIRECTED;
+                data.mLayoutKind = NetDataLib.LayoutKind.DIRECTED;
                 data.mFormatterType = fType;
                 data.mFormatterVersion = "";
                 data.SetBinary(msg);
@@ -2341,13 +2341,13 @@ namespace VoiceConf
         }
 
 
-        public void sendMessageToLinkBox(byte[] msg, SoundFormatterType fType)
+        public void sendMessageToLinkBox(byte[] msg, NetDataLib.FormatterType fType)
         {
             if (mVoiceSendJobLinkBoxUDP != null)
             {
                 if (!Mic.isMicMuted)// messages are sent only if mic is not muted
                 {
-                    SimPacket audio = new SimPacket(sendLBAudioSeqNo++, fType == SoundFormatterType.OPUS ? SimCodec.OPUS : SimCodec.SPEEX, msg);
+                    SimPacket audio = new SimPacket(sendLBAudioSeqNo++, fType == NetDataLib.FormatterType.OPUS ? SimCodec.OPUS : SimCodec.SPEEX, msg);
                     mVoiceSendJobLinkBoxUDP.SendRaw(SimPacketSerialization.Serialize(audio));
                 }
             }
@@ -2358,7 +2358,7 @@ namespace VoiceConf
         }
 
 
-        public void SetCodec(SoundFormatterType fType)
+        public void SetCodec(NetDataLib.FormatterType fType)
         {
             recorder.SetActiveCodec(fType);
         }

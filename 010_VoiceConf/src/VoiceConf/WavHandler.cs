@@ -386,7 +386,7 @@ namespace VoiceConf
         public static string GetConvertedVersion(string filename)
         {
             string convertedfolder = GetConvertedAudioFolderPath();
-            string convertedfile = convertedfolder + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(filename) + ".wav";
+            string convertedfile = convertedfolder + Path.DirectorySeparatorChar + ConvertedFileName(filename);
 
             if (!File.Exists(convertedfile))
             {
@@ -397,6 +397,15 @@ namespace VoiceConf
         /// <summary>
         /// Converts audio file to 16 bit, 16 kSa/s. Conversion is made with sox and opusdec. Paths to these are determined in methods below
         /// </summary>
+        /// <summary>
+        /// The converted copy's name keeps the base name and adds a code of the full source path, so
+        /// a.mp3 and a.wav, or one name in two folders, get copies of their own.
+        /// </summary>
+        private static string ConvertedFileName(string filename)
+        {
+            return Path.GetFileNameWithoutExtension(filename) + "_" + ((uint)Path.GetFullPath(filename).ToLowerInvariant().GetHashCode()).ToString("x8") + ".wav";
+        }
+
         public static string ConvertAudio(string filename)
         {
             string AudioConverterPath = GetAudioConverterPath();
@@ -407,7 +416,7 @@ namespace VoiceConf
                 return filename;
             }
             string convertedPath = GetConvertedAudioFolderPath();
-            string convertedFilename = Path.Combine(convertedPath, Path.GetFileNameWithoutExtension(filename)+".wav");
+            string convertedFilename = Path.Combine(convertedPath, ConvertedFileName(filename));
             
             if (!System.IO.Directory.Exists(convertedPath))
             {

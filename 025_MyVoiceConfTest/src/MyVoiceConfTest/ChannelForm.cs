@@ -17,6 +17,7 @@ using NetDataLib;
 using VoiceConf;
 
 using VoiceConfTypes;
+using ClientInfo = VoiceConf.ClientInfo;
 
 namespace MyVoiceConfTest
 {
@@ -300,7 +301,7 @@ namespace MyVoiceConfTest
 
         private void hotKeyEventHandler(Object sender, EventArgs e) {
             KeyboardListener.UniversalKeyEventArgs universalArgs = (KeyboardListener.UniversalKeyEventArgs)e;
-            if (universalArgs.m_Msg == (int)KeyboardListener.Messages.WM_KEYDOWN) {
+            if (universalArgs.m_Msg == (int)KeyboardListener.WindowsMessages.WM_KEYDOWN) {
                 // Ctrl with the hotkey toggles the mic on each press; the hotkey alone is
                 // push-to-talk, open while held and closed on key-up. Both turn the channel on
                 // first, because speak does nothing while the channel is off.
@@ -327,7 +328,7 @@ namespace MyVoiceConfTest
                     }
                 }
             }
-            if (universalArgs.m_Msg == (int)KeyboardListener.Messages.WM_KEYUP) {
+            if (universalArgs.m_Msg == (int)KeyboardListener.WindowsMessages.WM_KEYUP) {
                 if (universalArgs.m_Key == m_Hotkey) {
                     if (m_HotkeyWalkieTalkiePressed) {
                         m_HotkeyWalkieTalkiePressed = false;

@@ -23,6 +23,7 @@ namespace MyVoiceConfTest
     {
         static string logFile = "";
         static bool loggingStopped = false;
+        private static System.Timers.Timer checkLogSizeTimer;
         private static Mutex mutex = null;
         [STAThread]
         static void Main(string[] args)
@@ -44,6 +45,12 @@ namespace MyVoiceConfTest
             // Do logging in this way to make sure that the trace behaviour is right even if readConfig is not called.
             // The Initialized method calls ReadConfig.
             NetDataLib.ClientWarningManager.get().warningBehaviours.ChangeBehaviour("PRIO_TRACE", VoiceConf.ConfigManager.LogTrace, false, false);
+
+            // The log size is checked every 10 s against ConfigManager.maxLogFileSize.
+            logFile = NetDataLib.ClientWarningManager.get().getLogPath();
+            checkLogSizeTimer = new System.Timers.Timer(10000);
+            checkLogSizeTimer.Elapsed += checkLogSizeTimer_Elapsed;
+            checkLogSizeTimer.Start();
             
             DateTime dt = new DateTime(0);
             String version = "";

@@ -364,7 +364,7 @@ namespace MyVoiceConfTest
                     manikin.VcaType = "Manikin";
                     NetDataLib.ChannelStatus channel = new NetDataLib.ChannelStatus();
                     channel.mName = "";
-                    channel.mStatus = (int)VoiceConf.ChannelStatus.connected;
+                    channel.mStatus = ChannelForm.CHANNEL_STATUS_ON;
                     manikin.Channels = new NetDataLib.ChannelStatus[] { channel };
 
                     ClientWarningManager.@get().reportTrace("Has preferred IP, adding fake bonjour data. Host: " + HostWantedByIASetup + " IP: " + ip);
@@ -897,7 +897,7 @@ namespace MyVoiceConfTest
                             // the registry, so a saved choice is kept.
                             if (CM.readRegistry("AudioRoutePan") == null)
                             {
-                                vM.getDeviceConfiguration().audioRouteDevicePan.PanString = AudioRouteDevicePan.Pan.RightChannel.ToString();
+                                vM.getDeviceConfiguration().audioRouteDevicePan.PanString = AudioRouteDevicePan.Pan.Right.ToString();
                             }
 
                             configForm.ConnectedToLinkBoxSimulator();
@@ -979,7 +979,8 @@ namespace MyVoiceConfTest
                         comm.volumeOpInfo.volumeSetting = VoiceConf.VolumeOperations.DIALOGVOLUME;
                         comm.volumeOpInfo.volumeLevel = volume;
                         CM.handleConfigParams(comm);
-                        server.SendAck(msg.Id);
+                        if (server != null)
+                            server.SendAck(msg.Id);
                     }
                     else
                     {
@@ -1009,7 +1010,7 @@ namespace MyVoiceConfTest
             long length = 0;
             if (linkBoxChannel != null)
             {
-                if (vM.PlayFileOnceOnLinkBoxChannel(msg.File, ref length))
+                if (vM.PlayFileOnceOnLinkBoxChannel(msg.File, out length))
                 {
                     playFinishedPipe = server;
                 }
@@ -1024,7 +1025,7 @@ namespace MyVoiceConfTest
                 {
                     // With audio routing enabled the file plays on the audio-route device instead
                     // of the local output.
-                    vM.player.PlayAudioFile(msg.File, vM.getDeviceConfiguration().EnableAudioRoute ? AudioPlayerChannel.AudioRoute : AudioPlayerChannel.Local, ref length);
+                    vM.player.PlayAudioFile(msg.File, vM.getDeviceConfiguration().EnableAudioRoute ? AudioPlayerChannel.AudioRoute : AudioPlayerChannel.Local, out length);
                     playFinishedPipe = server;
                 }
                 catch (Exception e)
@@ -1794,7 +1795,7 @@ namespace MyVoiceConfTest
                             newForm.channelFormChannelLabel.Text = Translator.resTranslate("ManikinChannel");
                             newForm.m_OnOffChecked = false;
                             newForm.channelFormAddAttendeesButton.Visible = false;
-                            newForm.BackgroundImage = Resources.backgroundManikinChannel;
+                            newForm.BackgroundImage = Properties.Resources.backgroundManikinChannel;
                             newForm.setAttendeeListView(attendees);
                             vM.addChannel(channelName, attendees);
                             vM.setCurrentChannelType(channelType);
@@ -1819,7 +1820,7 @@ namespace MyVoiceConfTest
                             {
                                 vM.enableLinkBoxUDPConnection(other);
                             }
-                            newForm.m_NameLabel.Text = Resources.LabelWithSimPadLinkBox;
+                            newForm.m_NameLabel.Text = Properties.Resources.LabelWithSimPadLinkBox;
                             vM.StartLinkBoxKeepAlive();
                             newForm.FormClosing += linkBoxClosing;
                         }
@@ -1879,8 +1880,8 @@ namespace MyVoiceConfTest
                             if (channelName.Contains(VoiceConf.ConfigManager.audioRoutingChannelNamePrefix) ||
                                 channelType == ChannelType.LINK_BOX_1)
                             {
-                                newForm.channelFormChannelLabel.Text = Resources.LabelRemote + " " + Translator.resTranslate("ManikinChannel");
-                                newForm.m_NameLabel.Text = Resources.LabelWith1stGenLinkBox;
+                                newForm.channelFormChannelLabel.Text = Properties.Resources.LabelRemote + " " + Translator.resTranslate("ManikinChannel");
+                                newForm.m_NameLabel.Text = Properties.Resources.LabelWith1stGenLinkBox;
                             }
                             if (channelName.Contains(VoiceConf.ConfigManager.linkBoxG2ChannelNamePrefix) ||
                                 channelType == ChannelType.LINK_BOX_2)
@@ -1905,12 +1906,12 @@ namespace MyVoiceConfTest
                                 if (vM.mIsManikin)
                                 {
                                     newForm.channelFormChannelLabel.Text = Translator.resTranslate("ManikinChannel");
-                                    newForm.m_NameLabel.Text = Resources.LabelWith1stGenLinkBox;
+                                    newForm.m_NameLabel.Text = Properties.Resources.LabelWith1stGenLinkBox;
                                 }
                                 else
                                 {
                                     newForm.channelFormChannelLabel.Text = Translator.resTranslate("ManikinChannel");
-                                    newForm.m_NameLabel.Text = Resources.LabelWith1stGenLinkBox;
+                                    newForm.m_NameLabel.Text = Properties.Resources.LabelWith1stGenLinkBox;
                                 }
                             }
 
@@ -1928,7 +1929,7 @@ namespace MyVoiceConfTest
                             newForm.m_OnOffChecked = false;
                             newForm.channelFormSpeakOnOffButton.Enabled = true;
                             newForm.channelFormOnOffButtonPictureBox.Image =
-                                Resources.button_ON;
+                                Properties.Resources.button_ON;
                             newForm.setAttendeeListView(attendees);
                             newForm.turnOnChannel();
 
@@ -2104,8 +2105,14 @@ namespace MyVoiceConfTest
         /// channel windows, statistics, vM, and finally Application.Exit. The numbered traces show
         /// which step was last reached.
         /// </summary>
+        private bool formClosing = false;
         private void VoiceConferenceForm_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // Mono's Application.Exit raises FormClosing on the open forms again, this one included.
+            if (formClosing)
+                return;
+            formClosing = true;
+
             int step = 0;
             ClientWarningManager.@get().reportTrace("VoiceConferenceForm_FormClosing, Step " + step); ++step;
 
@@ -2655,7 +2662,7 @@ namespace MyVoiceConfTest
 
                     BringToFront();
                     TopMost = true;
-                    var answer = MessageBox.Show(this, Resources.SoundEffectsInformation, Resources.SoundEffectsInformationTitle, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
+                    var answer = MessageBox.Show(this, Properties.Resources.SoundEffectsInformation, Properties.Resources.SoundEffectsInformationTitle, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
                     if (answer == DialogResult.Yes)
                     {
                         var binPath = Path.GetDirectoryName(Application.ExecutablePath);
@@ -2664,7 +2671,7 @@ namespace MyVoiceConfTest
                         var p = new ProcessStartInfo {Arguments = "-disablefx " + String.Join(",", devicesWithOpenLoopback), FileName = Path.Combine(binPath, "ChangeSoundSettings.exe"), Verb = "runas"};
                         Process.Start(p).WaitForExit();
 
-                        MessageBox.Show(this, Resources.SoundEffectsInformationDone);
+                        MessageBox.Show(this, Properties.Resources.SoundEffectsInformationDone);
                     }
                     else if (answer == DialogResult.Cancel)
                     {

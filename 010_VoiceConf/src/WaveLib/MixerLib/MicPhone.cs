@@ -3,7 +3,6 @@ using System.Linq;
 
 using System.Runtime.InteropServices;
 using VoiceConf;
-using VoiceConfTypes = VoiceConf.VoiceConfTypes;
 
 namespace WaveLib.MixerLib
 {
