@@ -547,14 +547,20 @@ namespace SapsCommonResources
       return SessionResources.Get( ).TranslatePatientFile( fileIn, fileOut );
     }
 
-    [System.Runtime.InteropServices.DllImport( "kernel32.dll" )]
-    private static extern UInt16 GetSystemDefaultLangID( );
+    [System.Runtime.InteropServices.DllImport( "kernel32.dll", EntryPoint = "GetSystemDefaultLangID" )]
+    private static extern UInt16 KernelGetSystemDefaultLangID( );
+
+    // Off Windows there is no kernel32; the installed UI culture gives the system LCID there.
+    private static UInt16 GetSystemDefaultLangID( )
+    {
+      return Environment.OSVersion.Platform == PlatformID.Win32NT ? KernelGetSystemDefaultLangID( ) : (ushort)CultureInfo.InstalledUICulture.LCID;
+    }
 
     static public string GetSystemLocale( )
     {
         // Maps a system LCID to a two-letter code; 0x0804 and 0x0404 both map to "zh". Anything
         // unlisted gives "en".
-        ushort langType = Environment.OSVersion.Platform == PlatformID.Win32NT ? GetSystemDefaultLangID( ) : (ushort)CultureInfo.InstalledUICulture.LCID;
+        ushort langType = GetSystemDefaultLangID( );
         // eg 0x0409 en-US
 
         string sysLocale = "en" ;
@@ -590,7 +596,7 @@ namespace SapsCommonResources
     /// </summary>
     static public bool QueryAboutChangingSystemLocale( string gcLocale, System.Windows.Forms.Form parentForm = null )
     {
-      ushort langType = Environment.OSVersion.Platform == PlatformID.Win32NT ? GetSystemDefaultLangID() : (ushort)CultureInfo.InstalledUICulture.LCID;
+      ushort langType = GetSystemDefaultLangID();
       // eg 0x0409 en-US
 
       string sysLocale ;
