@@ -3103,10 +3103,12 @@ namespace SimBMUpdate
 						dev = globals_Renamed.T_DEVICES.DevSimManMainboard;
 						addDevice(ref dev, ref nowDevs);
 						dev = globals_Renamed.T_DEVICES.DevSimManPedalPulseBoard;
-						if (!checkForDevice(ref dev)) {
+						bool pedalPulseBoard = checkForDevice(ref dev);
+						if (!pedalPulseBoard) {
 							dev = globals_Renamed.T_DEVICES.DevSimManPedalPulseBoardNoProg;
+							pedalPulseBoard = checkForDevice(ref dev);
 						}
-						if (checkForDevice(ref dev)) {
+						if (pedalPulseBoard) {
 							addDevice(ref dev, ref nowDevs);
 						}
 					}
