@@ -65,7 +65,6 @@ namespace MDNSServices
             public string Target;
             public int Port;
             public List<string> Txt;
-            public MDNSServiceItem Item;
         }
 
         public event AddedService AddedService;
@@ -177,24 +176,21 @@ namespace MDNSServices
             {
                 foreach (string type in types)
                     Send(type, DnsType.PTR);
-                List<string> missing = new List<string>();
+                List<KeyValuePair<string, DnsType>> missing = new List<KeyValuePair<string, DnsType>>();
                 lock (sync)
                 {
                     foreach (var pair in instances)
                     {
                         if (pair.Value.Target == null)
-                            missing.Add("SRV " + pair.Key);
+                            missing.Add(new KeyValuePair<string, DnsType>(pair.Key, DnsType.SRV));
                         if (pair.Value.Txt == null)
-                            missing.Add("TXT " + pair.Key);
+                            missing.Add(new KeyValuePair<string, DnsType>(pair.Key, DnsType.TXT));
                         if (pair.Value.Target != null && !hosts.ContainsKey(pair.Value.Target))
-                            missing.Add("A " + pair.Value.Target);
+                            missing.Add(new KeyValuePair<string, DnsType>(pair.Value.Target, DnsType.A));
                     }
                 }
-                foreach (string q in missing)
-                {
-                    string[] parts = q.Split(new[] { ' ' }, 2);
-                    Send(parts[1], parts[0] == "SRV" ? DnsType.SRV : parts[0] == "TXT" ? DnsType.TXT : DnsType.A);
-                }
+                foreach (var q in missing)
+                    Send(q.Key, q.Value);
             }
             catch (Exception ex)
             {
