@@ -51,7 +51,7 @@ namespace UpdateService
                             EwfWrapper.enableEWF();
                         }
 
-                        Process.Start(System.Configuration.ConfigurationManager.AppSettings.Get("ShutdownCommand") ?? "Shutdown", "/r /t 30");
+                        ServerObject.RunShutdown("/r /t 30");
 
 
                         // remove the registrykey when system has finished loading

@@ -273,7 +273,10 @@ namespace UpdateService
 
         #region reboot and EWF
 
-        private static void RunShutdown(string arguments)
+        /// <summary>
+        /// Runs the ShutdownCommand setting ("Shutdown" when unset) with the arguments.
+        /// </summary>
+        internal static void RunShutdown(string arguments)
         {
             string shutdown = ConfigurationManager.AppSettings.Get("ShutdownCommand");
             Process.Start(string.IsNullOrEmpty(shutdown) ? "Shutdown" : shutdown, arguments);

@@ -247,7 +247,7 @@ namespace UpdateService
 
         private void doShutdown()
         {
-            Process.Start(ConfigurationManager.AppSettings.Get("ShutdownCommand") ?? "Shutdown", "/s /t 10");
+            ServerObject.RunShutdown("/s /t 10");
         }
 
 		/// <summary> 
