@@ -364,10 +364,8 @@ namespace Updater
                         sawInstallUpdate = false;
                         foreach (var process in Process.GetProcessesByName("installUpdate"))
                         {
-                            {
-                                sawInstallUpdate = true;
-                                break;
-                            }
+                            sawInstallUpdate = true;
+                            break;
                         }
                         first = false;
                     } while (sawInstallUpdate);
