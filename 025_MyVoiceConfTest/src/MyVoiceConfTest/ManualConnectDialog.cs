@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Net;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using VoiceConf;
 
@@ -112,20 +110,7 @@ namespace MyVoiceConfTest
             {
                 return "";
             }
-            try
-            {
-                foreach (IPAddress ip in Dns.GetHostAddresses(address))
-                {
-                    if (ip.AddressFamily == AddressFamily.InterNetwork)
-                    {
-                        return ip.ToString();
-                    }
-                }
-            }
-            catch (Exception)
-            {
-            }
-            return address;
+            return VoiceConferenceForm.ResolveHostName(address);
         }
 
         private void manualConnectDialogOkButton_Click(object sender, EventArgs e)

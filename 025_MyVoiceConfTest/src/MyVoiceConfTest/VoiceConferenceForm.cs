@@ -2555,7 +2555,7 @@ namespace MyVoiceConfTest
         /// Returns the first IPv4 address of the name; an IP string resolves to itself. On a DNS
         /// failure or with no IPv4 address the input comes back unchanged.
         /// </summary>
-        private String ResolveHostName(string name)
+        internal static String ResolveHostName(string name)
         {
             String resolved = name;
             try
