@@ -395,9 +395,6 @@ namespace VoiceConf
             return convertedfile;
         }
         /// <summary>
-        /// Converts audio file to 16 bit, 16 kSa/s. Conversion is made with sox and opusdec. Paths to these are determined in methods below
-        /// </summary>
-        /// <summary>
         /// The converted copy's name keeps the base name and adds a code of the full source path, so
         /// a.mp3 and a.wav, or one name in two folders, get copies of their own.
         /// </summary>
@@ -406,6 +403,9 @@ namespace VoiceConf
             return Path.GetFileNameWithoutExtension(filename) + "_" + ((uint)Path.GetFullPath(filename).ToLowerInvariant().GetHashCode()).ToString("x8") + ".wav";
         }
 
+        /// <summary>
+        /// Converts audio file to 16 bit, 16 kSa/s. Conversion is made with sox and opusdec. Paths to these are determined in methods below
+        /// </summary>
         public static string ConvertAudio(string filename)
         {
             string AudioConverterPath = GetAudioConverterPath();
