@@ -218,13 +218,13 @@ namespace NetDataLib
 
         private string GetShortName(string longName)
         {
+            // Short (8.3) names exist only on Windows; elsewhere the long name is used as it is.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                return longName;
             // Only the directory part is shortened, since the shortcut file itself may not exist
             // yet. On failure (length 0) the long name is returned unchanged.
             string shortPath = Path.GetDirectoryName(longName);
             StringBuilder lpszShortPath = new StringBuilder(300);
-            // Short (8.3) names exist only on Windows; elsewhere the long name is used as it is.
-            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
-                return longName;
             long length = GetShortPathName(shortPath, lpszShortPath, 300u);
             if (length != 0L)
             {
