@@ -78,6 +78,15 @@ namespace UpdateService.Tests
         }
 
         [Fact]
+        public void Remoting_ComputerConfiguration_GoesToSetDnsComputerName()
+        {
+            ServerObject so = (ServerObject)Activator.GetObject(typeof(ServerObject), "tcp://127.0.0.1:" + fx.RemotingPort + "/UpdateService");
+            // kernel32's SetComputerNameEx is not there under Mono, so this machine keeps its name
+            Exception ex = Record.Exception(() => so.SetNetworkConfiguration("<?xml version=\"1.0\"?><ComputerConfiguration><ComputerName>SIM1</ComputerName></ComputerConfiguration>"));
+            Assert.Contains("SystemInformation.SetDnsComputerName", ex.ToString());
+        }
+
+        [Fact]
         public void Discovery_AnswersTheBroadcastWithTheMachineName()
         {
             using (UdpClient client = new UdpClient(new IPEndPoint(IPAddress.Loopback, fx.AliveResponsePort)))

@@ -77,6 +77,13 @@ namespace NetworkConfig
 
     public static bool GetDnsComputerName(out string name)
     {
+      // kernel32 is Windows only; elsewhere the framework reads the same DNS host name.
+      if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+      {
+        name = System.Net.Dns.GetHostName();
+        return true;
+      }
+
       // Buffer size in characters; GetComputerNameEx fails if the name plus terminator does not
       // fit.
       uint len = 260;

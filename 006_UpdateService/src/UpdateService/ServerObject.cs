@@ -6,6 +6,7 @@ using System.IO;
 using System.Management;
 using System.Net;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
@@ -365,16 +366,30 @@ namespace UpdateService
         }
 
         /// <summary>
-        /// The profile of every network adapter, as written by Nic.CreateNewProfile, in one NetworkConfigs element
+        /// The profile of every network adapter, as written by Nic.CreateNewProfile, and the computer name
+        /// (ComputerName, read by the wizard) in one NetworkConfigs element
         /// </summary>
         public string GetNetworkConfiguration()
         {
             StringWriter sw = new StringWriter();
             XmlTextWriter xw = new XmlTextWriter(sw);
             xw.WriteStartElement("NetworkConfigs");
-            foreach (NetworkConfig.Nic nic in GetNics())
+            try
             {
-                nic.CreateNewProfile(xw);
+                foreach (NetworkConfig.Nic nic in GetNics())
+                {
+                    nic.CreateNewProfile(xw);
+                }
+            }
+            catch (Exception ex)
+            {
+                // the adapters come from WMI (not there off Windows); the name does not
+                SetError(ex.Message);
+            }
+            string name;
+            if (NetworkConfig.SystemInformation.GetDnsComputerName(out name))
+            {
+                xw.WriteElementString("ComputerName", name);
             }
             xw.WriteEndElement();
             xw.Close();
@@ -382,13 +397,23 @@ namespace UpdateService
         }
 
         /// <summary>
-        /// Applies each NetworkConfig element of the profile to the adapters whose caption contains its PartOfCaptionName
+        /// Applies each NetworkConfig element of the profile to the adapters whose caption contains its PartOfCaptionName;
+        /// a ComputerConfiguration profile (sent by the wizards) sets the computer name instead
         /// </summary>
         public void SetNetworkConfiguration(string profile)
         {
-            List<NetworkConfig.Nic> nics = GetNics();
             XmlReader xr = XmlReader.Create(new StringReader(profile));
             xr.MoveToContent();
+            if (xr.IsStartElement("ComputerConfiguration"))
+            {
+                xr.ReadStartElement();
+                if (!NetworkConfig.SystemInformation.SetDnsComputerName(xr.ReadElementString("ComputerName")))
+                {
+                    SetError("The computer name was not set");
+                }
+                return;
+            }
+            List<NetworkConfig.Nic> nics = GetNics();
             xr.ReadStartElement("NetworkConfigs");
             while (xr.IsStartElement("NetworkConfig"))
             {
@@ -640,14 +665,64 @@ namespace UpdateService
         }
 
         /// <summary>
-        /// Scripts arrive encrypted; this service holds no key to read them, so none is run
+        /// The encoding of scripts on the wire, the same as the wizard's (003 SimMan) that encrypts them
         /// </summary>
+        private static SymmetricAlgorithm GetScriptAlgorithm()
+        {
+            SymmetricAlgorithm algorithm = Rijndael.Create();
+            Rfc2898DeriveBytes rdb = new Rfc2898DeriveBytes(
+                "<script-encryption-password>",
+                Encoding.ASCII.GetBytes("<script-encryption-salt>"));
+            algorithm.Padding = PaddingMode.ISO10126;
+            algorithm.Key = rdb.GetBytes(32);
+            algorithm.IV = rdb.GetBytes(16);
+            return algorithm;
+        }
+
+        /// <summary>
+        /// Runs the script (Unicode text, encrypted and base64 encoded) as a batch file through cmd /C
+        /// </summary>
+        /// <returns>false when it could not be read or run, or did not end within timeout ms (see getLastError)</returns>
         public bool RunScript(string script, int timeout, out string result, out string error)
         {
             result = null;
-            error = "Encrypted scripts are not run by this service";
-            SetError(error);
-            return false;
+            error = null;
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".bat");
+            try
+            {
+                byte[] data = Convert.FromBase64String(script);
+                File.WriteAllText(file, Encoding.Unicode.GetString(GetScriptAlgorithm().CreateDecryptor().TransformFinalBlock(data, 0, data.Length)));
+                ProcessStartInfo startInfo = new ProcessStartInfo("cmd.exe", "/C \"" + file + "\"");
+                startInfo.UseShellExecute = false;
+                startInfo.CreateNoWindow = true;
+                startInfo.RedirectStandardOutput = true;
+                startInfo.RedirectStandardError = true;
+                using (Process process = Process.Start(startInfo))
+                {
+                    System.Threading.Tasks.Task<string> output = process.StandardOutput.ReadToEndAsync();
+                    System.Threading.Tasks.Task<string> errors = process.StandardError.ReadToEndAsync();
+                    if (!process.WaitForExit(timeout))
+                    {
+                        process.Kill();
+                        error = "The script did not end within " + timeout + " ms";
+                        SetError(error);
+                        return false;
+                    }
+                    result = output.Result;
+                    error = errors.Result;
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                error = ex.Message;
+                SetError(error);
+                return false;
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         #endregion
