@@ -44,11 +44,11 @@ namespace JaltaVik
 
         public static Site CreateDefaultNetwork(string ssid)
         {
-            // The SSID is percent-encoded once here, and the encoded text is stored in both SSID
-            // and the submit value.
+            // The SSID keeps the typed name, as a surveyed site's does (the form builders encode
+            // it); only the submit value is percent-encoded here.
             string urlEncodedSSID = System.Uri.EscapeDataString(ssid);
             Site site = new Site();
-            site.SSID = urlEncodedSSID;
+            site.SSID = ssid;
             site.BSSID = "";
             site.Channel = "0"; // This value is important, if not set, will be ignored and set to 36
             site.Type = "WPA2";

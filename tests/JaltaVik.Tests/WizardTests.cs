@@ -135,13 +135,14 @@ namespace JaltaVik.Tests
             stand.RouterMode = 1;
             stand.Dhcp = 0;
             stand.LanGateway = "192.168.169.254";
-            var choices = (SetupChoicesViewModel)Next(Discover());
+            var discovery = Discover();
+            var choices = (SetupChoicesViewModel)Next(discovery);
             Assert.False(choices.RequireConfigureNetwork);
             choices.ConfigureNetworkCommand.Execute(null);
             var band = Assert.IsType<ClientBandViewModel>(Next(choices));
             Assert.Equal(NetworkSupportEnum.CableAndBand5G, band.NetworkSupport);
             var network = Assert.IsType<ClientNetworkViewModel>(Next(band));
-            network.HiddenNetwork = "Hospital";
+            network.HiddenNetwork = "Ward 9";
             var security = Assert.IsType<ClientSecurityViewModel>(Next(network));
             Assert.Equal(EncryptionEnum.WPA2, security.Encryption);
 
@@ -154,7 +155,48 @@ namespace JaltaVik.Tests
             security.WpaPassphrase = new string('a', 32) + new string('F', 32);
             Assert.True(security.Validate());
 
-            Assert.IsType<ClientApplyViewModel>(Next(security));
+            // ClientApplyViewModel.Start ends in a WPF message box (not under Mono): its name apply, made as it makes it.
+            var apply = Assert.IsType<ClientApplyViewModel>(Next(security));
+            string ssid = (string)typeof(ClientApplyViewModel).GetField("ssid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(apply);
+            var data = discovery.RouterData;
+            Assert.True(data.ApplyBasic(CancellationToken.None, discovery.Router, data.CreateBasicApplyData(data.BandSupport, false, ssid, false, 0, true)));
+            Assert.Equal("Ward 9", stand.SSID);
+        }
+
+        [Fact]
+        public void ClientBandChangeReadsBack()
+        {
+            stand.RouterMode = 1;
+            stand.BandSupport = 1;
+            stand.Band = 10;
+            var discovery = Discover();
+            var choices = (SetupChoicesViewModel)Next(discovery);
+            choices.ConfigureNetworkCommand.Execute(null);
+            var band = Assert.IsType<ClientBandViewModel>(Next(choices));
+            band.NetworkSupport = NetworkSupportEnum.CableAndBand5G;
+            Run(Assert.IsType<ClientBandApplyViewModel>(Next(band)));
+
+            // The step's refresh after the router's restart wait.
+            foreach (var page in discovery.RouterData.RouterPages)
+            {
+                string description;
+                Assert.True(discovery.Router.GetRouterPage(page, out description), description);
+            }
+            Assert.Equal(BandSupportEnum.Band5G, discovery.RouterData.BandSupport);
+        }
+
+        [Fact]
+        public void ResetRestoresFactorySettings()
+        {
+            stand.SSID = "Changed";
+            stand.LanIP = "192.168.169.254";
+            var choices = (SetupChoicesViewModel)Next(Discover());
+            // The choice as the user confirms it (its confirmation box is WPF).
+            choices.ForceNextObject = SetupChoicesEnum.ResetConfiguration;
+            choices.Start(CancellationToken.None);
+            Run(Assert.IsType<ConfigurationApplyViewModel>(Next(choices)));
+            Assert.Equal("Simulator3G", stand.SSID);
+            Assert.Equal("192.168.170.254", stand.LanIP);
         }
 
         [Fact]
