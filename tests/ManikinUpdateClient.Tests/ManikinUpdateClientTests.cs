@@ -22,6 +22,7 @@ namespace ManikinUpdateClient.Tests
         {
             SetRegistryValue("LocalMachine\\SOFTWARE\\Microsoft\\NET Framework Setup\\NDP\\v4\\Full", "Install", "1");
             SetRegistryValue("LocalMachine\\Software\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\SimSW SAPS SOM install", "DisplayVersion", "6.3.1.250");
+            SetRegistryValue("LocalMachine\\SOFTWARE\\Zalrevel Medical\\SimMan3G", "FileSystemVersion", "2.1.0.5");
         }
     }
 
@@ -66,9 +67,9 @@ namespace ManikinUpdateClient.Tests
             return grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => c.Value as string).ToArray()).ToArray();
         }
 
-        private static StatusForm ShowStatusForm(bool allowForce)
+        private static StatusForm ShowStatusForm(bool allowForce, bool legacyEnabled = false)
         {
-            StatusForm form = new StatusForm(Environment.MachineName, IPAddress.Loopback, allowForce, false);
+            StatusForm form = new StatusForm(Environment.MachineName, IPAddress.Loopback, allowForce, legacyEnabled);
             form.Show();
             Assert.True(Ui.PumpUntil(() => Ui.Field<Button>(form, "UpdateBtn").Enabled, 60));
             return form;
@@ -123,8 +124,11 @@ namespace ManikinUpdateClient.Tests
         public void StatusForm_ListsTheVersionsAndClosingAbortsTheUpdate()
         {
             File.WriteAllText(Path.Combine(workDir, "imagefiles", "SAP0600060302_300.exe"), "image");
-            StatusForm form = ShowStatusForm(false);
+            StatusForm form = ShowStatusForm(false, true);
             Assert.Contains(new[] { "SOM software", "6.3.1 (Build 250)", "6.3.2 (Build 300)", "Yes" }, Rows(form));
+            // no legacy server on the manikin: its version reads "0.0.0.0" and no legacy control shows
+            Assert.True(Ui.PumpUntil(() => Ui.Field<Label>(form, "legacyVersionLabel").Text == "0.0.0.0", 30));
+            Assert.False(Ui.Field<Button>(form, "startLegacyVersionButton").Visible || Ui.Field<Button>(form, "uninstallLegacyButton").Visible);
 
             SAPSUpdate update = Ui.Field<SAPSUpdate>(form, "updateSAPS");
             form.Close();
@@ -177,9 +181,11 @@ namespace ManikinUpdateClient.Tests
 
             // each version query ends with the power check's message
             int messages = Ui.Messages.Count;
+            Assert.Contains(Rows(form), r => r[0] == "File system" && r[1] == "2.1.0 (Build 5)");
             Ui.Field<Button>(form, "rescanButton").PerformClick();
             Assert.True(Ui.PumpUntil(() => Ui.Messages.Count > messages, 60));
             Assert.Contains(Rows(form), r => r[0] == "SOM software");
+            Assert.Contains(Rows(form), r => r[0] == "File system" && r[1] == "2.1.0 (Build 5)");
             Assert.True(Ui.Field<SAPSUpdate>(form, "updateSAPS").UpdateFirmwareFromRealVersions);
             form.Close();
         }

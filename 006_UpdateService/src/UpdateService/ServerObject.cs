@@ -524,7 +524,7 @@ namespace UpdateService
 
         public string GetOldInstallationVersion()
         {
-            return GetFileVersion("PathToOldServerExe");
+            return GetFileVersion("PathToOldServerExe") ?? "0.0.0.0";
         }
 
         public string GetSimSWInstallationVersion()

@@ -124,11 +124,11 @@ namespace UpdateService
         }
 
         /// <summary>
-        /// The file system version kept by setVer, null when none is known
+        /// The file system version as installed (a.b.c.d, value FileSystemVersion), null when none is known
         /// </summary>
         public string Get_FS_VER()
         {
-            string version = getVerQuick();
+            string version = ReadVersion("FileSystemVersion");
             if (string.IsNullOrEmpty(version))
             {
                 lastError = "File system version unknown";
@@ -138,23 +138,28 @@ namespace UpdateService
         }
 
         /// <summary>
-        /// Keeps the file system version (as the client shows it) for getVerQuick
+        /// Keeps the file system version as the client shows it for getVerQuick, apart from the installed one
         /// </summary>
         public void setVer(string version)
         {
             RegistryKey regKey = Registry.LocalMachine.CreateSubKey("SOFTWARE\\Zalrevel Medical\\SimMan3G");
-            regKey.SetValue("FileSystemVersion", version);
+            regKey.SetValue("FileSystemVersionText", version);
             regKey.Close();
         }
 
         public string getVerQuick()
+        {
+            return ReadVersion("FileSystemVersionText");
+        }
+
+        private static string ReadVersion(string name)
         {
             RegistryKey regKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Zalrevel Medical\\SimMan3G");
             if (regKey == null)
             {
                 return null;
             }
-            object version = regKey.GetValue("FileSystemVersion");
+            object version = regKey.GetValue(name);
             regKey.Close();
             return version == null ? null : version.ToString();
         }
