@@ -46,6 +46,8 @@ namespace Updater
 
         private void MainForm_Load(object sender, EventArgs e)
         {
+            // Once per start: Mono raises Load again when DoHide's ShowInTaskbar recreates the window
+            Load -= MainForm_Load;
             WindowState = FormWindowState.Minimized;
             updaterManager = new UpdaterManager(Path.GetDirectoryName(Application.ExecutablePath));
             try
@@ -195,7 +197,7 @@ namespace Updater
                 }
             }
 
-            UpdaterManager.UpdateChoiceEnum uc = updaterManager.GetUpdateChoice(bestUpdater.AvailableVersion.ToString());
+            UpdaterManager.UpdateChoiceEnum uc = updaterManager.GetUpdateChoice(Version.ToString());
             switch (uc)
             {
                 case UpdaterManager.UpdateChoiceEnum.Ask:
@@ -227,7 +229,7 @@ namespace Updater
         private void downloadButton_Click(object sender, EventArgs e)
         {
             if (rememberChoice.Checked)
-                updaterManager.SetUpdateChoice(UpdaterManager.UpdateChoiceEnum.YesPlease, bestUpdater.AvailableVersion.ToString());
+                updaterManager.SetUpdateChoice(UpdaterManager.UpdateChoiceEnum.YesPlease, Version.ToString());
 
 
             WindowState = FormWindowState.Minimized;
@@ -272,7 +274,7 @@ namespace Updater
         private void ignoreButton_Click(object sender, EventArgs e)
         {
             if (rememberChoice.Checked)
-                updaterManager.SetUpdateChoice(UpdaterManager.UpdateChoiceEnum.No, bestUpdater.AvailableVersion.ToString());
+                updaterManager.SetUpdateChoice(UpdaterManager.UpdateChoiceEnum.No, Version.ToString());
 
             Close();
         }

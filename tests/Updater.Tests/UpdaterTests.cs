@@ -46,7 +46,7 @@ namespace Updater.Tests
         }
 
         // The update site: a static file server on loopback serving version.txt, Setup.exe and notes.txt
-        void StartSite(string version)
+        void StartSite(string version, string urlPrefix = "")
         {
             string s = Path.Combine(dir, "site");
             File.WriteAllText(Path.Combine(s, "version.txt"), version + "\n");
@@ -64,7 +64,7 @@ namespace Updater.Tests
             site = Process.Start(psi);
             string url = "http://127.0.0.1:" + port + "/";
             File.WriteAllText(Path.Combine(dir, "app", "Updater.txt"),
-                "title=" + title + "\nversionUrl=" + url + "version.txt\ndownloadUrl=" + url + "Setup.exe\ninfoURL=" + url + "notes.txt\nregMain=" + RegMain + "\n");
+                "title=" + title + "\n" + urlPrefix + "versionUrl=" + url + "version.txt\n" + urlPrefix + "downloadUrl=" + url + "Setup.exe\ninfoURL=" + url + "notes.txt\nregMain=" + RegMain + "\n");
             for (int i = 0; i < 50; i++)
             {
                 try { new WebClient().DownloadString(url + "notes.txt"); return; }
@@ -118,6 +118,8 @@ namespace Updater.Tests
             StartSite("2.0.0.0");
             SetInstalledVersion("1.0.0.0");
             new UpdaterManager(Path.Combine(dir, "app")).SetUpdateChoice(UpdaterManager.UpdateChoiceEnum.YesPlease, "2.0.0.0");
+            File.AppendAllText(Path.Combine(dir, "app", "Updater.txt"), "launch=/bin/sh\n");
+            File.WriteAllText(Path.Combine(dir, "app", "launch.txt"), "-c \"echo started >> ../product.log\"");
 
             RunUpdater().WaitForExit(60000);
 
@@ -128,8 +130,32 @@ namespace Updater.Tests
                 Thread.Sleep(200);
             Thread.Sleep(3000);
             Assert.Equal("2.0.0.0", InstalledVersion());
+            // Two starts (before and after the install): the product started and the site asked once each
+            Assert.Equal(2, File.ReadAllLines(Path.Combine(dir, "product.log")).Length);
+            Assert.Equal(2, File.ReadAllLines(siteLog).Count(l => l.Contains("GET /version.txt")));
             Assert.True(File.Exists(Path.Combine(dir, "tmp", "Zalrevel Medical", "Updater", "installUpdate.exe")));
             Assert.Contains("Installed 2.0.0.0", File.ReadAllText(Path.Combine(dir, "tmp", "Zalrevel Medical", "Updater", "setup.log")));
+        }
+
+        [Fact]
+        public void RememberedNo_ForFullVersion_NewerFullVersionIsOfferedAgain()
+        {
+            StartSite("3.4.0.0", "big");
+            SetInstalledVersion("3.3.0.0");
+            new UpdaterManager(Path.Combine(dir, "app")).SetUpdateChoice(UpdaterManager.UpdateChoiceEnum.No, "3.4.0.0");
+
+            Assert.True(RunUpdater().WaitForExit(60000));
+
+            // 3.5.0.0 is not the version "No" was given for: the prompt stays open
+            File.WriteAllText(Path.Combine(dir, "site", "version.txt"), "3.5.0.0\n");
+            var p = RunUpdater();
+            var until = DateTime.Now.AddSeconds(30);
+            while (DateTime.Now < until && File.ReadAllLines(siteLog).Count(l => l.Contains("GET /version.txt")) < 2)
+                Thread.Sleep(200);
+            bool exited = p.WaitForExit(5000);
+            if (!exited)
+                p.Kill();
+            Assert.False(exited);
         }
 
         string WriteProcedure(string name, string steps)
