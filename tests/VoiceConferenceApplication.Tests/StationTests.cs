@@ -79,6 +79,29 @@ public class StationTests
     }
 
     [Fact]
+    public void LinkBoxStatusFollowsItsPacketsOnThePipe()
+    {
+        using (Station lStation = new Station("instructor3", "10.79.4.1"))
+        {
+            // NetDataLib names every link box packet's sender LinkBoxG2; nothing answers at its address.
+            File.AppendAllText("/etc/netns/" + lStation.Ns + "/hosts", "10.79.4.2 LinkBoxG2\n");
+            lStation.Start();
+            Assert.Equal("Id=Ack;Value=Setup", lStation.Send("Id=Setup;Mode=VS2;Host=LinkBoxG2").ToString());
+            string lPacket = Path.Combine(lStation.Dir, "linkbox.bin");
+            File.WriteAllBytes(lPacket, NetDataLib.SimPacketSerialization.Serialize(new NetDataLib.SimPacket(7, NetDataLib.SimCodec.OPUS, new byte[] { 1, 2, 3 })));
+            PipeMessagePacket lStatus = null;
+            for (int i = 0; i < 20 && lStatus == null; i++)
+            {
+                // Sent inside the station's namespace to its link box audio port (11005).
+                Station.Exec("netns exec " + lStation.Ns + " socat -u FILE:" + lPacket + " UDP-SENDTO:127.0.0.1:11005");
+                lStatus = lStation.NextOnFilePipe("LinkStatus", 500);
+            }
+            Assert.Equal("Id=LinkStatus;Link=ManikinLinkBoxChannel;Status=Online", lStatus?.ToString());
+            Assert.Equal("Id=LinkStatus;Link=ManikinLinkBoxChannel;Status=Offline", lStation.NextOnFilePipe("LinkStatus", 10000)?.ToString());
+        }
+    }
+
+    [Fact]
     public void InstructorIsHeardOnTheManikinStation()
     {
         using (Station lManikin = new Station("manikin2", "10.79.2.2"))
@@ -107,6 +130,16 @@ public class StationTests
 
 public class HeartbeatAndKeyTests
 {
+    [Fact]
+    public void StartAppliesTheLogTraceSettingToTraceMessages()
+    {
+        // With another instance's mutex held, Main sets up logging and returns before the window.
+        using (new System.Threading.Mutex(false, "Local\\VoiceConferenceApplication"))
+            typeof(MessagePipe).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
+        Assert.True(ConfigManager.LogTrace);
+        Assert.True(NetDataLib.ClientWarningManager.get().warningBehaviours.LogWarning(NetCommonLib.ExceptionData.prio_enum.Trace.ToString()));
+    }
+
     [Fact]
     public void HeartbeatGoesToTheConfiguredAddress()
     {

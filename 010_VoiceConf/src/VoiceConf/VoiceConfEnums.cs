@@ -15,7 +15,6 @@ namespace VoiceConf
         LINK_BOX_1,
         LINK_BOX_2,
         MANIKIN_INTERNODE,
-        MANIKIN_LINK_BOX,
         MANIKIN_LINK_BOX_G2,
         MANIKIN_SPEAKER,
         MANIKIN_VIRTUAL,

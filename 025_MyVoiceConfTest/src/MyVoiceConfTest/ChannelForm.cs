@@ -113,7 +113,7 @@ namespace MyVoiceConfTest
             }
             if (channelType == ChannelType.MANIKIN_INTERNODE ||
                 channelType == ChannelType.MANIKIN_SPEAKER ||
-                channelType == ChannelType.MANIKIN_LINK_BOX ||
+                channelType == ChannelType.LINKBOX ||
                 channelType == ChannelType.MANIKIN_LINK_BOX_G2 ||
                 channelType == ChannelType.MANIKIN_VIRTUAL ||
                 channelType == ChannelType.MANIKIN_VIRTUAL_AND_REMOTE)
@@ -142,7 +142,7 @@ namespace MyVoiceConfTest
         /// when Dispose left them running.
         /// </summary>
         ~ChannelForm() {
-            if (this.ChannelType == ChannelType.MANIKIN_LINK_BOX)
+            if (this.ChannelType == ChannelType.LINKBOX)
             {
                 if (!VoiceManager.isDisposed())
                 {
@@ -668,7 +668,7 @@ namespace MyVoiceConfTest
 
         public void updateShouldSendWhenNotSpeaking() {
             // Counts list rows, so with the local entry the threshold is three or more rows.
-            if (this.ChannelType == ChannelType.MANIKIN_LINK_BOX && channelFormAttendeesListView.Items.Count > 2) {
+            if (this.ChannelType == ChannelType.LINKBOX && channelFormAttendeesListView.Items.Count > 2) {
                 m_MainForm.vM.setShouldSendWhenNotSpeaking(true);
             }
         }
@@ -796,7 +796,7 @@ namespace MyVoiceConfTest
 
         public Dictionary<String, bool> updateLinkBoxConnectionStatuses(Dictionary<String, bool> statuses) {
             Dictionary<String, bool> changes = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
-            if (this.ChannelType == ChannelType.MANIKIN_LINK_BOX)
+            if (this.ChannelType == ChannelType.LINKBOX)
             {
                 lock (channelFormAttendeesListView.Items)
                 {

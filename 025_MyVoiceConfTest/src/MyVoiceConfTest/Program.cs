@@ -44,7 +44,7 @@ namespace MyVoiceConfTest
             NetDataLib.ClientWarningManager.get().InitializeVcaLogging(true);
             // Do logging in this way to make sure that the trace behaviour is right even if readConfig is not called.
             // The Initialized method calls ReadConfig.
-            NetDataLib.ClientWarningManager.get().warningBehaviours.ChangeBehaviour("PRIO_TRACE", VoiceConf.ConfigManager.LogTrace, false, false);
+            NetDataLib.ClientWarningManager.get().warningBehaviours.ChangeBehaviour(NetCommonLib.ExceptionData.prio_enum.Trace.ToString(), VoiceConf.ConfigManager.LogTrace, false, false);
 
             // The log size is checked every 10 s against ConfigManager.maxLogFileSize.
             logFile = NetDataLib.ClientWarningManager.get().getLogPath();
