@@ -51,6 +51,7 @@ namespace NetClientLib
       { "LinkboxExecutionMode", typeof(int) },
       { "SAPS_AVS2ServerName", typeof(string) },
       { "SAPS_isAVS2Server", typeof(int) },
+      { "SAPS_venousPanels", typeof(int) },
     };
 
     readonly Dictionary<string, object> parameters = new Dictionary<string, object>();

@@ -161,11 +161,12 @@ namespace LicenseManager.Tests
                 Assert.True(p.WaitForExit(60000));
                 Assert.Equal(1, p.ExitCode);
             }
-            using (var p = Mono(exe, "-hasPackage NoSuchPackage", Here))
-            {
-                Assert.True(p.WaitForExit(60000));
-                Assert.Equal(2, p.ExitCode);
-            }
+            foreach (var args in new[] { "-hasPackage NoSuchPackage", "-hasPackage" })
+                using (var p = Mono(exe, args, Here))
+                {
+                    Assert.True(p.WaitForExit(60000));
+                    Assert.Equal(2, p.ExitCode);
+                }
         }
 
         [Fact]

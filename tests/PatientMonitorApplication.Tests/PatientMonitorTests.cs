@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -119,8 +120,17 @@ namespace PatientMonitorApplication.Tests
         Assert.True(dialog.Visible);
         // Its right edge is lined up with the lab window's right edge.
         Assert.Equal(control.RectangleToScreen(control.ClientRectangle).Right, dialog.Right);
-        Assert.Equal(7, ((CheckedListBox)dialog.Controls[0]).Items.Count);
-        dialog.Hide();
+        var panels = (CheckedListBox)dialog.Controls[0];
+        Assert.Equal(7, panels.Items.Count);
+
+        // The chosen panels go to the session as one mask; a server value checks the boxes.
+        var mask = (ParameterDocValue<int>)ParameterMaker.sGet().createServerMirrorParameter("PM#", "SAPS_venousPanels", ParameterType.CONTINUOUS, SendBehavior.IMMEDIATE);
+        panels.SetItemChecked(1, true);
+        panels.SetItemChecked(5, true);
+        ((Button)dialog.Controls[1]).PerformClick();
+        Assert.Equal((int)(NetCommonLib.VenousPanels.BASIC_METABOLIC_PANEL | NetCommonLib.VenousPanels.COMPLETE_BLOOD_COUNT), mask.paramValue);
+        mask.paramValue = (int)NetCommonLib.VenousPanels.LIVER_PANEL;
+        Assert.Equal(new object[] { NetCommonLib.VenousPanels.LIVER_PANEL }, panels.CheckedItems.Cast<object>());
       }
     }
 

@@ -41,8 +41,8 @@ namespace LicenseManager
                     product = args[i].Substring("product=".Length).Trim();
                 else if (args[i].Equals("-mergeonly", StringComparison.OrdinalIgnoreCase))
                     mergeOnly = true;
-                else if (args[i].Equals("-hasPackage", StringComparison.OrdinalIgnoreCase) && i + 1 < args.Length)
-                    hasPackage = args[++i];
+                else if (args[i].Equals("-hasPackage", StringComparison.OrdinalIgnoreCase))
+                    hasPackage = i + 1 < args.Length ? args[++i] : "";
             }
             Translator.setCultureInfoFromStartArgs(args);
 
