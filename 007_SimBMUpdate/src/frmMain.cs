@@ -3129,6 +3129,9 @@ namespace SimBMUpdate
 		{
 			// The timer stays off during a scan so ticks cannot overlap a slow serial scan.
 			tmrGetDevice.Enabled = false;
+			// Start stays off too (as in findManikin): the scan pumps messages while it waits, and
+			// an update clicked from there would take the port from under it.
+			cmdStart.Enabled = false;
 			scanDevices();
 			checkEnableStartBtn(ref connDevices);
 			tmrGetDevice.Enabled = true;

@@ -178,17 +178,50 @@ namespace SimBMUpdate.Tests
             }
         }
 
+        static readonly string[] LinkBoxFiles = { "LinkBox0103.hex", string.Join("\r\n", HexRecord(0, 0, 0xAA, 0xAA), HexRecord(0, 1)) + "\r\n",
+            "LinkBox0105.hex", string.Join("\r\n", HexRecord(0, 0, Enumerable.Range(0, 16).Select(i => (byte)i).ToArray()),
+                HexRecord(0x10, 0, 0x11, 0x22, 0x33, 0x44), HexRecord(0, 1)) + "\r\n" };
+        const string LinkBoxImage = "000000: 00 01 02 03 04 05 06 07 08 09 0A 0B 0C 0D 0E 0F 11 22 33 44\n";
+
         [Fact]
         public void UnattendedLinkBoxUpdate_FlashesNewestHexFile()
         {
-            string newest = string.Join("\r\n", HexRecord(0, 0, Enumerable.Range(0, 16).Select(i => (byte)i).ToArray()),
-                HexRecord(0x10, 0, 0x11, 0x22, 0x33, 0x44), HexRecord(0, 1)) + "\r\n";
-            string older = string.Join("\r\n", HexRecord(0, 0, 0xAA, 0xAA), HexRecord(0, 1)) + "\r\n";
             using (var board = new Board(dir, "LinkBox", "1.2"))
             {
-                Assert.True(RunToEnd(StartProgram("-lnk", "LinkBox0103.hex", older, "LinkBox0105.hex", newest)),
+                Assert.True(RunToEnd(StartProgram("-lnk", LinkBoxFiles)),
                     "the program closes itself after a successful unattended update");
-                Assert.Equal("000000: 00 01 02 03 04 05 06 07 08 09 0A 0B 0C 0D 0E 0F 11 22 33 44\n", File.ReadAllText(board.Image));
+                Assert.Equal(LinkBoxImage, File.ReadAllText(board.Image));
+            }
+        }
+
+        // A click on the window's button (xdotool, on the display xvfb-run gives)
+        static void Click(string button)
+        {
+            Process.Start(new ProcessStartInfo("sh", "-c \"xdotool mousemove --window $(xdotool search --name '^" + button + "$') 20 10 click 1\"") { UseShellExecute = false }).WaitForExit();
+        }
+
+        [Fact]
+        public void WindowUpdate_StartClickedDuringAScan_FlashesAndRunsOnUntilQuit()
+        {
+            using (var board = new Board(dir, "LinkBox", "1.2"))
+            {
+                var p = StartProgram("", LinkBoxFiles);
+                try
+                {
+                    // the first timer scan has begun (the start-up scan asks 3 times): Start is clicked while it waits on the port
+                    Assert.True(board.Saw("version request", 4, 90));
+                    for (int i = 0; i < 120 && !board.Saw("flashed", 1, 1); i++)
+                        Click("Start update");
+                    Assert.Equal(LinkBoxImage, File.ReadAllText(board.Image));
+                    for (int i = 0; i < 60 && !p.WaitForExit(1000); i++)
+                        Click("Quit");
+                    Assert.True(p.HasExited, "after the update the program runs on until Quit ends it");
+                }
+                finally
+                {
+                    if (!p.HasExited)
+                        p.Kill();
+                }
             }
         }
 
