@@ -3120,7 +3120,16 @@ namespace SimBMUpdate
 				activeManikin = manikin;
 				setConnectionPicture(ref activeManikin, true);
 			}
-			if (connDeviceChange(ref connDevices, ref nowDevs)) {
+			// A changed software version (the rescan after an update) rebuilds and reports the list too.
+			bool versionChange = false;
+			foreach (T_DEV_STATUS devNow in nowDevs) {
+				foreach (T_DEV_STATUS devLast in connDevices) {
+					if (devNow.Device == devLast.Device && (devNow.DevSWverH != devLast.DevSWverH || devNow.DevSWverL != devLast.DevSWverL)) {
+						versionChange = true;
+					}
+				}
+			}
+			if (connDeviceChange(ref connDevices, ref nowDevs) | versionChange) {
 				UpdateDevStatus(ref connDevices, ref nowDevs);
 			}
 		}

@@ -3,7 +3,7 @@
 // program scans:
 //   socat pty,raw,echo=0,link=/dev/ttyUSB9 EXEC:"mono SerialBoardStandIn.exe LinkBox 1.2 flash.txt board.log"
 // Arguments: LinkBox or SimMan, the software version it reports (HH.LL), the file the flashed image is written to,
-// a log file.
+// a log file, and the version it reports once an image is flashed (HH.LL; the image holds no version it could read).
 // Normal mode: DLE frames (STX payload ETX checksum CR, bytes below 32 sent as DLE, byte+64). A link box answers
 // the version request (70) with 0x47 SWverL SWverH HWver. A SimMan answers "get manikin" (141 32) with 0x8E 0x20
 // 0x20, the main board version request (120) with 0x79 SWverL SWverH HWver, and the airway type (232 39) and chest
@@ -99,6 +99,12 @@ namespace SerialBoardStandIn
                                 case 1:
                                     SaveImage(imageFile, image);
                                     log.WriteLine("flashed " + image.Count + " bytes");
+                                    if (args.Length > 4)
+                                    {
+                                        version = args[4].Split('.');
+                                        verH = byte.Parse(version[0]);
+                                        verL = byte.Parse(version[1]);
+                                    }
                                     image.Clear();
                                     upperAddress = 0;
                                     mode = Mode.Normal;
