@@ -135,16 +135,16 @@ namespace CtgDisplayLib
             try
             {
                 handled = false;
-                // These values come from the message parameters; ToInt32 throws on a 64-bit
-                // pointer value that does not fit, which the catch below reports.
-                int wParamInt = wParam.ToInt32();
-                int lParamInt = lParam.ToInt32();
+                // These values come from the message parameters; on a 64-bit host only the low
+                // 32 bits are kept.
+                int wParamInt = unchecked((int)wParam.ToInt64());
+                int lParamInt = unchecked((int)lParam.ToInt64());
 
                 Point pt = new Point();
                 // Low word of lParam is the client-area x, high word is y; the uint cast keeps the
                 // shift from sign-extending when y has its top bit set.
-                pt.X = (uint)(lParam.ToInt32()) & 0xFFFF;
-                pt.Y = (uint)(lParam.ToInt32()) >> 16;
+                pt.X = (uint)(lParamInt) & 0xFFFF;
+                pt.Y = (uint)(lParamInt) >> 16;
 
 
                 switch ((WindowsMessages)message)
