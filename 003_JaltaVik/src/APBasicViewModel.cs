@@ -44,7 +44,7 @@ namespace JaltaVik
 
         public override void Start(System.Threading.CancellationToken cancellationToken)
         {
-            IsReadyForNext = true;
+            IsReadyForNext = Validate();
         }
 
         public void CreateApplyData(out string basicApplyData, out string securityApplyData)
