@@ -455,6 +455,7 @@ namespace JaltaVik
         }
 
         isManikinIPFixed = value;
+        IsReadyForNext = Validate();
         NotifyPropertyChanged(() => IsManikinIPFixed);
       }
     }
