@@ -71,8 +71,8 @@ namespace JaltaVik
             {
                 if (site == value) return;
                 site = value;
-                // Any change enables Next, including a change back to null.
-                IsReadyForNext = true;
+                // Next is enabled only while a network is selected.
+                IsReadyForNext = site != null;
                 NotifyPropertyChanged(() => Site);
             }
         }
