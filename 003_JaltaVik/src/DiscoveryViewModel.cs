@@ -568,6 +568,9 @@ namespace JaltaVik {
                     }
 
                     Log.Info("Found router at {0}, but do not use since it is connected via wireless", address);
+                    foundRouter = null;
+                    foundRouterData = null;
+                    hasPassword = false;
                     continue;
                 }
 
