@@ -61,6 +61,7 @@ namespace JaltaVik {
                     return;
                 }
                 this.detectionMode = value;
+                IsReadyForNext = Validate();
                 NotifyPropertyChanged(() => DetectionMode);
             }
         }
@@ -79,8 +80,8 @@ namespace JaltaVik {
                 }
                 this.routerIPAddress = value;
 
-                // Only an address edit runs validation; switching DetectionMode alone does not
-                // change IsReadyForNext.
+                // An address edit runs validation, as does switching DetectionMode; both
+                // update IsReadyForNext.
                 IsReadyForNext = Validate();
           
                 NotifyPropertyChanged(() => RouterIPAddress);
