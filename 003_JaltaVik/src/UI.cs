@@ -93,8 +93,16 @@ namespace JaltaVik
             }
             catch
             {
-                // If the fallback key is also missing, this throws out of the command.
-                launcher = Path.Combine(Registry.LocalMachine.OpenSubKey(@"Software\Zalrevel Medical\Zalrevel Documentation Viewer", false).GetValue("Path").ToString(), "DocumentationViewer.exe");
+                // If the fallback key is also missing, the viewer is reported as not found.
+                try
+                {
+                    launcher = Path.Combine(Registry.LocalMachine.OpenSubKey(@"Software\Zalrevel Medical\Zalrevel Documentation Viewer", false).GetValue("Path").ToString(), "DocumentationViewer.exe");
+                }
+                catch
+                {
+                    MessageBox.Show("The documentation viewer could not be found.");
+                    return;
+                }
             }
             string args = "doc=" + helpFile;
             System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo
