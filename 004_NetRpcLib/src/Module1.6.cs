@@ -4,12 +4,12 @@ using System.Runtime.InteropServices;
 unsafe static partial class Module1
 {
 	/// <summary>
-	/// Recovers the enclosing object from a pointer 4 bytes into it and frees the GCHandle stored
-	/// there; it mirrors the +4 offset used by hrq and hrr.
+	/// Frees the GCHandle stored 4 bytes into the object; it uses the same +4 offset as
+	/// hrq and hrr.
 	/// </summary>
 	internal static void hrm(mDNSForSimulator* _this)
 	{
-		hry((aae*)((byte*)_this - 4));
+		hry((aae*)((byte*)_this + 4));
 	}
 
 	internal static void hrq(mDNSForSimulator* p)
