@@ -25,16 +25,17 @@ namespace NetParamLib
         public ParameterListWrapper GetParameterList(string aParameterListname)
         {
             ParameterListWrapper l_return = null;
-            // The lookup runs without the lock, so two callers can both miss and the second Add
-            // throws on the duplicate key.
-            if (this.mParameterListList.TryGetValue(aParameterListname, out l_return))
-                return l_return;
+            lock (this.mParameterListList)
+            {
+                // The lookup runs under the same lock as the add, so concurrent callers share one
+                // list for a name.
+                if (this.mParameterListList.TryGetValue(aParameterListname, out l_return))
+                    return l_return;
 
-            // An unknown name creates and registers an empty list, so this never returns null.
-            l_return = new ParameterListWrapper();
-            Monitor.Enter(this.mParameterListList);
-            this.mParameterListList.Add(aParameterListname, l_return);
-            Monitor.Exit(this.mParameterListList);
+                // An unknown name creates and registers an empty list, so this never returns null.
+                l_return = new ParameterListWrapper();
+                this.mParameterListList.Add(aParameterListname, l_return);
+            }
             return l_return;
         }
 
