@@ -222,13 +222,20 @@ namespace Simbox.Client
                     {
                         statusCode = webResponse.StatusCode;
                         contentType = webResponse.ContentType;
-                        using (Stream errorStream = webResponse.GetResponseStream())
-                        using (MemoryStream errorContent = new MemoryStream())
+                        try
                         {
-                            // If reading the error body throws, the exception escapes to the
-                            // caller's catch or the thread pool.
-                            errorStream.CopyTo(errorContent);
-                            content = errorContent.ToArray();
+                            using (Stream errorStream = webResponse.GetResponseStream())
+                            using (MemoryStream errorContent = new MemoryStream())
+                            {
+                                // If reading the error body throws, the callback is still
+                                // invoked, without content.
+                                errorStream.CopyTo(errorContent);
+                                content = errorContent.ToArray();
+                            }
+                        }
+                        catch (Exception)
+                        {
+                            content = null;
                         }
                     }
                 }
