@@ -29,6 +29,7 @@ namespace Simbox.Client
         private List<DownloadTaskQueue> tasks;
         private int currentTaskIndex;
         private List<DownloadResult> results;
+        private readonly object syncRoot = new object();
 
 
         public FileDownloaderQueue(List<DownloadTaskQueue> tasks)
@@ -48,9 +49,12 @@ namespace Simbox.Client
 
             // The index is set to Count first, so a callback that arrives late fails the index
             // check in DownloadCallback and is dropped.
-            currentTaskIndex = tasks.Count;
-            if (fileDownloader != null)
-                observed = fileDownloader;
+            lock (syncRoot)
+            {
+                currentTaskIndex = tasks.Count;
+                if (fileDownloader != null)
+                    observed = fileDownloader;
+            }
 
             if (observed != null)
                 observed.Abort();
@@ -60,12 +64,12 @@ namespace Simbox.Client
         {
             taskIndex = currentTaskIndex;
             // Returns true when all tasks are done or the queue was aborted.
-            if (currentTaskIndex == tasks.Count)
+            if (taskIndex == tasks.Count)
             {
                 currentTaskName = "";
                 return true;
             }
-            currentTaskName = tasks[currentTaskIndex].taskName;
+            currentTaskName = tasks[taskIndex].taskName;
             return false;
         }
 
@@ -183,6 +187,7 @@ namespace Simbox.Client
         {
             StateIndex state = stateObject as StateIndex;
 
+            lock (syncRoot)
             if (state != null && state.index == currentTaskIndex)
             {
                 DownloadResult downloadResult;
