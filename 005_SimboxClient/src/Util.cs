@@ -84,6 +84,13 @@ namespace Simbox.Client
                 Log.WriteLine("Error unzipping: " + e.Message);
                 throw;
             }
+            finally
+            {
+                if (zf != null)
+                {
+                    zf.Dispose();
+                }
+            }
         }
 
             
