@@ -296,8 +296,8 @@ namespace NetworkConfig
             AutoDnsEnabled = (bool)objMO["FullDNSRegistrationEnabled"];
             if (objMO["DefaultIPGateway"] != null)
             {
-                // ToString on the gateway array gives the array type name, not an address.
-                DefaultIpGateway = objMO["DefaultIPGateway"].ToString();
+                // Keeps the first gateway address of the array.
+                DefaultIpGateway = gateways.Count > 0 ? gateways[0] : null;
             }
             Guid? wlanGuid = WlanData.GetWlanGuid(caption);
             if (wlanGuid != null)
@@ -331,6 +331,7 @@ namespace NetworkConfig
                 ipaddresses.Clear();
                 subnets.Clear();
                 gateways.Clear();
+                DnsServers.Clear();
                 AutoDnsEnabled = false;
                 DhcpEnabled = false;
                 // Wireless profiles are gathered first and applied only after the loop, and only
