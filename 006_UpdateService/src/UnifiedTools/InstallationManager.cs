@@ -600,7 +600,12 @@ namespace UnifiedTools
 
             if (key.Contains("HKEY_LOCAL_MACHINE\\"))
             {
-                Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key.Substring("HKEY_LOCAL_MACHINE\\".Length)).DeleteValue(value, false);
+                Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key.Substring("HKEY_LOCAL_MACHINE\\".Length), true);
+                if (regKey != null)
+                {
+                    regKey.DeleteValue(value, false);
+                    regKey.Close();
+                }
             }
         }
 
