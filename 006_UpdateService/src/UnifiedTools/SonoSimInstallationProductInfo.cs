@@ -164,7 +164,21 @@ namespace UnifiedTools
 
             string read = string.Empty;
 
-            Process p = Process.Start(startInfo);
+            Process p;
+            try
+            {
+                p = Process.Start(startInfo);
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                if (!elevate)
+                {
+                    throw;
+                }
+
+                // elevation was declined, so the elevated call failed
+                return null;
+            }
 
             if (elevate)
             {
