@@ -97,7 +97,7 @@ namespace UpdateService
             // a registry path is split at its last backslash (Path splits at '\\' only on Windows)
             String key = info.InstalledVersionRegistryLocation.Substring(0, info.InstalledVersionRegistryLocation.LastIndexOf('\\'));
             String value = info.InstalledVersionRegistryLocation.Substring(info.InstalledVersionRegistryLocation.LastIndexOf('\\') + 1);
-            String version = Microsoft.Win32.Registry.GetValue(key, value, "").ToString();            
+            String version = Convert.ToString(Microsoft.Win32.Registry.GetValue(key, value, ""));
             return name + ";-;" + version;
         }
 
