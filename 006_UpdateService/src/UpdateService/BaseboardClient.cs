@@ -213,11 +213,19 @@ namespace UpdateService
                 UInt16 twoByteOffset = 0;
                 while (i < size)
                 {
+                    if (i + 1 >= inputList.Count)
+                    {
+                        break;
+                    }
                     length = (UInt16)(inputList[i] << 8);
                     length += inputList[i + 1];
 
-                    UInt16 foundLength = (UInt16)(inputList[i + length - 2] << 8);
-                    foundLength += inputList[i + length - 1];
+                    UInt16 foundLength = 0;
+                    if (length >= 5 && i + length <= inputList.Count)
+                    {
+                        foundLength = (UInt16)(inputList[i + length - 2] << 8);
+                        foundLength += inputList[i + length - 1];
+                    }
 
                     i += 2;
 
@@ -255,6 +263,7 @@ namespace UpdateService
                     else
                     {
                         inputList.Clear();
+                        break;
                     }
 
                 }
@@ -331,7 +340,10 @@ namespace UpdateService
                         inputList.Clear();
                     }
 
-                    inputList.Clear();
+                    if (pDataPacket == null)
+                    {
+                        inputList.Clear();
+                    }
                 }
             }
         }
