@@ -83,7 +83,11 @@ namespace UpdateService
                 if (File.Exists(Path.Combine(dirName, "netfx_Core_x86.msi")))
                 {
                     // found previous install folder; remove it
-                    Directory.Delete(dirName, true);
+                    try
+                    {
+                        Directory.Delete(dirName, true);
+                    }
+                    catch { }
                 }
             }
 
