@@ -80,6 +80,7 @@ namespace UpdateService
                     {
                         break;
                     }
+                    winMessages.searchForMainCaption = "SAPS SimSW install";
                 }
             }
 
