@@ -266,15 +266,33 @@ namespace UpdateService
             UdpClient u = ((UdpState)(asyncRes.AsyncState)).UdpClient;
             IPEndPoint e = ((UdpState)(asyncRes.AsyncState)).ipEndPoint;
 
-            byte[] receiveBytes = u.EndReceive(asyncRes, ref e);
+            byte[] receiveBytes;
+            try
+            {
+                receiveBytes = u.EndReceive(asyncRes, ref e);
+            }
+            catch (ObjectDisposedException)
+            {
+                return;
+            }
 
             if (Encoding.ASCII.GetString(receiveBytes).Equals("SAPS Server Alive"))
             {
                 SOMServerAliveReceived = true;
             }
-            if (Encoding.ASCII.GetString(receiveBytes).Equals("VoiceConfApp Alive"))
+            else if (Encoding.ASCII.GetString(receiveBytes).Equals("VoiceConfApp Alive"))
             {
                 VoiceConfAppAliveReceived = true;
+            }
+            else
+            {
+                try
+                {
+                    u.BeginReceive(new AsyncCallback(ReceiveUDPClientCallback), asyncRes.AsyncState);
+                }
+                catch (ObjectDisposedException)
+                {
+                }
             }
         }
 
