@@ -62,9 +62,7 @@ namespace SimBMUpdate
                 short sum;
                 byte len = HexIO.getLenFromHexLine(hexLine);
                 // The last data byte starts at 10 + 2*(len-1), which is 2*len + 8. With len=2 the
-                // loop stops at 16 and reads 10 and 12. The 12 added here means the scan goes two
-                // bytes further, to position 14, and 16 goes unread.
-                len = checked((byte)(len + 12));
+                // loop stops at 12 and reads 10 and 12.
                 sum = 0;
                 short pos = 2;
                 string text;
@@ -77,7 +75,7 @@ namespace SimBMUpdate
                     pos = checked((short)(pos + 2));
                 }
                 while (pos <= 8);
-                short last = len;
+                short last = checked((short)(2 * len + 8));
                 for (pos = 10; pos <= last; pos = checked((short)(pos + 2)))
                 {
                     text = Strings.Mid(hexLine, (int)pos, 2);
@@ -117,7 +115,7 @@ namespace SimBMUpdate
         {
             short index = 1;
             short length = checked((short)Strings.Len(HexString));
-            byte[] array = new byte[checked((byte)System.Math.Round((length + 1) / 2.0) + 1)];
+            byte[] array = new byte[checked((byte)System.Math.Round((length + 1) / 2.0, MidpointRounding.AwayFromZero) + 1)];
             array[0] = checked((byte)Strings.Asc(Strings.Left(HexString, 1)));
             checked
             {
