@@ -346,10 +346,9 @@ namespace SimBMUpdate
                             else // was dle
                             {
                                 // Undoes the escape, so 0x42 becomes 0x02. A byte below 64 after
-                                // DLE would underflow, and checked arithmetic raises
-                                // OverflowException instead of wrapping. Results of 32 or more
+                                // DLE wraps to a value of 32 or more. Results of 32 or more
                                 // were never escaped, so that frame is dropped.
-                                X = checked((byte)(X - 64));
+                                X = unchecked((byte)(X - 64));
                                 if (X >= 32)
                                 {
                                     StopAndRestore();
