@@ -136,6 +136,8 @@ namespace simmanager_lib
         /// <returns></returns>
         public static SearchResultDTO<InstitutionDTO> GetInstitutions(string searchtext = "", int pagenumber = 1, int pagesize = 10)
         {
+            lock (institutions)
+            {
             institutions.Items.Clear();
 
             var simpost = new HttpWebRequestJsonHandler<SearchResultDTO<InstitutionDTO>>(
@@ -154,6 +156,7 @@ namespace simmanager_lib
             }
 
             return institutions;
+            }
         }
 
 
@@ -221,10 +224,18 @@ namespace simmanager_lib
 
         private static void GetAccessTokenCallback(IAsyncResult ar)
         {
-            GetAccessTokenDelegate context = (GetAccessTokenDelegate)ar.AsyncState;
-            var result = context.EndInvoke(ar);
-            if (OnGetAccessTokenCompletedEventHandler != null)
-                OnGetAccessTokenCompletedEventHandler(new AccessTokenEventArgs() { result = result });
+            try
+            {
+                GetAccessTokenDelegate context = (GetAccessTokenDelegate)ar.AsyncState;
+                var result = context.EndInvoke(ar);
+                if (OnGetAccessTokenCompletedEventHandler != null)
+                    OnGetAccessTokenCompletedEventHandler(new AccessTokenEventArgs() { result = result });
+            }
+            catch (Exception)
+            {
+                if (OnGetAccessTokenCompletedEventHandler != null)
+                    OnGetAccessTokenCompletedEventHandler(new AccessTokenEventArgs() { result = "" });
+            }
         }
         #endregion Get access token
 
@@ -238,8 +249,8 @@ namespace simmanager_lib
                 throw new simmanager_lib.Response.InvalidToken();
 
             var sessions = new SearchResultDTO<ClassSessionSearchResultDTO>();
-            var startDate = todayOnly? DateTime.Now : DateTime.Now.AddDays(-1000);
-            var endDate = todayOnly? DateTime.Now : DateTime.Now.AddDays(1000);
+            var startDate = todayOnly? DateTime.Today : DateTime.Now.AddDays(-1000);
+            var endDate = todayOnly? DateTime.Today.AddDays(1) : DateTime.Now.AddDays(1000);
             Guid deviceId = Guid.Empty;
 
             var simpost = new HttpWebRequestJsonHandler<SearchResultDTO<ClassSessionSearchResultDTO>>(
@@ -275,7 +286,10 @@ namespace simmanager_lib
                     OnGetScheduledSessionsCompletedEventHandler(new ScheduledSessionsEventArgs() { result = result });
             }
             catch
-            {}
+            {
+                if (OnGetScheduledSessionsCompletedEventHandler != null)
+                    OnGetScheduledSessionsCompletedEventHandler(new ScheduledSessionsEventArgs() { result = null });
+            }
         }
         #endregion
 
@@ -309,10 +323,18 @@ namespace simmanager_lib
 
         private static void GetSessionCallback(IAsyncResult ar)
         {
-            GetSessionDelegate context = (GetSessionDelegate)ar.AsyncState;
-            var result = context.EndInvoke(ar);
-            if (OnGetSessionCompletedEventHandler != null)
-                OnGetSessionCompletedEventHandler(new SessionEventArgs() { result = result });
+            try
+            {
+                GetSessionDelegate context = (GetSessionDelegate)ar.AsyncState;
+                var result = context.EndInvoke(ar);
+                if (OnGetSessionCompletedEventHandler != null)
+                    OnGetSessionCompletedEventHandler(new SessionEventArgs() { result = result });
+            }
+            catch (WebException)
+            {
+                if (OnGetSessionCompletedEventHandler != null)
+                    OnGetSessionCompletedEventHandler(new SessionEventArgs() { result = null });
+            }
         }
         #endregion
 
