@@ -211,6 +211,9 @@ namespace VoiceConf
             // conversion.
             GCHandle handle_wfDstOut = GCHandle.Alloc(wfDstOut, GCHandleType.Pinned);
             GCHandle handle_srcData = GCHandle.Alloc(srcData, GCHandleType.Pinned);
+            GCHandle handle_dataDest = new GCHandle();
+            try
+            {
 
             GetCodec();
             GetFormatDetails();
@@ -232,7 +235,7 @@ namespace VoiceConf
              if(buff == null)
                 buff = new byte[bfs];
 
-             GCHandle handle_dataDest = GCHandle.Alloc(buff, GCHandleType.Pinned);
+             handle_dataDest = GCHandle.Alloc(buff, GCHandleType.Pinned);
             
 
               //Prepare the ACMSTREAMHDR structure for converting
@@ -280,10 +283,14 @@ namespace VoiceConf
 
             }
 
+            }
+            finally
+            {
             //dealloc pinned objects
             if (handle_wfDstOut.IsAllocated) handle_wfDstOut.Free();
             if (handle_srcData.IsAllocated) handle_srcData.Free();
             if (handle_dataDest.IsAllocated) handle_dataDest.Free();
+            }
 
              return dstData;
         
