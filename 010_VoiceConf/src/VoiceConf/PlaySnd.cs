@@ -1535,6 +1535,8 @@ namespace VoiceConf
                     // reset hasSentAtLeastOnePackage
                     hasSentAtLeastOnePackage = false;
                     arcExist = false;
+                    Array.Clear(fMixedArrayOut, 0, fMixedArrayOut.Length);
+                    Array.Clear(fArcOut, 0, fArcOut.Length);
 
                     // go through the sound buffers
                     for (int i = 0; i < listOfUsers.Count; ++i)
