@@ -504,10 +504,10 @@ namespace VoiceConf
             {
                 isActive = true;
                 // Stop Capturing
-                if (recorderThread != null)
+                if (recorderThread != null || RecordingStatus.IsRecording)
                 {
-                    // Recording is stopped here only in thread mode. In timer mode capture is not
-                    // stopped before the buffer is disposed.
+                    // Recording is stopped here in both thread and timer mode before the buffer
+                    // is disposed.
                     StopRecording(true, true, true);
                 }
                 try
@@ -698,7 +698,8 @@ namespace VoiceConf
                     }
                     catch (System.ArgumentException)
                     {
-                        SetAudioDevice(audioDevice);                        
+                        ThreadPool.QueueUserWorkItem(state => SetAudioDevice(audioDevice));
+                        return;
                     }
                     catch (Exception)
                     {
