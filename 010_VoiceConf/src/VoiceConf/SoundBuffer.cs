@@ -126,11 +126,11 @@ namespace VoiceConf
                     // the Talk Flag 0, else the audio is lost and the sound may hang if 
                     // the TF=0 packet locates in the incoming part of the JB
                     TimeSpan tsOld = DateTime.Now - lastPacketIntoJbTime;
-                    // TimeSpan.Seconds is only the seconds component, 0-59, not the total, so a
-                    // gap of 61 s reads as 1. After a long gap the window is cleared and the fetch
+                    // TimeSpan.TotalSeconds is the whole gap, so a gap of 61 s reads as 61, not
+                    // 1. After a long gap the window is cleared and the fetch
                     // position resets to this packet, so the new talk spurt is not rejected as
                     // late.
-                    if (tsOld.Seconds > ConfigManager.talksproutEndDetectionTime)
+                    if (tsOld.TotalSeconds > ConfigManager.talksproutEndDetectionTime)
                     {
                         if (ConfigManager.logRxAddDataToBuf)
                         {
