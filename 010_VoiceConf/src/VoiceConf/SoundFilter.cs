@@ -14,6 +14,7 @@ namespace VoiceConf
         private int numFadedBuffers;
         
         private float[] fFadeBuffer;
+        private FadeDirection fFadeDirection;
 
         public SoundFilter(string channelID_)
         {
@@ -39,12 +40,13 @@ namespace VoiceConf
         
         private float[] getFadeBuffer(float[] playBuffer, int numBuffersToFade, FadeDirection direction)
         {
-            // The ramp is rebuilt only when the total length changes, so a change of direction
-            // alone keeps the old ramp; it spans every buffer of the fade, e.g. 160 samples over 5
+            // The ramp is rebuilt only when the total length or the direction changes; it spans
+            // every buffer of the fade, e.g. 160 samples over 5
             // buffers gives 800 steps.
-            if (fFadeBuffer == null || fFadeBuffer.Length != playBuffer.Length * numBuffersToFade)
+            if (fFadeBuffer == null || fFadeBuffer.Length != playBuffer.Length * numBuffersToFade || fFadeDirection != direction)
             {
                 fFadeBuffer = new float[playBuffer.Length * numBuffersToFade];
+                fFadeDirection = direction;
 
                 // The ramp never reaches zero on a fade in: step i is (i+1)/length, so the first
                 // sample is scaled by 1/800 and the last by exactly 1.
