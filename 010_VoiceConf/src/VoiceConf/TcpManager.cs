@@ -58,9 +58,27 @@ namespace VoiceConf
         {
             Socket sock = (Socket)aAsyncResult.AsyncState;
             // The next accept is started only after this one is handled, so one accept is pending
-            // at a time. If EndAccept or setup throws, no further accept is posted.
-            CreateNewReceiveConnection(sock.EndAccept(aAsyncResult));
-            sock.BeginAccept(OnConnectRequestFromClient, sock);
+            // at a time. If the listening socket is closed, no further accept is posted.
+            try
+            {
+                CreateNewReceiveConnection(sock.EndAccept(aAsyncResult));
+            }
+            catch (ObjectDisposedException)
+            {
+                return;
+            }
+            catch (Exception e)
+            {
+                ClientWarningManager.get().reportException(e, "Accept of TCP client failed: " + e.Message);
+            }
+            try
+            {
+                sock.BeginAccept(OnConnectRequestFromClient, sock);
+            }
+            catch (Exception e)
+            {
+                ClientWarningManager.get().reportException(e, "TCP accept could not be restarted: " + e.Message);
+            }
         }
 
         public override void OnConnect(IAsyncResult aAsyncResult)
