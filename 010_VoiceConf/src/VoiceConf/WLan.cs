@@ -20,7 +20,7 @@ namespace VoiceConf
 
                 for (int i = 0; i < dwNumberOfItems; i++)
                 {
-                    IntPtr pItemList = new IntPtr(pList.ToInt32() + (i * 284));
+                    IntPtr pItemList = new IntPtr(pList.ToInt64() + (i * 284));
                     WLAN_INTERFACE_INFO wii = new WLAN_INTERFACE_INFO();
                     byte[] temp = new byte[16];
                     for (int j = 0; j < 16; j++)
@@ -28,8 +28,8 @@ namespace VoiceConf
                         temp[j] = Marshal.ReadByte(pItemList, 8 + j);
                     }
                     wii.InterfaceGuid = new Guid(temp);
-                    wii.InterfacePtr = new IntPtr(pItemList.ToInt32() + 8);
-                    wii.strInterfaceDescription = Marshal.PtrToStringUni(new IntPtr(pItemList.ToInt32() + 24), 256).Replace("\0", "");
+                    wii.InterfacePtr = new IntPtr(pItemList.ToInt64() + 8);
+                    wii.strInterfaceDescription = Marshal.PtrToStringUni(new IntPtr(pItemList.ToInt64() + 24), 256).Replace("\0", "");
                     InterfaceInfo[i] = wii;
                 }
             }
