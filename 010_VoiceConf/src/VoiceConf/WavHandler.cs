@@ -110,7 +110,7 @@ namespace VoiceConf
                     isPlaying = true;
                     repeat = false;
                     //Calculate sound length in milliseconds
-                    soundlength = wavBytes.Length*1000 / waveFormat.AverageBytesPerSecond;
+                    soundlength = (long)wavBytes.Length*1000 / waveFormat.AverageBytesPerSecond;
                 }
                 return true;
             }
