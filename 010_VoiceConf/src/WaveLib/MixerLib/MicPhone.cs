@@ -427,10 +427,16 @@ namespace WaveLib.MixerLib
         //Mutes the Mic
         public Boolean MuteMic()
         {
-            // The current volume is saved into muteVol first, so UnMuteMic can restore it. If the
-            // read fails, nothing changes and true is still returned.
-            if (GetMicVol(ref muteVol))
+            // The current volume is saved into muteVol, unless the mic is already muted, so
+            // UnMuteMic can restore it. If the read fails, nothing changes and true is still
+            // returned.
+            uint currentVol = 0;
+            if (GetMicVol(ref currentVol))
             {
+                if (!isMicMuted)
+                {
+                    muteVol = currentVol;
+                }
                 // Set before the result of SetMicVolume is known.
                 isMicMuted = true;
                 return SetMicVolume(0);
@@ -555,7 +561,7 @@ namespace WaveLib.MixerLib
                             MIXERLINE lne;
                             lne = new MIXERLINE();
                             item = (MIXERCONTROLDETAILS_LISTTEXT)Marshal.PtrToStructure(
-                                (System.IntPtr)(((uint)mcd.paDetails + (nIdx * mcd.cbDetails))
+                                (new IntPtr(mcd.paDetails.ToInt64() + (nIdx * mcd.cbDetails))
                                 ),
                                 typeof(MIXERCONTROLDETAILS_LISTTEXT));
 
@@ -616,7 +622,7 @@ namespace WaveLib.MixerLib
 
                                 for (int i = 0; i < nInput; i++)
                                 {
-                                    IntPtr ppitem = (System.IntPtr)((uint)mcd2.paDetails + (i * mcd2.cbDetails));
+                                    IntPtr ppitem = new IntPtr(mcd2.paDetails.ToInt64() + (i * mcd2.cbDetails));
                                     Marshal.StructureToPtr(details[i], ppitem, false);
                                 }
 
