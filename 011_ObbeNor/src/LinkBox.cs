@@ -822,9 +822,10 @@ namespace ObbeNor
                 }
                 catch (Exception e)
                 {
-                    // If CheckForDevices throws, the port is not closed by it, and the next Open
-                    // on the same SerialPort object then fails as well.
+                    // If CheckForDevices throws, the port is not closed by it, so it is closed
+                    // here to let the next Open on the same SerialPort object succeed.
                     Log.Info(e, String.Format("LinkBox: Unable to check port: {0}", portName));
+                    comPort.Close();
                 }
             }
 
