@@ -94,9 +94,14 @@ namespace ObbeNor
 
 			foreach (NetworkInterface networkInterface in networkInterfaces)
 			{
-				// GetIPv4Properties can return null for interfaces without IPv4, and that would
-				// throw here.
-				int index = networkInterface.GetIPProperties().GetIPv4Properties().Index;
+				// GetIPv4Properties can return null for interfaces without IPv4, so those are
+				// skipped.
+				var ipv4Properties = networkInterface.GetIPProperties().GetIPv4Properties();
+				if (ipv4Properties == null)
+				{
+					continue;
+				}
+				int index = ipv4Properties.Index;
 				if (networkInterfaceIndex == index)
 				{
 					return networkInterface;
