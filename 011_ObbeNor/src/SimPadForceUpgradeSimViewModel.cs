@@ -298,9 +298,8 @@ namespace ObbeNor
             }
             else if (parEnum == VSParameterEnum.ManikinUpdateInfo)
             {
-                // Unlike the constructor, this uses ToString, so a null parameter value throws
-                // here instead of yielding null.
-                manikinUpdateInfo = garmelix.ParameterManager[VSParameterEnum.ManikinUpdateInfo].ToString();
+                // Like the constructor, a null parameter value yields null here.
+                manikinUpdateInfo = garmelix.ParameterManager[VSParameterEnum.ManikinUpdateInfo] as String;
                 ParseUpdateInfo();
             }
             else if (parEnum == VSParameterEnum.CurrentManikinType)
@@ -574,6 +573,7 @@ namespace ObbeNor
             {
                 garmelix.Disconnect();
             }
+            ProgrammingOngoing = false;
             IsReadyForNext = true;
         }
     }
