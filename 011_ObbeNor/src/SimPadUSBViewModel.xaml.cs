@@ -94,7 +94,7 @@ namespace ObbeNor
                     {
                         searchPattern = "SimPadLinkBox_plus_*";
                     }
-                    String[] dirSPUFiles = Directory.GetFiles(appData, searchPattern);
+                    String[] dirSPUFiles = Directory.Exists(appData) ? Directory.GetFiles(appData, searchPattern) : new String[0];
                     foreach (String dirSPUFile in dirSPUFiles)
                     {
                         allSpuPaths.Add(dirSPUFile);
