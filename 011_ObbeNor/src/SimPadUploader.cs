@@ -140,7 +140,7 @@ namespace ObbeNor
                     string [] splitt = result.Result.Split(new char[]{'=','\n'});
                     foreach (var s in splitt)
                     {
-                        if (s.IndexOf("SimPad_Update_") > 0)
+                        if (s.IndexOf("SimPad_Update_") > 0 && s.IndexOf("*") < 0)
                         {
                             serial = s.Substring(s.IndexOf("SimPad_Update_") + ("SimPad_Update_").Length);
                             serial = serial.Substring(0,serial.LastIndexOf("."));                            
