@@ -106,6 +106,7 @@ namespace ObbeNor
         /// </summary>
         private System.Timers.Timer connectionTimer = new Timer(35000);
         private System.Timers.Timer scanningTimer = new Timer(10000);
+        private bool scanning;
 
         private WlanClient _wlanClient;
         private ObservableCollection<KeyValuePair<string, WifiNetworkType>> _networkTypes = new ObservableCollection<KeyValuePair<string, WifiNetworkType>>();
@@ -564,19 +565,23 @@ namespace ObbeNor
             try
             {
                 // The timer is stopped while the scan runs and restarted afterwards, so ticks
-                // never overlap. Start and Stop take the same lock. Because of this, Stop can
-                // still be followed by a Start here if a tick is already running.
+                // never overlap. The lock is not held during the scan, which waits on the UI
+                // thread; a Stop meanwhile is kept, as the timer restarts only while scanning.
                 lock (scanningTimer)
                 {
                     scanningTimer.Stop();
-                    Scan();
-                    foreach (WlanClient.WlanInterface wlanIface in GetWlanClient().Interfaces)
-                    {
-                        // Asks the adapters for a fresh scan. Its results are picked up by the
-                        // next tick, 10 seconds later.
-                        wlanIface.Scan();
-                    }
-                    scanningTimer.Start();
+                }
+                Scan();
+                foreach (WlanClient.WlanInterface wlanIface in GetWlanClient().Interfaces)
+                {
+                    // Asks the adapters for a fresh scan. Its results are picked up by the
+                    // next tick, 10 seconds later.
+                    wlanIface.Scan();
+                }
+                lock (scanningTimer)
+                {
+                    if (scanning)
+                        scanningTimer.Start();
                 }
             }
             catch (Exception ex)
@@ -965,6 +970,7 @@ namespace ObbeNor
             SetMessage(MessageEnum.Message, Localization.Translate("Connect LinkBox to WiFi network:"));
             lock (scanningTimer)
             {
+                scanning = true;
                 scanningTimer.Start();
             }
         }
@@ -973,6 +979,7 @@ namespace ObbeNor
         {
             lock (scanningTimer)
             {
+                scanning = false;
                 scanningTimer.Stop();
             }
             // The device link is closed unless the wizard is finishing.
