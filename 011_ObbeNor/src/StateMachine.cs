@@ -276,7 +276,7 @@ namespace ObbeNor
             {
                 // This error code is skipped without a message; other Win32 failures, such as a
                 // declined elevation prompt, are shown to the user.
-                if (ex.ErrorCode != -2147467259)//No associated app
+                if (ex.NativeErrorCode != 1155)//No associated app
                 {
                     MessageBox.Show(string.Format(Resources.Warning_UnableToUpdateProgramFormat, filePath, ex.Message));
                 }
