@@ -82,6 +82,7 @@ namespace ManikinUpdateClient
 
             foreach (FileInfo finfo in finfoList)
             {
+                byte lastMajor = major, lastMinor = minor, lastPatch = patch;
                 try
                 {
                     byte currentMajor = byte.Parse(finfo.Name.Substring(7, 2));
@@ -171,10 +172,15 @@ namespace ManikinUpdateClient
                 }
                 catch
                 {
-                    m_Filename = finfo.FullName;
-                    m_Name = finfo.Name;
-                    m_FileSize = finfo.Length;
-                    build = 0;
+                    // A name whose version was taken before its build failed to parse is kept with
+                    // build 0; any other unparsable name is only a fallback when nothing was found.
+                    if (m_Filename == null || major != lastMajor || minor != lastMinor || patch != lastPatch)
+                    {
+                        m_Filename = finfo.FullName;
+                        m_Name = finfo.Name;
+                        m_FileSize = finfo.Length;
+                        build = 0;
+                    }
                     continue;
                 }
                 
@@ -196,12 +202,14 @@ namespace ManikinUpdateClient
 
         public byte[] getContent()
         {
-            FileStream fstr = new FileStream(m_Filename, FileMode.Open, FileAccess.Read);
-            byte[] arrData = new byte[m_FileSize];
+            using (FileStream fstr = new FileStream(m_Filename, FileMode.Open, FileAccess.Read))
+            {
+                byte[] arrData = new byte[m_FileSize];
 
-            fstr.Read(arrData, 0, (int)m_FileSize);
+                fstr.Read(arrData, 0, (int)m_FileSize);
 
-            return arrData;
+                return arrData;
+            }
         }
 
     }
