@@ -76,7 +76,7 @@ namespace ManikinUpdateClient
                     HelpProcess = Process.Start(new ProcessStartInfo { FileName = dv, Arguments = args });
                 }
             }
-            catch (ApplicationException err)
+            catch (Exception err)
             {
                 MessageBox.Show(ManikinUpdateClient.Properties.Resources.UnableToOpenHelp + " " + err.Message, ManikinUpdateClient.Properties.Resources.ProgramName);
             }
