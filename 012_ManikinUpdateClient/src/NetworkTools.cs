@@ -82,9 +82,9 @@ namespace ManikinUpdateClient
                     Log.Info("Alternate IP: {0}.{1}.{2}.{3}", bytes[0], bytes[1], bytes[2], bytes[3]);
                 }
 
-                if (checkPattern && bytes != null)
+                if (checkPattern)
                 {
-                    if (bytes[0] == ippattern[0] && bytes[1] == ippattern[1] && bytes[2] == ippattern[2])
+                    if (bytes != null && bytes[0] == ippattern[0] && bytes[1] == ippattern[1] && bytes[2] == ippattern[2])
                     {
                         Log.Info("Matched pattern {0}.{1}.{2}.*, removing the alternate key", ippattern[0], ippattern[1], ippattern[2]);
                         basekey.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\Dhcp\Configurations", true).DeleteSubKeyTree(keyName, false);
