@@ -295,6 +295,7 @@ namespace ManikinUpdateClient
         {
             NotifyPropertyChanged("clearVersionRows");
             moduleToIgnore.Clear();
+            m_BaseboardAppRunning = true;
 
             String[] temp = new String[4];
             temp[3] = Properties.Resources.No;
