@@ -265,14 +265,15 @@ namespace ManikinUpdateClient
         }
 
         /// <summary>
-        /// Joins the previous thread so a rescan never overlaps a running version query. This
-        /// blocks the UI thread until that thread ends.
+        /// Joins the previous thread so a rescan never overlaps a running version query. While
+        /// waiting, the UI thread keeps processing messages so that thread can marshal its updates.
         /// </summary>
         private void InitializeModules(bool forceFirmware = false)
         {
             if (thread != null)
             {
-                thread.Join();
+                while (!thread.Join(50))
+                    Application.DoEvents();
             }
             thread = null;
             updateSAPS.ApplicationData = new List<SOMApplication>();
@@ -376,10 +377,10 @@ namespace ManikinUpdateClient
 
         void CheckForLegacyVersion(object o)
         {
-            Invoke(new System.Action(HideLegacyInfo));
             legacyVersion = "0.0.0.0";
             try
             {
+                Invoke(new System.Action(HideLegacyInfo));
                 isRunningOldInstallation = updateSAPS.IsRunningOldInstallation();
                 legacyVersion = updateSAPS.GetOldInstallationVersion();
                 Invoke(new System.Action(UpdateLegacyVersion));
