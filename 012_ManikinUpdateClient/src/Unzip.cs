@@ -54,9 +54,9 @@ namespace ManikinUpdateClient
                     int Length = 0;
                     int TotalLength = 0;
                     byte[] data = new byte[2048];
-                    // Reads until the entry's declared size; a zero-length read before that means
-                    // the data is short.
-                    while (TotalLength < ent.Size)
+                    // Reads until the entry's declared size, or to the entry's end when the size is
+                    // unknown; a zero-length read before a declared size means the data is short.
+                    while (ent.Size < 0 || TotalLength < ent.Size)
                     {
                         Length = zipInputStream.Read(data, 0, data.Length);
                         if (Length > 0)
@@ -66,6 +66,11 @@ namespace ManikinUpdateClient
                         }
                         else
                         {
+                            // The data descriptor read at the entry's end sets its size then.
+                            if (ent.Size < 0 || TotalLength == ent.Size)
+                            {
+                                break;
+                            }
                             return string.Empty;
                         }
                     }
