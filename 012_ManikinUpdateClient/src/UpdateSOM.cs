@@ -78,7 +78,15 @@ namespace ManikinUpdateClient
 
                 remClient.EndUpdate();
             }
-            catch { }
+            catch
+            {
+                if (!m_Shutdown)
+                {
+                    setProgressText = string.Format(Resources.ProgressUpdateFailed0, fullModulename);
+                    m_EndMessage = generateEndMessage(ModuleName, Resources.FailedStart);
+                }
+                return false;
+            }
 
             // This blocks the calling thread for 120 seconds.
             Thread.Sleep(120000); // wait 2 minutes to give SOM time to restart
