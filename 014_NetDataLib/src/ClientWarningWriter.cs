@@ -416,10 +416,13 @@ namespace NetDataLib
                     {
                         data = theQueue.Dequeue();
                     }
-                    // isData is computed inside the lock after the dequeue. The loop stops as soon
-                    // as the queue looks empty, and workerRunning is cleared afterwards without
-                    // the lock.
-                    isData = (theQueue.Count > 0);
+                    else
+                    {
+                        workerRunning = false;
+                    }
+                    // isData is computed inside the lock after the dequeue. The loop stops once
+                    // the queue is found empty, and workerRunning is cleared under the same lock.
+                    isData = (data != null);
                 }
 
                 if (data != null)
@@ -427,7 +430,6 @@ namespace NetDataLib
                     WriteData(data);
                 }
             }
-            workerRunning = false;
         }
         private long GetDirectorySize()
         {
