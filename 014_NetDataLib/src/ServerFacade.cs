@@ -693,20 +693,23 @@ namespace NetDataLib
 
         public long ProcessRequestAliveReceived(string senderIp)
         {
-            // It appears that it is possible that things are uninitialized at this point
-            // Why would we allow a request for alive info while uninitialized?
-            if (null == mServerAliveJob || !mReadyToSend)
+            lock (mTransportationLinkList)
             {
-                return -1;
+                // It appears that it is possible that things are uninitialized at this point
+                // Why would we allow a request for alive info while uninitialized?
+                if (null == mServerAliveJob || !mReadyToSend)
+                {
+                    return -1;
+                }
+
+                // Answers the requester directly on the alive port instead of on the multicast group.
+                Uri aliveLink = new Uri(mAliveLinkUri.Scheme + "://" + senderIp + ":" + alivePort + "/");
+                // This call leaves mServerAliveJob bound to the requester's link until the next
+                // PrepareServerAliveLink call points it back at the alive link.
+                PrepareServerAliveLink(aliveLink);
+
+                return mServerAliveJob.Send(true);
             }
-
-            // Answers the requester directly on the alive port instead of on the multicast group.
-            Uri aliveLink = new Uri(mAliveLinkUri.Scheme + "://" + senderIp + ":" + alivePort + "/");
-            // This call leaves mServerAliveJob bound to the requester's link until the next
-            // PrepareServerAliveLink call points it back at the alive link.
-            PrepareServerAliveLink(aliveLink);
-
-            return mServerAliveJob.Send(true);
         }
 
         private List<String> mSimplifiedLinkList = new List<String>();
@@ -921,12 +924,15 @@ namespace NetDataLib
             }
 
             bool usingAllNICs = true;
-            foreach (KeyValuePair<string, ITransportation> entry in mTransportationLinkList)
+            lock (mTransportationLinkList)
             {
-                if (!entry.Value.IsUsingAllNICs())
+                foreach (KeyValuePair<string, ITransportation> entry in mTransportationLinkList)
                 {
-                    usingAllNICs = false;
-                    break;
+                    if (!entry.Value.IsUsingAllNICs())
+                    {
+                        usingAllNICs = false;
+                        break;
+                    }
                 }
             }
             // The new address set is recorded only when every link covers all NICs; otherwise the
