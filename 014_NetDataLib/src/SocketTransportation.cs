@@ -383,6 +383,8 @@ namespace NetDataLib
 
     protected List<SocketReceiver> mServerList = new List<SocketReceiver>();
 
+    private Dictionary<SocketReceiver, int> mParkedEnds = new Dictionary<SocketReceiver, int>();
+
     #endregion
 
     public SocketTransportation(ByteArrayFromDelegate aByteArrayFromDelegate)
@@ -592,6 +594,7 @@ namespace NetDataLib
                 return;
               }
               mServerList.Add(lReceiver);
+              mParkedEnds[lReceiver] = lReceiveBufferEnd;
               // Only the first parked receiver arms the one-shot 1-second timer. Later ones join
               // the list and are served by the same tick.
               if (mServerList.Count <= 1 && null != mTimer)
@@ -619,11 +622,14 @@ namespace NetDataLib
         {
           foreach (SocketReceiver lServer in mServerList)
           {
-            lServer.SetupReceiveDataCallback(0);
+            int lParkedEnd;
+            mParkedEnds.TryGetValue(lServer, out lParkedEnd);
+            lServer.SetupReceiveDataCallback(lParkedEnd);
           }
 
         }
         mServerList.Clear();
+        mParkedEnds.Clear();
       }
     }
 
