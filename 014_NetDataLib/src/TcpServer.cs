@@ -31,10 +31,28 @@ namespace NetDataLib
         public void OnConnectRequestFromClient(IAsyncResult aAsyncResult)
         {
             Socket lListenSocket = (Socket)aAsyncResult.AsyncState;
-            // Accept is started again after each client joins so the server keeps listening; if
-            // EndAccept throws, listening stops.
-            CreateNewReceiveConnection(lListenSocket.EndAccept(aAsyncResult));
-            lListenSocket.BeginAccept(new AsyncCallback(OnConnectRequestFromClient), lListenSocket);
+            // Accept is started again after each client joins so the server keeps listening; a
+            // failed accept is reported and listening continues while the socket is open.
+            try
+            {
+                CreateNewReceiveConnection(lListenSocket.EndAccept(aAsyncResult));
+            }
+            catch (ObjectDisposedException)
+            {
+                return;
+            }
+            catch (Exception e)
+            {
+                ClientWarningManager.get().reportException(e, "TCP accept failed");
+            }
+            try
+            {
+                lListenSocket.BeginAccept(new AsyncCallback(OnConnectRequestFromClient), lListenSocket);
+            }
+            catch (Exception e)
+            {
+                ClientWarningManager.get().reportException(e, "TCP accept restart failed");
+            }
         }
 
         public override int Connect(System.Uri aUri, IPAddress aEndPoint)
@@ -155,7 +173,13 @@ namespace NetDataLib
                         ClientWarningManager.get().reportException(e, "TCP send to client " + endpoint + " failed");
                         if (null != lClientSocket)
                         {
-                            lClientSocket.Shutdown(SocketShutdown.Both);
+                            try
+                            {
+                                lClientSocket.Shutdown(SocketShutdown.Both);
+                            }
+                            catch (Exception)
+                            {
+                            }
                             lClientSocket.Close();
                         }
                         mClientsList.RemoveAt(i);
