@@ -404,13 +404,21 @@ namespace PatientMonitorApplication
             try
             {
                 // Prefers the LaunchPath value. If it is missing, it falls back to Path plus
-                // DocumentationViewer.exe. An exception in the fallback propagates to the caller.
+                // DocumentationViewer.exe. If the fallback also fails, it is logged and no viewer starts.
                 viewerPath = Registry.LocalMachine.OpenSubKey(@"Software\Zalrevel Medical\Zalrevel Documentation Viewer", false).GetValue("LaunchPath").ToString();
             }
             catch
             {
                 // Fall back to earlier setting
-                viewerPath = Path.Combine(Registry.LocalMachine.OpenSubKey(@"Software\Zalrevel Medical\Zalrevel Documentation Viewer", false).GetValue("Path").ToString(), "DocumentationViewer.exe");
+                try
+                {
+                    viewerPath = Path.Combine(Registry.LocalMachine.OpenSubKey(@"Software\Zalrevel Medical\Zalrevel Documentation Viewer", false).GetValue("Path").ToString(), "DocumentationViewer.exe");
+                }
+                catch (Exception ex)
+                {
+                    LogException(ex, "Documentation viewer not found");
+                    return;
+                }
             }
 
             string cmdLine = "doc=" + docID;
