@@ -129,9 +129,13 @@ namespace PatientMonitorApplication
                 Application.SetCompatibleTextRenderingDefault(false);
 
                 Application.Run(new PatientMonitorApplicationForm());
-                // Saves the mode in use at exit so the next start without arguments reuses it.
-                Settings.Default.PatientMonitorEFMMode = SessionManager.get().PatientMonitorEFMMode;
-                Settings.Default.Save();
+                // Saves the mode in use at exit so the next start without arguments reuses it,
+                // except after an EFM start, which sets the mode for that run only.
+                if (!bEFMMode)
+                {
+                    Settings.Default.PatientMonitorEFMMode = SessionManager.get().PatientMonitorEFMMode;
+                    Settings.Default.Save();
+                }
                 // Keeps the mutex alive for the whole run, so the single-instance lock is not
                 // released early by garbage collection.
                 GC.KeepAlive(instanceMutex);
