@@ -412,8 +412,8 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsDirectoryStatus(boost.filesystem.file_status* f)
     {
-        // Only status code 2 is treated as a directory.
-        return *(int*)((nint)(f) + 0) == 2;
+        // Only status code 3 is treated as a directory.
+        return *(int*)((nint)(f) + 0) == 3;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool PathExists(FilePath* p)
