@@ -767,17 +767,22 @@ namespace NetParamLib
         public ParameterListWrapper GetParameterList(string aParameterListname)
         {
             ParameterListWrapper parameterListWrapper = (ParameterListWrapper)null;
-            // The lookup runs outside the lock, so two callers racing on a new name can both reach
-            // Add; the second Add throws on the duplicate key.
-            if (this.mParameterListList.TryGetValue(aParameterListname, out parameterListWrapper))
-                return parameterListWrapper;
-            ParameterListWrapper parameterListWrapper1 = new ParameterListWrapper();
-            // Only the insertion is guarded; if Add throws, Monitor.Exit is skipped and the lock
-            // stays held.
+            // The lookup and the insertion run under one lock, so callers racing on a new name
+            // share a single wrapper.
             System.Threading.Monitor.Enter((object)this.mParameterListList);
-            this.mParameterListList.Add(aParameterListname, parameterListWrapper1);
-            System.Threading.Monitor.Exit((object)this.mParameterListList);
-            return parameterListWrapper1;
+            try
+            {
+                if (this.mParameterListList.TryGetValue(aParameterListname, out parameterListWrapper))
+                    return parameterListWrapper;
+                ParameterListWrapper parameterListWrapper1 = new ParameterListWrapper();
+                // The lock is released in the finally block even if Add throws.
+                this.mParameterListList.Add(aParameterListname, parameterListWrapper1);
+                return parameterListWrapper1;
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit((object)this.mParameterListList);
+            }
         }
 
         unsafe public NetRpcLib.ParameterListEntry[] GetParameterListEntries(string aParameterListName, int start, int count)
