@@ -88,17 +88,19 @@ internal class Module1
     /// </summary>
     internal static unsafe void DisposePlayerWindow(VideoPlayerWindow* player)
     {
-        if (GetWMP(*(Int32*)player) != null)
+        if (GetWMP(*(Int32*)((Byte*)player + 4)) != null)
         {
             // Playback is stopped before the window is moved, so the control is idle while it is
             // reparented and the form closes.
             GetWMP(*(Int32*)((Byte*)player + 4)).Ctlcontrols.stop();
-            IntPtr handle = ((Control)GetWMP(*(Int32*)player)).Handle;
+            IntPtr handle = ((Control)GetWMP(*(Int32*)((Byte*)player + 4))).Handle;
             // Detaches the player's window from the form before the form closes. Otherwise closing
             // the form would also tear down its child window.
             SetParent((HWND__*)handle.ToPointer(),
                       null);
             GetFormFromHandle((FormPointer*)*(Int32*)player).Close();
+            GCHandle.FromIntPtr(new IntPtr(*(Int32*)(*(Int32*)player))).Free();
+            GCHandle.FromIntPtr(new IntPtr(*(Int32*)(*(Int32*)((Byte*)player + 4)))).Free();
             // Both cells go to delete only after the form has closed, so nothing reads through
             // them while Close is running.
             delete((void*)*(Int32*)player,
