@@ -90,7 +90,7 @@ namespace ElteNo
             set 
             { 
                 currentBarColorUpper = value; 
-                Update();
+                Invalidate();
             }
         }
 
@@ -103,7 +103,7 @@ namespace ElteNo
             set
             {
                 currentBarColorLower = value;
-                Update();
+                Invalidate();
             }
         }
 
