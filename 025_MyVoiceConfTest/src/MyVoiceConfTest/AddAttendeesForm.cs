@@ -182,8 +182,8 @@ namespace MyVoiceConfTest {
         {
             ManualConnectDialog aDialog = new ManualConnectDialog();
             // Show testDialog as a modal dialog and determine if DialogResult = OK.
-            aDialog.ShowDialog(this);
-            // The address is read whatever result the dialog closed with.
+            if (aDialog.ShowDialog(this) != DialogResult.OK) return;
+            // The address is read only when the dialog closed with OK.
             searchAddress = aDialog.getCurrentIPAddress();
             requestAvailableClients(null, null);
         }
