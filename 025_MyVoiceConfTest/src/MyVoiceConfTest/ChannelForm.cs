@@ -974,13 +974,13 @@ namespace MyVoiceConfTest
                 netName = networkTrivialNameDictionary[item.Text];
             }
             // On OK the display text becomes the key for the old network name, so later lookups by
-            // the new text still find the attendee. Add throws if the new text is already a key.
+            // the new text still find the attendee. An existing key with the new text is replaced.
             if (nameChange.ShowDialog() == DialogResult.OK) {
                 item.Text = nameChange.changeAttendeeNameFormNewAttendeeNameTextBox.Text;
                 if (networkTrivialNameDictionary.ContainsKey(oldName)) {
                     networkTrivialNameDictionary.Remove(oldName);
                 }
-                networkTrivialNameDictionary.Add(item.Text, netName);
+                networkTrivialNameDictionary[item.Text] = netName;
             }
         }
 
