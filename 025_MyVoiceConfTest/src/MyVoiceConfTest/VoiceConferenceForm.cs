@@ -2218,8 +2218,12 @@ namespace MyVoiceConfTest
         private void ShowHelp()
         {
             string SAPSProductName = "voiceConferenceHelp";
-            // The documentation viewer path is read from HKLM, so the key must exist.
-            string dviPath = Registry.LocalMachine.OpenSubKey(@"Software\Zalrevel Medical\Zalrevel DOcumentation Viewer", false).GetValue("Path").ToString();
+            // The documentation viewer path is read from HKLM; without the key no help is shown.
+            RegistryKey dviKey = Registry.LocalMachine.OpenSubKey(@"Software\Zalrevel Medical\Zalrevel DOcumentation Viewer", false);
+            object dviValue = dviKey == null ? null : dviKey.GetValue("Path");
+            if (dviValue == null)
+                return;
+            string dviPath = dviValue.ToString();
             string SAPSDocumentationViewerPath = Path.Combine(dviPath, "DocumentationViewer.exe");
             string arguments = "doc=" + SAPSProductName;
 
