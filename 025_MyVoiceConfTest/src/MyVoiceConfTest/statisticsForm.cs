@@ -131,9 +131,11 @@ namespace MyVoiceConfTest {
 				for (int k = 0; k < uniqSenderId.Count; k++) {
 					// Each sender ID is padded or cut to exactly 12 characters. For example, "ab"
 					// becomes "ab" plus ten spaces, and a 16-character ID keeps its first 12. Two
-					// IDs sharing their first 12 characters give the same column name, which
-					// DataTable rejects.
-					dt.Columns.Add(string.Format("{0,-12}", (uniqSenderId[k] + "            ").Substring(0, 12)));
+					// IDs sharing their first 12 characters give the same column name, so spaces
+					// are appended until the name is unique.
+					string colName = string.Format("{0,-12}", (uniqSenderId[k] + "            ").Substring(0, 12));
+					while (dt.Columns.Contains(colName)) colName += " ";
+					dt.Columns.Add(colName);
 				}
 				dt.Rows.Add(new object[] { "Packet ID" });//0
 				dt.Rows.Add(new object[] { "Played Frames" });//1
