@@ -190,7 +190,9 @@ namespace GalbeZo
                             }
                             else
                             {
-                                throw new Exception("Message length did not verify. Expected:" + parameterSize + " but got:" + end);
+                                RaiseCommError("Error reading from Network", "Message length did not verify. Expected:" + parameterSize + " but got:" + end);
+                                onConnectionClosed(clientData.clientId);
+                                return;
                             }
 
                             // Shift remaining data (and keeps bytes read in above block)
