@@ -137,8 +137,7 @@ namespace GalbeZo
         }
 
         /// <summary>
-        /// Unlike the other overload, a_Force is never stored here, so m_Force keeps its previous
-        /// value.
+        /// Like the other overload, a_Force is stored in m_Force.
         /// </summary>
         public void setValue(object a_Value, object a_DefaultValue, bool a_Force = false)
         {
@@ -146,6 +145,7 @@ namespace GalbeZo
             {
                 m_Value = a_Value;
                 m_DefaultValue = a_DefaultValue;
+                m_Force = a_Force;
                 m_LastModifier = -1;
                 triggerValueChanged();
             }
