@@ -37,6 +37,7 @@ namespace GalbeZo
                     throw new ArgumentException("Type mismatch when trying to add parameter with an already used name. Name=" + a_Parameter.Name);
                 }
                 par.Copy(a_Parameter);
+                a_Parameter = par;
             }
             else
             {
