@@ -130,6 +130,34 @@ namespace JaltaVik.Tests
         }
 
         [Fact]
+        public void NextWaitsForValidInput()
+        {
+            // Automatic detection needs no address, so a bad manual one no longer blocks Next.
+            var first = new FirstViewModel();
+            first.DetectionMode = DetectionModeEnum.Manual;
+            first.RouterIPAddress = "router";
+            Assert.False(first.IsReadyForNext);
+            first.DetectionMode = DetectionModeEnum.Auto;
+            Assert.True(first.IsReadyForNext);
+            Assert.Equal("", first.ValidationMessage);
+
+            // The router's stored passphrase (empty here) is checked when the step starts.
+            var choices = (SetupChoicesViewModel)Next(Discover());
+            choices.ConfigureNetworkCommand.Execute(null);
+            var name = Assert.IsType<ManikinNameViewModel>(Next(choices));
+            name.Name = "Ward-7";
+            var basic = Assert.IsType<APBasicViewModel>(Next(name));
+            basic.Start(CancellationToken.None);
+            Assert.False(basic.IsReadyForNext);
+
+            // Unselecting the network leaves no site for the next step.
+            var network = new ClientNetworkViewModel(null, null);
+            network.Site = Site.CreateDefaultNetwork("Ward 9");
+            network.Site = null;
+            Assert.False(network.IsReadyForNext);
+        }
+
+        [Fact]
         public void ClientModeJoinsTheChosenNetwork()
         {
             stand.RouterMode = 1;
