@@ -103,6 +103,46 @@ namespace GalbeZo.Tests
         }
 
         [Fact]
+        public void AddingAKnownNameReturnsTheStoredParameterWhoseChangesReachClients()
+        {
+            ParameterControllerList list = new ParameterControllerList();
+            NetworkClient client = Connect(NetworkClientTypes.MASTER_CLIENT_TYPE, list);
+            ParameterController values = list.getMainValueController(client);
+            server.ValueParamController.Add(new Parameter("Rate", 60));
+            WaitFor(() => 60.Equals(ValueOf(values, "Rate")), "the first value");
+
+            Parameter again = server.ValueParamController.Add(new Parameter("Rate", 70));
+            again.setValue(80);
+
+            Assert.Equal(80, ValueOf(server.ValueParamController, "Rate"));
+            WaitFor(() => 80.Equals(ValueOf(values, "Rate")), "the change made through the returned parameter");
+            client.Dispose();
+        }
+
+        [Fact]
+        public void FrameWithA16BitLengthForALargeValueIsReportedAndTheClientDropped()
+        {
+            string error = null;
+            server.CommErrorException += (s, e) => error = e.message;
+            byte[] payload = new byte[0];
+            new Parameter("Big", new string('z', 70000)).serializeToByteArray(ref payload);
+            // The frame of a sender that truncates the length to 16 bits, header and tail alike.
+            byte[] frame = new byte[5 + payload.Length];
+            frame[0] = (byte)NetworkMessageType_t.VALUE_MESSAGE;
+            frame[1] = frame[frame.Length - 2] = (byte)(payload.Length >> 8);
+            frame[2] = frame[frame.Length - 1] = (byte)payload.Length;
+            Array.Copy(payload, 0, frame, 3, payload.Length);
+
+            using (TcpClient peer = new TcpClient("127.0.0.1", port))
+            {
+                WaitFor(() => server.NumConnectedClients == 1, "the peer to be accepted");
+                peer.GetStream().Write(frame, 0, frame.Length);
+                WaitFor(() => error != null && server.NumConnectedClients == 0, "the length error and the dropped peer");
+            }
+            Assert.StartsWith("Message length did not verify", error);
+        }
+
+        [Fact]
         public void EveryParameterTypeTravelsFromOneClientToTheOther()
         {
             ParameterControllerList listA = new ParameterControllerList();
