@@ -68,6 +68,60 @@ namespace simmanagerlib.Tests
         }
 
         [Fact]
+        public void GetScheduledSessions_TodayOnly_CoversTheWholeDay()
+        {
+            Guid earlierToday = Guid.NewGuid();
+            server.Dispose();
+            File.WriteAllText(dataFile, "{\"Institutions\":[],\"Sessions\":[" +
+                "{\"SessionId\":\"" + earlierToday + "\",\"ClassName\":\"Triage\",\"CourseName\":\"Triage\"," +
+                "\"StartDate\":\"" + DateTime.Today.ToString("yyyy-MM-ddTHH:mm:ss") + "\",\"EndDate\":\"" + DateTime.Today.AddSeconds(1).ToString("yyyy-MM-ddTHH:mm:ss") + "\"}]}");
+            using (var todayServer = new TrainingServer("http://127.0.0.1:47811/", dataFile, new[] { "nurse:pw:" + Org }))
+            {
+                todayServer.Start();
+                SimManager.GetAccessToken("nurse", "pw", Org);
+
+                Assert.Equal(earlierToday, Assert.Single(SimManager.GetScheduledSessions("nurse", "pw", Org, SimManager.AccessToken).Items).SessionId);
+            }
+        }
+
+        [Fact]
+        public void AsyncCalls_ThatFail_StillRaiseTheirEvent()
+        {
+            var done = new System.Threading.AutoResetEvent(false);
+            AccessTokenEventArgs tokenArgs = null;
+            ScheduledSessionsEventArgs sessionsArgs = null;
+            SessionEventArgs sessionArgs = null;
+            SimManager.GetAccessTokenEventHandler onToken = e => { tokenArgs = e; done.Set(); };
+            SimManager.GetScheduledSessionsEventHandler onSessions = e => { sessionsArgs = e; done.Set(); };
+            SimManager.GetSessionEventHandler onSession = e => { sessionArgs = e; done.Set(); };
+            SimManager.OnGetAccessTokenCompletedEventHandler += onToken;
+            SimManager.OnGetScheduledSessionsCompletedEventHandler += onSessions;
+            SimManager.OnGetSessionCompletedEventHandler += onSession;
+            try
+            {
+                SimManager.GetAccessTokenAsync("", "pw", Org);
+                Assert.True(done.WaitOne(10000), "no access token event");
+                Assert.Equal("", tokenArgs.result);
+
+                SimManager.GetAccessToken("nurse", "wrong", Org);
+                SimManager.GetScheduledSessionsAsync("nurse", "pw", Org, "");
+                Assert.True(done.WaitOne(10000), "no scheduled sessions event");
+                Assert.Null(sessionsArgs.result);
+
+                SimManager.GetAccessToken("nurse", "pw", Org);
+                SimManager.GetSessionAsync(Guid.NewGuid());
+                Assert.True(done.WaitOne(10000), "no session event");
+                Assert.Null(sessionArgs.result);
+            }
+            finally
+            {
+                SimManager.OnGetAccessTokenCompletedEventHandler -= onToken;
+                SimManager.OnGetScheduledSessionsCompletedEventHandler -= onSessions;
+                SimManager.OnGetSessionCompletedEventHandler -= onSession;
+            }
+        }
+
+        [Fact]
         public void GetSession_ReturnsDetails_UnknownIsProtocolError()
         {
             SimManager.GetAccessToken("nurse", "pw", Org);
