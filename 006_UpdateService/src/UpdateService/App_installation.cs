@@ -111,7 +111,7 @@ namespace UpdateService
             // a registry path is split at its last backslash (Path splits at '\\' only on Windows)
             String key = info.InstalledVersionRegistryLocation.Substring(0, info.InstalledVersionRegistryLocation.LastIndexOf('\\'));
             String value = info.InstalledVersionRegistryLocation.Substring(info.InstalledVersionRegistryLocation.LastIndexOf('\\') + 1);
-            return Microsoft.Win32.Registry.GetValue(key, value, "").ToString().Split('.');
+            return Convert.ToString(Microsoft.Win32.Registry.GetValue(key, value, "")).Split('.');
         }
 
         public String GetBootLoaderVer()
