@@ -153,5 +153,31 @@ namespace UpdateService.Tests
             string started = Path.Combine(fx.Dir, "ri_app.started");
             Assert.True(WaitFor(() => File.Exists(started), 15));
         }
+
+        [Fact]
+        public void Watchdog_KeepsReadingHeartbeatsAfterAStrayDatagram()
+        {
+            string started = Path.Combine(fx.Dir, "ri_app.started");
+            Assert.True(WaitFor(() => File.Exists(started), 15));
+            using (UdpClient client = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                IPEndPoint watchdog = new IPEndPoint(IPAddress.Loopback, fx.HeartbeatPort);
+                byte[] stray = Encoding.ASCII.GetBytes("hello");
+                byte[] alive = Encoding.ASCII.GetBytes("SAPS Server Alive");
+                client.Send(stray, stray.Length, watchdog);
+                // a restart comes at most KillTimeoutSeconds + 20 s after the last one when heartbeats go unread
+                int starts = 0;
+                for (int i = 0; i < 120; i++)
+                {
+                    client.Send(alive, alive.Length, watchdog);
+                    Thread.Sleep(250);
+                    if (i == 8)
+                    {
+                        starts = File.ReadAllLines(started).Length;
+                    }
+                }
+                Assert.Equal(starts, File.ReadAllLines(started).Length);
+            }
+        }
     }
 }
