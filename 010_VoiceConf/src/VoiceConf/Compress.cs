@@ -211,13 +211,17 @@ namespace VoiceConf
             }
 
             GCHandle srchandler = GCHandle.Alloc(wfSrc, GCHandleType.Pinned);
+            GCHandle desthandler = new GCHandle();
+            GCHandle sourcehandler = new GCHandle();
+            try
+            {
 
             AudioManagerNative.acmStreamOpen(ref stream, has, srchandler.AddrOfPinnedObject(), pwf,
                  IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, AudioManagerNative.ACM_STREAMOPENF_NONREALTIME);
 
-            GCHandle desthandler = GCHandle.Alloc(wBuff, GCHandleType.Pinned);
+            desthandler = GCHandle.Alloc(wBuff, GCHandleType.Pinned);
             // sourceData must hold at least sz bytes, since cbSrcLength is set to sz.
-            GCHandle sourcehandler = GCHandle.Alloc(srcDataToCompress, GCHandleType.Pinned);
+            sourcehandler = GCHandle.Alloc(srcDataToCompress, GCHandleType.Pinned);
 
             strhdr = new AudioManagerNative.ACMSTREAMHEADER();
             strhdr.cbStruct = (uint) sizeof(AudioManagerNative.ACMSTREAMHEADER);
@@ -251,6 +255,9 @@ namespace VoiceConf
             {
                 throw (new ApplicationException("Compress::ConvertSound : Failed to do close driver"));
             }
+            }
+            finally
+            {
             // Needs to explicitly free GCHandle objects since the objects are pinned
             if (srchandler.IsAllocated)
             {
@@ -263,6 +270,7 @@ namespace VoiceConf
             if (sourcehandler.IsAllocated)
             {
                 sourcehandler.Free();
+            }
             }
         }
     }
