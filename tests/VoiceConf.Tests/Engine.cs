@@ -187,7 +187,7 @@ public static class Engine
         Console.WriteLine("RESULT devices out=" + string.Join(",", lDevices.getAvailableOutputDevices()) + " in=" + string.Join(",", lDevices.getAvailableInputDevices())
             + " route=" + string.Join(",", lDevices.getAvailableAudioRouteOutputDevices()));
         Console.WriteLine("RESULT devices chosen out=" + lDevices.outputDevice + " in=" + lDevices.inputDevice + " route=" + lDevices.audioRouteOutputDevice);
-        uint lMic = 0, lSpeaker = 0;
+        uint lMic = 0, lSpeaker = 0, lUnmuted = 0;
         lDevices.addOutputDeviceChangeHandler(lManager.outputDeviceChanged);
         OnUi(() =>
         {
@@ -198,6 +198,15 @@ public static class Engine
             lManager.masterSpeaker.GetMasterSpeakerVolume(ref lSpeaker);
         });
         Console.WriteLine("RESULT devices switched out=" + lDevices.outputDevice + " mic=" + lMic + " speaker=" + lSpeaker);
+        // The manikin's mic muted twice (the instructor's mute sent again), then unmuted.
+        OnUi(() =>
+        {
+            lManager.Mic.MuteMic();
+            lManager.Mic.MuteMic();
+            lManager.Mic.UnMuteMic();
+            lManager.Mic.GetMicVol(ref lUnmuted);
+        });
+        Console.WriteLine("RESULT devices muted twice, unmuted mic=" + lUnmuted);
         return Play(Path.Combine(Environment.GetEnvironmentVariable("VIRTUAL_AUDIO_DIR"), "tone.wav"));
     }
 

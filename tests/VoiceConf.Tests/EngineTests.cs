@@ -32,6 +32,7 @@ public class EngineTests
             Assert.Contains("RESULT devices out=Virtual Out,Virtual Route in=Virtual In route=Virtual Out,Virtual Route", lText);
             Assert.Contains("RESULT devices chosen out=Virtual Out in=Virtual In route=Virtual Out", lText);
             Assert.Contains("RESULT devices switched out=Virtual Route mic=12345 speaker=23456", lText);
+            Assert.Contains("RESULT devices muted twice, unmuted mic=12345", lText);
             Assert.True(Value(lText, "device=Virtual Route rms=") > 1000, lText);
         }
     }
