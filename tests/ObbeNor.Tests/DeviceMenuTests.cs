@@ -141,5 +141,20 @@ namespace ObbeNor.Tests
             Assert.Contains("systemd-run --on-active=1 reboot", File.ReadAllText(Path.Combine(device.Root, "var/log/systemd.log")));
             Assert.True(serial.IsReadyForNext);
         }
+
+        [Fact]
+        public void SerialComesFromTheUpdateFileNameAndIsEmptyWithoutOne()
+        {
+            // Neither nvram nor vs2-vpd holds the serial: the name of the update file in /data gives it.
+            SimPadUploader uploader = new SimPadUploader(SimPadDevice.PlatformType.PT_SIMPAD_PLUS, "127.0.0.1", TimeSpan.FromMinutes(1));
+            string file = Path.Combine(device.Root, "data", "SimPad_Update_ZM4711.dat");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, "");
+            Assert.Equal("ZM4711", uploader.GetSerial(SimPadDevice.PlatformType.PT_SIMPAD_PLUS));
+
+            // Without one the serial is empty, so the update log page falls back to the serial from discovery.
+            File.Delete(file);
+            Assert.Equal("", uploader.GetSerial(SimPadDevice.PlatformType.PT_SIMPAD_PLUS));
+        }
     }
 }

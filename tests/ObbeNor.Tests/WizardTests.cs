@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -74,6 +75,29 @@ namespace ObbeNor.Tests
             finally
             {
                 site.Close();
+            }
+        }
+
+        [Fact]
+        public void InstalledUpgradeFileIsFoundWithoutTheSharedUpdatesFolder()
+        {
+            // The upgrade file installed beside the program; nothing was downloaded yet, so
+            // <CommonApplicationData>/Zalrevel Medical/SFNW/Updates does not exist.
+            string file = Path.Combine(Constants.ExecutingAssemblyPath, Constants.SimUpdateUpgradeFileName(SimPadDevice.PlatformType.PT_SIMPAD_PLUS));
+            string versionFile = Path.Combine(Constants.ExecutingAssemblyPath, Constants.SimUpdateUpgradeVersionFileName(SimPadDevice.PlatformType.PT_SIMPAD_PLUS));
+            File.WriteAllText(file, "");
+            File.WriteAllText(versionFile, "6.4.0\n");
+            try
+            {
+                Version version;
+                string upgradeFile;
+                Assert.True(SimPadUSBViewModel.InstallerSimPadVersion(SimPadDevice.PlatformType.PT_SIMPAD_PLUS, true, out version, out upgradeFile));
+                Assert.Equal(new Version(6, 4, 0), version);
+            }
+            finally
+            {
+                File.Delete(file);
+                File.Delete(versionFile);
             }
         }
 
