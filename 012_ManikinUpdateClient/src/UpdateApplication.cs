@@ -118,6 +118,12 @@ namespace ManikinUpdateClient
             }
             catch
             {
+                if (m_Shutdown == false)
+                {
+                    setProgressText = string.Format(Properties.Resources.ProgressUpdateFailed0, strModuleName);
+                    m_EndMessage = generateEndMessage(ModuleName, Properties.Resources.FailedStart);
+                }
+                return false;
             }
 
             m_EndMessage = generateEndMessage(ModuleName, Properties.Resources.Success);
