@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -188,6 +189,40 @@ namespace ManikinUpdateClient.Tests
             Assert.Contains(Rows(form), r => r[0] == "File system" && r[1] == "2.1.0 (Build 5)");
             Assert.True(Ui.Field<SAPSUpdate>(form, "updateSAPS").UpdateFirmwareFromRealVersions);
             form.Close();
+        }
+
+        [Fact]
+        public void RescanDuringAQuery_WaitsForItAndTheLegacyCheckAfterClosingEndsQuietly()
+        {
+            StatusForm form = ShowStatusForm(false);
+            int messages = Ui.Messages.Count;
+            Button rescan = Ui.Field<Button>(form, "rescanButton");
+            rescan.PerformClick();
+            Thread running = Ui.Field<Thread>(form, "thread");
+            // the query's last message box waits for its OK while the window waits for the query; a query
+            // still running after 90 s is stopped, so the case ends
+            bool stopped = false;
+            DateTime end = DateTime.Now.AddSeconds(90);
+            using (new System.Threading.Timer(o =>
+                {
+                    Ui.CloseMessageBoxes();
+                    if (DateTime.Now > end && running.IsAlive)
+                    {
+                        stopped = true;
+                        running.Abort();
+                    }
+                }, null, 500, 500))
+            {
+                rescan.PerformClick();
+            }
+            Assert.False(stopped);
+            Assert.True(Ui.PumpUntil(() => Ui.Messages.Count >= messages + 2, 60));
+            Assert.Contains(Rows(form), r => r[0] == "File system" && r[1] == "2.1.0 (Build 5)");
+            form.Close();
+
+            // as after a legacy uninstall, which closes the window and then queues the check
+            System.Reflection.MethodInfo check = typeof(StatusForm).GetMethod("CheckForLegacyVersion", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            System.Threading.Tasks.Task.Run(() => check.Invoke(form, new object[] { null })).Wait();
         }
     }
 }

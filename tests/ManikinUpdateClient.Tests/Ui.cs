@@ -27,9 +27,19 @@ namespace ManikinUpdateClient.Tests
             return condition();
         }
 
-        private static void CloseMessageBoxes()
+        public static void CloseMessageBoxes()
         {
-            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            List<Form> forms;
+            try
+            {
+                forms = Application.OpenForms.Cast<Form>().ToList();
+            }
+            catch (InvalidOperationException)
+            {
+                // the list changed on another thread; the next call sees it
+                return;
+            }
+            foreach (Form form in forms)
             {
                 if (form.GetType().Name != "MessageBoxForm" || form.Tag as string == "closing")
                 {
