@@ -1167,7 +1167,13 @@ namespace NetDataLib
 			catch (Exception ex)
 			{
 				ClientWarningManager.get().reportException(ex, "TCP send message to server failed: " + ex.Message);
-                mSocket.Shutdown(SocketShutdown.Both);
+                try
+                {
+                    mSocket.Shutdown(SocketShutdown.Both);
+                }
+                catch (Exception)
+                {
+                }
                 mSocket.Close();
 			}
 			return ret;
