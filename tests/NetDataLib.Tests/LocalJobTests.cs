@@ -125,4 +125,29 @@ public class LocalJobTests
         Assert.Equal("127.0.0.1", lPing.pingOperations[0].mHost);
         Assert.InRange(lPing.pingOperations[0].mPing, 0, 999);
     }
+
+    [Fact]
+    public void TcpFrameSplitAcrossTwoReadsArrivesWhole()
+    {
+        TcpListener lListener = new TcpListener(IPAddress.Loopback, 0);
+        lListener.Start();
+        int lPort = ((IPEndPoint)lListener.LocalEndpoint).Port;
+        byte[] lReceived = null;
+        NetDataLib.TcpClient lClient = new NetDataLib.TcpClient((d, l, r) => { lReceived = d; });
+        Assert.Equal(0, lClient.Connect(new Uri("tcp://127.0.0.1:" + lPort + "/")));
+        using (Socket lPeer = lListener.AcceptSocket())
+        {
+            for (int i = 0; i < 50 && !lClient.IsReadyToReceive(); i++) Thread.Sleep(100);
+            // The first read holds only part of the header; the rest of the frame comes later.
+            byte[] lFrame = SocketReceiver.BuildPacketFrameFromData(Encoding.UTF8.GetBytes("split frame"));
+            lPeer.Send(lFrame, 0, 10, SocketFlags.None);
+            Thread.Sleep(300);
+            lPeer.Send(lFrame, 10, lFrame.Length - 10, SocketFlags.None);
+            for (int i = 0; i < 50 && lReceived == null; i++) Thread.Sleep(100);
+        }
+        lClient.CloseConnection();
+        lListener.Stop();
+        Assert.NotNull(lReceived);
+        Assert.Equal("split frame", Encoding.UTF8.GetString(lReceived, 0, 11));
+    }
 }
