@@ -58,6 +58,30 @@ namespace PatientMonitorApplication.Tests
     }
 
     [Fact]
+    public void AnEfmStartKeepsTheSavedMode()
+    {
+      // The program's user settings go to a folder of this test's own.
+      string data = Path.Combine(Path.GetTempPath(), "pm-mode-test");
+      if (Directory.Exists(data))
+        Directory.Delete(data, true);
+      foreach (string mode in new[] { "PM", "EFM" })
+      {
+        var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PatientMonitorApplication.exe") + "\" AllowMultiple EFMMode:" + mode)
+        {
+          UseShellExecute = false,
+        };
+        psi.EnvironmentVariables["XDG_DATA_HOME"] = data;
+        using (Process process = Process.Start(psi))
+        {
+          if (!process.WaitForExit(60000))
+            process.Kill();
+        }
+      }
+      string config = File.ReadAllText(Directory.GetFiles(data, "user.config", SearchOption.AllDirectories).Single());
+      Assert.Matches(@"name=""PatientMonitorEFMMode"" serializeAs=""String"">\s*<value>PM</value>", config);
+    }
+
+    [Fact]
     public void WindowLayoutIsKeptPerModeAndFullScreenToggles()
     {
       using (var form = new PatientMonitorApplicationForm())
@@ -103,6 +127,14 @@ namespace PatientMonitorApplication.Tests
       for (int i = 0; i < 50 && !File.Exists(args); i++)
         Thread.Sleep(100);
       Assert.Equal("doc=patientMonitorHelp", File.ReadAllText(args).Trim());
+    }
+
+    [Fact]
+    public void HelpWithoutTheDocumentationViewerStartsNothing()
+    {
+      Registry.LocalMachine.DeleteSubKeyTree(@"Software\Zalrevel Medical\Zalrevel Documentation Viewer", false);
+      using (var form = new PatientMonitorApplicationForm())
+        Call(form, "ShowHelp");
     }
 
     [Fact]
