@@ -115,9 +115,17 @@ namespace ObbeNor
         private void ConfigurationGuide()
         {
             string documentName = "manikinUpdateHelp";
-            // Throws when the viewer's registry key or Path value is missing, because OpenSubKey
-            // returns null and the result is used directly.
-            string viewerPath = System.IO.Path.Combine(Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software\\Zalrevel Medical\\Zalrevel DOcumentation Viewer", false).GetValue("Path").ToString(), "DocumentationViewer.exe");
+            // When the viewer's registry key or Path value is missing, the viewer is reported as not found.
+            string viewerPath;
+            try
+            {
+                viewerPath = System.IO.Path.Combine(Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Software\\Zalrevel Medical\\Zalrevel DOcumentation Viewer", false).GetValue("Path").ToString(), "DocumentationViewer.exe");
+            }
+            catch
+            {
+                MessageBox.Show("The documentation viewer could not be found.");
+                return;
+            }
             string arguments = "doc=" + documentName;
             Process.Start(new ProcessStartInfo() { FileName = viewerPath, Arguments = arguments });
         }
