@@ -707,7 +707,7 @@ namespace SimBMUpdate
 		/// The device timer and buttons are disabled first so no scan shares the port during the
 		/// update. The port is reopened at 19200 on the device's own port name.
 		/// </summary>
-		public bool Update_Renamed(ref T_DEV_STATUS Device)
+		public bool UpdateDevice(ref T_DEV_STATUS Device)
 		{
 			var result = default(bool);
 			string msg;
@@ -1022,11 +1022,11 @@ namespace SimBMUpdate
 				bool successfull = true;
 
 				prbProgress.Value = prbProgress.Minimum;
-				// Update_Renamed gets a copy of each entry, so flag changes it makes do not reach
+				// UpdateDevice gets a copy of each entry, so flag changes it makes do not reach
 				// connDevices. The rescan below rebuilds them.
 				foreach (T_DEV_STATUS dev_loopVariable in connDevices) {
 					T_DEV_STATUS dev = dev_loopVariable;
-					if (!Update_Renamed(ref dev)) {
+					if (!UpdateDevice(ref dev)) {
 						successfull = false;
 					}
 					globals_Renamed.Delay(1000);
@@ -2798,7 +2798,7 @@ namespace SimBMUpdate
 			succ = true;
 			foreach (T_DEV_STATUS dev_loopVariable in connDevices) {
 				T_DEV_STATUS dev = dev_loopVariable;
-				if (!Update_Renamed(ref dev)) {
+				if (!UpdateDevice(ref dev)) {
 					// Return the status from the individual updates
 					succ = false;
 				}

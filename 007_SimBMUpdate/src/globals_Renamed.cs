@@ -320,7 +320,7 @@ namespace SimBMUpdate
 								// The device's indicator is set with a true flag before the update
 								// starts.
 								sbModF.updateInd(ref monDevInfo, ref indFlag);
-								if (!sbModF.Update_Renamed(ref monDevInfo))
+								if (!sbModF.UpdateDevice(ref monDevInfo))
 								{
 									stat = false;
 								}
@@ -394,7 +394,7 @@ namespace SimBMUpdate
 								sbModF.prbProgress.Value = sbModF.prbProgress.Minimum;
 								indFlag = true;
 								sbModF.updateInd(ref monDevInfo, ref indFlag);
-								if (!sbModF.Update_Renamed(ref monDevInfo))
+								if (!sbModF.UpdateDevice(ref monDevInfo))
 								{
 									stat = false;
 								}
@@ -441,7 +441,7 @@ namespace SimBMUpdate
 								sbModF.prbProgress.Value = sbModF.prbProgress.Minimum;
 								indFlag = true;
 								sbModF.updateInd(ref monDevInfo, ref indFlag);
-								if (!sbModF.Update_Renamed(ref monDevInfo))
+								if (!sbModF.UpdateDevice(ref monDevInfo))
 								{
 									stat = false;
 								}
@@ -523,7 +523,7 @@ namespace SimBMUpdate
 								sbModF.prbProgress.Value = sbModF.prbProgress.Minimum;
 								indFlag = true;
 								sbModF.updateInd(ref monDevInfo, ref indFlag);
-								if (!sbModF.Update_Renamed(ref monDevInfo))
+								if (!sbModF.UpdateDevice(ref monDevInfo))
 								{
 									stat = false;
 								}
@@ -570,7 +570,7 @@ namespace SimBMUpdate
 								sbModF.prbProgress.Value = sbModF.prbProgress.Minimum;
 								indFlag = true;
 								sbModF.updateInd(ref monDevInfo, ref indFlag);
-								if (!sbModF.Update_Renamed(ref monDevInfo))
+								if (!sbModF.UpdateDevice(ref monDevInfo))
 								{
 									stat = false;
 								}
@@ -618,9 +618,9 @@ namespace SimBMUpdate
 								indFlag = true;
 								sbModF.updateInd(ref monDevInfo, ref indFlag);
 								// For a plain -mon update, the normal update mode is set after
-								// updateInd and just before Update_Renamed.
+								// updateInd and just before UpdateDevice.
 								monDevInfo.MonUpdateMode = globals_Renamed.T_MON_UPDATE_MODE.MON_NORM_UPDATE;
-								if (!sbModF.Update_Renamed(ref monDevInfo))
+								if (!sbModF.UpdateDevice(ref monDevInfo))
 								{
 									stat = false;
 								}
@@ -671,7 +671,7 @@ namespace SimBMUpdate
 								sbModF.prbProgress.Value = sbModF.prbProgress.Minimum;
 								indFlag = true;
 								sbModF.updateInd(ref monDevInfo, ref indFlag);
-								if (!sbModF.Update_Renamed(ref monDevInfo))
+								if (!sbModF.UpdateDevice(ref monDevInfo))
 								{
 									stat = false;
 								}
@@ -707,7 +707,7 @@ namespace SimBMUpdate
 									sbModF.prbProgress.Value = sbModF.prbProgress.Minimum;
 									indFlag = true;
 									sbModF.updateInd(ref monDevInfo, ref indFlag);
-									if (!sbModF.Update_Renamed(ref monDevInfo))
+									if (!sbModF.UpdateDevice(ref monDevInfo))
 									{
 										stat = false;
 									}
@@ -762,7 +762,7 @@ namespace SimBMUpdate
 								sbModF.prbProgress.Value = sbModF.prbProgress.Minimum;
 								indFlag = true;
 								sbModF.updateInd(ref monDevInfo, ref indFlag);
-								if (!sbModF.Update_Renamed(ref monDevInfo))
+								if (!sbModF.UpdateDevice(ref monDevInfo))
 								{
 									stat = false;
 								}
@@ -793,7 +793,7 @@ namespace SimBMUpdate
 									sbModF.prbProgress.Value = sbModF.prbProgress.Minimum;
 									indFlag = true;
 									sbModF.updateInd(ref monDevInfo, ref indFlag);
-									if (!sbModF.Update_Renamed(ref monDevInfo))
+									if (!sbModF.UpdateDevice(ref monDevInfo))
 									{
 										stat = false;
 									}
@@ -845,7 +845,7 @@ namespace SimBMUpdate
 								sbModF.prbProgress.Value = sbModF.prbProgress.Minimum;
 								indFlag = true;
 								sbModF.updateInd(ref monDevInfo, ref indFlag);
-								if (!sbModF.Update_Renamed(ref monDevInfo))
+								if (!sbModF.UpdateDevice(ref monDevInfo))
 								{
 									stat = false;
 								}
@@ -1034,7 +1034,7 @@ namespace SimBMUpdate
 		public enum T_MON_UPDATE_MODE
 		{
 			/// <summary>
-			/// This mode is read by Update_Renamed. Main sets NORM for -mon, MONPROG for -mntmp and
+			/// This mode is read by UpdateDevice. Main sets NORM for -mon, MONPROG for -mntmp and
 			/// DWNLPROG for -mntdp.
 			/// </summary>
 			MON_NORM_UPDATE = 0,
