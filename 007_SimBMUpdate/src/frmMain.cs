@@ -55,7 +55,7 @@ namespace SimBMUpdate
 			InitializeComponent();
 
 			IsInitializing = false;
-			Form_Initialize_Renamed();
+			InitializeForm();
 		}
 
 		private byte startMonitorDownload(ref T_DEV_STATUS Device)
@@ -2830,7 +2830,7 @@ namespace SimBMUpdate
 		{
 		}
 
-		private void Form_Initialize_Renamed()
+		private void InitializeForm()
 		{
 			string suffix = "";
 			if (globals_Renamed.ManikinMode == globals_Renamed.T_MANIKIN_MODE.MANMODE_NO) {
