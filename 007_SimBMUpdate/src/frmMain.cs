@@ -1973,21 +1973,21 @@ namespace SimBMUpdate
 			switch (boardType) {
 				case globals_Renamed.T_DEVICES.DevSimBabyMainBoard:
 				case globals_Renamed.T_DEVICES.DevSimBabyMainBoardNoProg:
-					targetType = (byte)(8);
+					targetType = globals_Renamed.TARGET_ID_RESP_SBMB;
 					break;
 
 				case globals_Renamed.T_DEVICES.DevSimManMainboard:
 				case globals_Renamed.T_DEVICES.DevSimManMainboardNoProg:
-					targetType = (byte)(8);
+					targetType = globals_Renamed.TARGET_ID_RESP_SMMB;
 					break;
 
 				case globals_Renamed.T_DEVICES.DevLinkBox:
 				case globals_Renamed.T_DEVICES.DevLinkBoxNoProg:
-					targetType = (byte)(4);
+					targetType = globals_Renamed.TARGET_ID_RESP_LINK;
 					break;
 
 				case globals_Renamed.T_DEVICES.DevMonitor:
-					targetType = (byte)(4);
+					targetType = globals_Renamed.TARGET_ID_RESP_MON;
 					break;
 
 				default:
