@@ -73,7 +73,7 @@ namespace SimBMUpdate
 				// The monitor is asked to start its update program, and the port then listens at
 				// 115200. Up to 3 reads, each with a 3 s timeout, check for a non-zero reply.
 				writeSerPort(comHandler.EncryptDLE(ref buf));
-				setupComPort(115200, 3000, true);
+				setupComPort(115200, globals_Renamed.COM_TIMEOUT_VAL, true);
 
 				// check if update program is in monitor already...
 				short i = 0;
@@ -88,10 +88,10 @@ namespace SimBMUpdate
 					// With no reply, command 55 is sent at 19200 and the port listens again at
 					// 115200 for up to 10 tries, each read followed by a 1 s delay.
 					buf = new byte[1];
-					setupComPort(19200, 3000, true);
+					setupComPort(19200, globals_Renamed.COM_TIMEOUT_VAL, true);
 					buf[0] = 55;
 					writeSerPort(comHandler.EncryptDLE(ref buf));
-					setupComPort(115200, 3000, true);
+					setupComPort(115200, globals_Renamed.COM_TIMEOUT_VAL, true);
 					// wait for the monitor to start up
 					i = 0;
 					do {
@@ -103,14 +103,14 @@ namespace SimBMUpdate
 				}
 			}
 			else {
-				setupComPort(19200, 3000, true);
+				setupComPort(19200, globals_Renamed.COM_TIMEOUT_VAL, true);
 				// cmd line mode. Apparent problem with the monitor. ?
 				// Quite often the monitor will fail to communicate if
 				// it is started up from CEDownl.exe ???
 				var buf = new byte[1];
 				buf[0] = (byte)55;
 				writeSerPort(comHandler.EncryptDLE(ref buf));
-				setupComPort(115200, 3000, true);
+				setupComPort(115200, globals_Renamed.COM_TIMEOUT_VAL, true);
 				// wait for the monitor to start up
 				switch (Device.MonUpdateMode) {
 					case globals_Renamed.T_MON_UPDATE_MODE.MON_MAN_DWNLPROG_UPDATE:
@@ -717,7 +717,7 @@ namespace SimBMUpdate
 			setConnectionPicture(ref activeManikin, false);
 
 			activePortName = Device.comPort;
-			setupComPort(19200, 3000, true);
+			setupComPort(19200, globals_Renamed.COM_TIMEOUT_VAL, true);
 
 			var res = default(T_UPDATE_RES);
 			switch (Device.Device) {
@@ -1113,7 +1113,7 @@ namespace SimBMUpdate
 			comHandler.dVer.SWVerL = 0;
 
 			try {
-				setupComPort(19200, 3000, true);
+				setupComPort(19200, globals_Renamed.COM_TIMEOUT_VAL, true);
 
 				switch (Device) {
 					case globals_Renamed.T_DEVICES.DevMonitor:
@@ -1305,7 +1305,7 @@ namespace SimBMUpdate
 		/// empty activePortName keeps the previous port name. Both buffers are discarded after
 		/// opening.
 		/// </summary>
-		private void setupComPort(int baudRate, short timeoutVal = 3000, bool open = true)
+		private void setupComPort(int baudRate, short timeoutVal = globals_Renamed.COM_TIMEOUT_VAL, bool open = true)
 		{
 			comPort.Close();
 			var cp = comPort;
@@ -2009,7 +2009,7 @@ namespace SimBMUpdate
 
 			// Reopening the port also discards any bytes the preloader provoked, so the reply
 			// awaited next comes after the identity packet.
-			setupComPort(19200, 3000, true);
+			setupComPort(19200, globals_Renamed.COM_TIMEOUT_VAL, true);
 
 			comHandler.devResp.dvSerProgResp = false;
 			sendTargetIdent(ref boardType);
@@ -2223,7 +2223,7 @@ namespace SimBMUpdate
 			} while (!(monDLstatus == T_MON_DL.MON_DL_UPDATE_MON));
 
 			// we have to reset baud rate since CEDownl.exe has been downloaded...
-			setupComPort(19200, 3000, true);
+			setupComPort(19200, globals_Renamed.COM_TIMEOUT_VAL, true);
 			// The port drops back to 19200 before this reset, because the monitor download ran at
 			// 115200.
 			resetBoards();
@@ -2347,7 +2347,7 @@ namespace SimBMUpdate
 										// second time we'll exit
 										flashType = globals_Renamed.T_FLASHTYPE.FLASHTYPE_UNDEFINED;
 										// default = FLASHTYPE_INTEL
-										setupComPort(19200, 3000, true);
+										setupComPort(19200, globals_Renamed.COM_TIMEOUT_VAL, true);
 										checkTargetId(Device.Device);
 										globals_Renamed.Delay(10);
 										sendHexloader(Device.Device, flashType);
@@ -3067,7 +3067,7 @@ namespace SimBMUpdate
 				}
 				activePortName = portName;
 				try {
-					setupComPort(19200, 3000, true);
+					setupComPort(19200, globals_Renamed.COM_TIMEOUT_VAL, true);
 				}
 				catch (Exception) {
 					continue;
