@@ -68,7 +68,7 @@ namespace SimBMUpdate
 			// command-line modes rely on a button press on the monitor.
 			if (!globals_Renamed.cmdLineMode | globals_Renamed.cmdLineMode & Device.MonUpdateMode == globals_Renamed.T_MON_UPDATE_MODE.MON_NORM_UPDATE) {
 				var buf = new byte[2];
-				buf[0] = (byte)116;
+				buf[0] = (byte)globals_Renamed.S_MONITOR_CTRL;
 				buf[1] = (byte)131;
 				// The monitor is asked to start its update program, and the port then listens at
 				// 115200. Up to 3 reads, each with a 3 s timeout, check for a non-zero reply.
@@ -89,7 +89,7 @@ namespace SimBMUpdate
 					// 115200 for up to 10 tries, each read followed by a 1 s delay.
 					buf = new byte[1];
 					setupComPort(19200, globals_Renamed.COM_TIMEOUT_VAL, true);
-					buf[0] = 55;
+					buf[0] = (byte)globals_Renamed.S_MONITORDOWNL_DOWNLOAD_START;
 					writeSerPort(comHandler.EncryptDLE(ref buf));
 					setupComPort(115200, globals_Renamed.COM_TIMEOUT_VAL, true);
 					// wait for the monitor to start up
@@ -108,7 +108,7 @@ namespace SimBMUpdate
 				// Quite often the monitor will fail to communicate if
 				// it is started up from CEDownl.exe ???
 				var buf = new byte[1];
-				buf[0] = (byte)55;
+				buf[0] = (byte)globals_Renamed.S_MONITORDOWNL_DOWNLOAD_START;
 				writeSerPort(comHandler.EncryptDLE(ref buf));
 				setupComPort(115200, globals_Renamed.COM_TIMEOUT_VAL, true);
 				// wait for the monitor to start up
@@ -1120,9 +1120,9 @@ namespace SimBMUpdate
 						var buf = new byte[1];
 						comHandler.devResp.dvRespMonitorGetVer = false;
 						// if all is OK, we'll get responce.
-						buf[0] = 120;
+						buf[0] = (byte)globals_Renamed.S_REQVERSION_MAN;
 						writeSerPort(comHandler.EncryptDLE(ref buf));
-						buf[0] = 58;
+						buf[0] = (byte)globals_Renamed.S_REQVERSION_MON;
 						// query monitor for version
 						writeSerPort(comHandler.EncryptDLE(ref buf));
 						// The monitor query sends two bytes as separate DLE frames, followed by
@@ -1140,7 +1140,7 @@ namespace SimBMUpdate
 					case globals_Renamed.T_DEVICES.DevSimBabyMainBoardNoProg:
 						comHandler.devResp.dvRespSBMnBGetVer = false;
 						buf = new byte[1];
-						buf[0] = 120;
+						buf[0] = (byte)globals_Renamed.S_REQVERSION_MAN;
 						// ver number
 						writeSerPort(comHandler.EncryptDLE(ref buf));
 						respType = globals_Renamed.T_DEV_RESP_TYPES.devRespSBMnBGetVer;
@@ -1152,7 +1152,7 @@ namespace SimBMUpdate
 
 					case globals_Renamed.T_DEVICES.DevLinkBox:
 						buf = new byte[1];
-						buf[0] = 70;
+						buf[0] = (byte)globals_Renamed.S_REQVERSION_UMR;
 						// ver number
 						comHandler.devResp.dvRespLnkBGetVer = false;
 						writeSerPort(comHandler.EncryptDLE(ref buf));
@@ -1176,7 +1176,7 @@ namespace SimBMUpdate
 					case globals_Renamed.T_DEVICES.DevSimBabyHeadboardNoProg:
 						comHandler.devResp.dvRespSBHdBGetVer = false;
 						buf = new byte[2];
-						buf[0] = 222;
+						buf[0] = (byte)globals_Renamed.S_HEADCTRL_CMD;
 						// ref to function - special
 						buf[1] = 35;
 						// ver number
@@ -1192,7 +1192,7 @@ namespace SimBMUpdate
 					case globals_Renamed.T_DEVICES.DevSimManMainboardNoProg:
 						comHandler.devResp.dvRespSMMnBGetVer = false;
 						buf = new byte[1];
-						buf[0] = 120;
+						buf[0] = (byte)globals_Renamed.S_REQVERSION_MAN;
 						// ver number
 						writeSerPort(comHandler.EncryptDLE(ref buf));
 						respType = globals_Renamed.T_DEV_RESP_TYPES.devRespSMMnBGetVer;
@@ -1206,7 +1206,7 @@ namespace SimBMUpdate
 					case globals_Renamed.T_DEVICES.DevSimManPedalPulseBoardNoProg:
 						comHandler.devResp.dvRespSMPPBGetVer = false;
 						buf = new byte[2];
-						buf[0] = 214;
+						buf[0] = (byte)globals_Renamed.S_PEDALPULSE;
 						// ref to function - special
 						buf[1] = 37;
 						// ver number
@@ -1246,7 +1246,7 @@ namespace SimBMUpdate
 			var buf = new byte[2];
 
 			try {
-				buf[0] = 232;
+				buf[0] = (byte)globals_Renamed.S_AIRWAY;
 				// SM main function
 				buf[1] = 39;
 				// get Airway type
@@ -1276,7 +1276,7 @@ namespace SimBMUpdate
 			var buf = new byte[2];
 
 			try {
-				buf[0] = 232;
+				buf[0] = (byte)globals_Renamed.S_AIRWAY;
 				// SM main function
 				buf[1] = 40;
 				// get chestdrain
@@ -1344,13 +1344,13 @@ namespace SimBMUpdate
 						msg = Resources.str219;
 						updateMsgs(ref msg);
 						buffer = new byte[2];
-						buffer[0] = 222;
+						buffer[0] = (byte)globals_Renamed.S_HEADCTRL_CMD;
 						buffer[1] = 32;
 						 // special
 
 						writeSerPort(comHandler.EncryptDLE(ref buffer));
 						globals_Renamed.Delay(1000);
-						buffer[0] = 222;
+						buffer[0] = (byte)globals_Renamed.S_HEADCTRL_CMD;
 						buffer[1] = 32;
 						 // special
 						writeSerPort(comHandler.EncryptDLE(ref buffer));
@@ -1366,12 +1366,12 @@ namespace SimBMUpdate
 						msg = Resources.str245;
 						updateMsgs(ref msg);
 						buffer = new byte[2];
-						buffer[0] = 214;
+						buffer[0] = (byte)globals_Renamed.S_PEDALPULSE;
 						buffer[1] = 36;
 						 // special
 						writeSerPort(comHandler.EncryptDLE(ref buffer));
 						globals_Renamed.Delay(1000);
-						buffer[0] = 214;
+						buffer[0] = (byte)globals_Renamed.S_PEDALPULSE;
 						buffer[1] = 36;
 						 // special
 						writeSerPort(comHandler.EncryptDLE(ref buffer));
@@ -1390,7 +1390,7 @@ namespace SimBMUpdate
 				short endPtr = (short)(Information.UBound(hexBuf, 1) - 1);
 
 				var UMRcmd = new byte[10];
-				UMRcmd[0] = 226;
+				UMRcmd[0] = (byte)globals_Renamed.S_CAN_BOOTLOAD_CMD;
 				UMRcmd[1] = 32;
 				UMRcmd[2] = 0;
 				UMRcmd[3] = 2;
@@ -1413,7 +1413,7 @@ namespace SimBMUpdate
 				// Only the headboard path sends this second control packet with target 0 before
 				// data. The pedal-pulse board goes straight to the data packets.
 				if (!(boardType == globals_Renamed.T_DEVICES.DevSimManPedalPulseBoard) & !(boardType == globals_Renamed.T_DEVICES.DevSimManPedalPulseBoardNoProg)) {
-					UMRcmd[0] = 226;
+					UMRcmd[0] = (byte)globals_Renamed.S_CAN_BOOTLOAD_CMD;
 					UMRcmd[1] = 32;
 					UMRcmd[2] = 0;
 					UMRcmd[3] = 2;
@@ -1455,7 +1455,7 @@ namespace SimBMUpdate
 							UMRcmd[buf_idx] = buf[i];
 							buf_idx = (short)(buf_idx + 1);
 						}
-						UMRcmd[0] = 226;
+						UMRcmd[0] = (byte)globals_Renamed.S_CAN_BOOTLOAD_CMD;
 						UMRcmd[1] = 33;
 						comHandler.devResp.dvRespCANprogResp = false;
 						writeSerPort(comHandler.EncryptDLE(ref UMRcmd));
@@ -1473,7 +1473,7 @@ namespace SimBMUpdate
 							buf_idx = (short)(buf_idx + 1);
 							cnt = (short)(cnt + 1);
 						}
-						UMRcmd[0] = 226;
+						UMRcmd[0] = (byte)globals_Renamed.S_CAN_BOOTLOAD_CMD;
 						UMRcmd[1] = 33;
 						comHandler.devResp.dvRespCANprogResp = false;
 						writeSerPort(comHandler.EncryptDLE(ref UMRcmd));
@@ -1497,7 +1497,7 @@ namespace SimBMUpdate
 				// When chksum is 0, sum is 65536; masking with 0xFF00 and 0xFF then yields 0 and
 				// 0, which is the correct 16-bit complement.
 				int sum = 65536 - chksum;
-				UMRcmd[0] = 226;
+				UMRcmd[0] = (byte)globals_Renamed.S_CAN_BOOTLOAD_CMD;
 				UMRcmd[1] = 32;
 				UMRcmd[2] = 0;
 				UMRcmd[3] = 0;
@@ -1529,7 +1529,7 @@ namespace SimBMUpdate
 						// get version info....
 						comHandler.devResp.dvRespSBHdBGetVer = false;
 						buffer = new byte[2];
-						buffer[0] = 222;
+						buffer[0] = (byte)globals_Renamed.S_HEADCTRL_CMD;
 						// ref to function - special
 						buffer[1] = 35;
 						// ver number
@@ -1551,7 +1551,7 @@ namespace SimBMUpdate
 						// get version info....
 						comHandler.devResp.dvRespSMPPBGetVer = false;
 						buffer = new byte[2];
-						buffer[0] = 214;
+						buffer[0] = (byte)globals_Renamed.S_PEDALPULSE;
 						// ref to function - special
 						buffer[1] = 37;
 						// ver number
@@ -2933,7 +2933,7 @@ namespace SimBMUpdate
 				case globals_Renamed.T_DEVICES.DevLinkBox:
 					var Buf = new byte[1];
 					comHandler.devResp.dvRespLnkBGetVer = false;
-					Buf[0] = 70;
+					Buf[0] = (byte)globals_Renamed.S_REQVERSION_UMR;
 					// ver number
 					writeSerPort(comHandler.EncryptDLE(ref Buf));
 					// The request is sent twice, 50 ms apart, to wake a linkbox that may be in
@@ -2956,7 +2956,7 @@ namespace SimBMUpdate
 				case globals_Renamed.T_DEVICES.DevSimBaby:
 					comHandler.devResp.dvRespSBGetMan = false;
 					var buffer = new byte[2];
-					buffer[0] = 141;
+					buffer[0] = (byte)globals_Renamed.S_GET_MANIKIN;
 					buffer[1] = 32;
 					writeSerPort(comHandler.EncryptDLE(ref buffer));
 					respType = globals_Renamed.T_DEV_RESP_TYPES.devRespSBGetMan;
@@ -2967,7 +2967,7 @@ namespace SimBMUpdate
 				case globals_Renamed.T_DEVICES.DevSimMan:
 					comHandler.devResp.dvRespSMGetMan = false;
 					buffer = new byte[2];
-					buffer[0] = 141;
+					buffer[0] = (byte)globals_Renamed.S_GET_MANIKIN;
 					buffer[1] = 32;
 					writeSerPort(comHandler.EncryptDLE(ref buffer));
 					respType = globals_Renamed.T_DEV_RESP_TYPES.devRespSMGetMan;
@@ -2979,7 +2979,7 @@ namespace SimBMUpdate
 					comHandler.devResp.dvRespSMPPBGetVer = false;
 					// if all is ok we'll get a responce....
 					buffer = new byte[2];
-					buffer[0] = 214;
+					buffer[0] = (byte)globals_Renamed.S_PEDALPULSE;
 					// dispatcher SM-PP-BOARD
 					buffer[1] = 37;
 					// ver number
@@ -2994,7 +2994,7 @@ namespace SimBMUpdate
 					// none respond. The bootloader does respond, but it is not
 					// compatible with the updater...
 					var Data = new byte[10];
-					Data[0] = 226;
+					Data[0] = (byte)globals_Renamed.S_CAN_BOOTLOAD_CMD;
 					Data[1] = 32;
 					Data[2] = 0;
 					Data[3] = 0;
@@ -3022,9 +3022,9 @@ namespace SimBMUpdate
 					do {
 						comHandler.devResp.dvRespMonitorGetVer = false;
 						// If all is ok, we'll get responce.
-						Buf[0] = 120;
+						Buf[0] = (byte)globals_Renamed.S_REQVERSION_MAN;
 						writeSerPort(comHandler.EncryptDLE(ref Buf));
-						Buf[0] = 58;
+						Buf[0] = (byte)globals_Renamed.S_REQVERSION_MON;
 						// query monitor for version
 						writeSerPort(comHandler.EncryptDLE(ref Buf));
 						sendUMRPoll();
