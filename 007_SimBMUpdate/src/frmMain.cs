@@ -1355,7 +1355,7 @@ namespace SimBMUpdate
 						 // special
 						writeSerPort(comHandler.EncryptDLE(ref buffer));
 						globals_Renamed.Delay(1000);
-						target = (byte)(33);
+						target = (byte)globals_Renamed.HEAD_NODEID;
 						break;
 
 					case globals_Renamed.T_DEVICES.DevSimManPedalPulseBoard:
@@ -1376,7 +1376,7 @@ namespace SimBMUpdate
 						 // special
 						writeSerPort(comHandler.EncryptDLE(ref buffer));
 						globals_Renamed.Delay(1000);
-						target = (byte)(36);
+						target = (byte)globals_Renamed.PEDPULSE_NODEID;
 						break;
 
 					default:
@@ -2999,7 +2999,7 @@ namespace SimBMUpdate
 					Data[2] = 0;
 					Data[3] = 0;
 					Data[4] = 0;
-					Data[5] = 36;
+					Data[5] = (byte)globals_Renamed.PEDPULSE_NODEID;
 					Data[6] = 29;
 					Data[7] = 5;
 					Data[8] = 13;
