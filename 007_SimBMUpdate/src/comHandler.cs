@@ -396,7 +396,7 @@ namespace SimBMUpdate
                 }
                 switch (RxInputBuffer[1])
                 {
-                    case 0x47:
+                    case (byte)globals_Renamed.S_VERSION_UMR:
                         {
                             devResp.dvRespLnkBGetVer = true;
                             dVer.HWver = RxInputBuffer[4];
@@ -405,7 +405,7 @@ namespace SimBMUpdate
                             break;
                         }
 
-                    case 0x3B:
+                    case (byte)globals_Renamed.S_VERSION_MON:
                         {
                             devResp.dvRespMonitorGetVer = true;
                             dVer.HWver = RxInputBuffer[4];
@@ -414,7 +414,7 @@ namespace SimBMUpdate
                             break;
                         }
 
-                    case 0x8E:
+                    case (byte)globals_Renamed.S_GET_MANIKIN_RESP:
                         {
                             switch (RxInputBuffer[2])
                             {
@@ -442,7 +442,7 @@ namespace SimBMUpdate
                         }
 
                     // This single reply sets both main-board flags, because both waits accept it.
-                    case 0x79:
+                    case (byte)globals_Renamed.S_VERSION_MAN:
                         {
                             dVer.HWver = RxInputBuffer[4];
                             dVer.SWVerH = RxInputBuffer[3];
@@ -454,7 +454,7 @@ namespace SimBMUpdate
 
                     // In these two replies the version bytes sit one place later than in the
                     // others, because byte 2 holds the sub-code.
-                    case 0xDF:
+                    case (byte)globals_Renamed.S_HEADCTRL_RESP:
                         {
                             if (RxInputBuffer[2] == 0x23)
                             {
@@ -467,7 +467,7 @@ namespace SimBMUpdate
                             break;
                         }
 
-                    case 0xD7:
+                    case (byte)globals_Renamed.S_PEDALPULSE_RESP:
                         {
                             if (RxInputBuffer[2] == 0x25)
                             {
@@ -480,13 +480,13 @@ namespace SimBMUpdate
                             break;
                         }
 
-                    case 0xE3: // CAN programming
+                    case (byte)globals_Renamed.S_CAN_BOOTLOAD_RESP: // CAN programming
                         {
                             devResp.dvRespCANprogResp = true;
                             break;
                         }
 
-                    case 0xE9: // Simman
+                    case (byte)globals_Renamed.S_AIRWAY_RESP: // Simman
                         {
                             switch (RxInputBuffer[2]) // response number
                             {
