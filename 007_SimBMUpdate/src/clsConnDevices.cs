@@ -116,8 +116,7 @@ namespace SimBMUpdate
 
         public IEnumerator GetEnumerator()
         {
-            IEnumerator returnValue = mcolConnDevices.GetEnumerator();
-            return returnValue;
+            return mcolConnDevices.GetEnumerator();
         }
 
     }
