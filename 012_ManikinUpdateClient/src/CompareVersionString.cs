@@ -36,23 +36,23 @@ namespace ManikinUpdateClient
             {
                 return true;
             }
-            string currentVersionBauldVersion = "0";
-            string newVersionBauldVersion = "0";
+            string currentBuildNumber = "0";
+            string newBuildNumber = "0";
             int pos = 0;
             if (-1 != (pos = newVersionParts[2].IndexOf(" (")))
             {
                 // new version contains a build number in brackets. Remove it and keep it in a variable
                 int pos_start = newVersionParts[2].IndexOf(" ", pos + 2);
-                newVersionBauldVersion = newVersionParts[2].Substring(pos_start + 1);
-                newVersionBauldVersion = newVersionBauldVersion.Remove(newVersionBauldVersion.Length - 1);
+                newBuildNumber = newVersionParts[2].Substring(pos_start + 1);
+                newBuildNumber = newBuildNumber.Remove(newBuildNumber.Length - 1);
                 newVersionParts[2] = newVersionParts[2].Remove(pos);
             }
 
             if (-1 != (pos = currentVersionParts[2].IndexOf(" (")))
             {
                 int pos_start = currentVersionParts[2].IndexOf(" ", pos + 2);
-                currentVersionBauldVersion = currentVersionParts[2].Substring(pos_start + 1);
-                currentVersionBauldVersion = currentVersionBauldVersion.Remove(currentVersionBauldVersion.Length - 1);
+                currentBuildNumber = currentVersionParts[2].Substring(pos_start + 1);
+                currentBuildNumber = currentBuildNumber.Remove(currentBuildNumber.Length - 1);
                 currentVersionParts[2] = currentVersionParts[2].Remove(pos);
             }
 
@@ -64,11 +64,11 @@ namespace ManikinUpdateClient
             {
                 return true;
             }
-            else if (int.Parse(newVersionBauldVersion) < int.Parse(currentVersionBauldVersion))
+            else if (int.Parse(newBuildNumber) < int.Parse(currentBuildNumber))
             {
                 return false;
             }
-            else if (int.Parse(newVersionBauldVersion) > int.Parse(currentVersionBauldVersion))
+            else if (int.Parse(newBuildNumber) > int.Parse(currentBuildNumber))
             {
                 return true;
             }
