@@ -18,7 +18,7 @@ namespace ManikinUpdateClient
         /// </summary>
         private static volatile bool m_closingForm;
         private delegate void ProgressBarCB(int i);
-        private delegate void TextParamterCB(String text);
+        private delegate void TextParameterCallback(String text);
         private delegate void addVersionRowCB(String[] row);
         private delegate void boolParamterCB(bool hide);
         private delegate void setSOMImageVersionCB(String version);
@@ -90,7 +90,7 @@ namespace ManikinUpdateClient
         {
             if (Program.pleaseWait.InvokeRequired)
             {
-                TextParamterCB d = new TextParamterCB(ShowpleaseWaitForm);
+                TextParameterCallback d = new TextParameterCallback(ShowpleaseWaitForm);
                 Invoke(d, new object[] { message });
             }
             else
@@ -158,7 +158,7 @@ namespace ManikinUpdateClient
 
             if (ModuleProgressLabel.InvokeRequired)
             {
-                TextParamterCB d = new TextParamterCB(setProgressLabel);
+                TextParameterCallback d = new TextParameterCallback(setProgressLabel);
                 Invoke(d, new object[] { text });
             }
             else
@@ -450,7 +450,7 @@ namespace ManikinUpdateClient
             
             if (manikinPowerLabel.InvokeRequired)
             {
-                TextParamterCB d = new TextParamterCB(setManikinPower);
+                TextParameterCallback d = new TextParameterCallback(setManikinPower);
                 Invoke(d, new object[] { power });
             }
             else
