@@ -77,10 +77,10 @@ namespace ManikinUpdateClient
 
             XmlSerializer ser = new XmlSerializer(typeof(PatchProductInfo));
             
-            MemoryStream strw = new MemoryStream();
-            ser.Serialize(strw, info);
+            MemoryStream stream = new MemoryStream();
+            ser.Serialize(stream, info);
 
-            string infoOutput = Encoding.UTF8.GetString(strw.ToArray());
+            string infoOutput = Encoding.UTF8.GetString(stream.ToArray());
 
             remClient.SetParameter("info", infoOutput);
 
