@@ -3,7 +3,7 @@ namespace ObbeNor
     /// <summary>
     ///     Logic behind Flight Mode setting and checking.
     /// </summary>
-    internal enum FligtModeFlag
+    internal enum FlightModeFlag
     {
         /// <summary>
         /// Numeric values are fixed and not consecutive, so they must match what the control unit
