@@ -89,7 +89,7 @@ namespace VoiceConf
 
                 dict.TryGetValue("src", out _sender);
                 dict.TryGetValue("type", out _vcaType);
-                string strChCnt;
+                string recordValue;
                 int chCnt = 0;
 
                 // Channels are rebuilt from scratch, but connect-back entries below are only
@@ -97,7 +97,7 @@ namespace VoiceConf
                 // them.
                 _channels.Clear();
 
-                if (dict.TryGetValue("ch_cnt", out strChCnt) && int.TryParse(strChCnt, out chCnt))
+                if (dict.TryGetValue("ch_cnt", out recordValue) && int.TryParse(recordValue, out chCnt))
                 {
                     // A count larger than the entries present, or a negative count, is tolerated:
                     // indices with a missing name or an unparsable status are skipped.
@@ -106,14 +106,14 @@ namespace VoiceConf
                         string channelName = null;
                         byte channelStatus;
                         if (dict.TryGetValue("ch" + i, out channelName)
-                            && dict.TryGetValue("ch" + i + "status", out strChCnt)
-                            && byte.TryParse(strChCnt, out channelStatus))
+                            && dict.TryGetValue("ch" + i + "status", out recordValue)
+                            && byte.TryParse(recordValue, out channelStatus))
                             _channels.Add(new ChannelStatus() { mName = channelName, mStatus = channelStatus });
                     }
                 }
                 
                 int crCnt = 0;
-                if (dict.TryGetValue("cr_cnt", out strChCnt) && int.TryParse(strChCnt, out crCnt))
+                if (dict.TryGetValue("cr_cnt", out recordValue) && int.TryParse(recordValue, out crCnt))
                 {
                     for (int i = 0; i < crCnt; i++)
                     {
