@@ -1511,10 +1511,10 @@ namespace VoiceConf
             bool streamIsAvailable = false;
             lock (listOfUsers)
             {
-                TimeSpan lplt = DateTime.Now - lastPlayLockTime;
+                TimeSpan sinceLastPlayLock = DateTime.Now - lastPlayLockTime;
                 if (ConfigManager.logRxPlayChunk)
                 {
-                    ClientWarningManager.get().reportTrace("RX71 PlChunk2 " + lplt.TotalMilliseconds);
+                    ClientWarningManager.get().reportTrace("RX71 PlChunk2 " + sinceLastPlayLock.TotalMilliseconds);
                 }
                 lastPlayLockTime = DateTime.Now;
 
@@ -1678,11 +1678,11 @@ namespace VoiceConf
                                 }
                             }
                             // detect and report inbound stream interruption
-                            TimeSpan ipr = DateTime.Now - cBuffer.lastPacketIntoJbTime;
+                            TimeSpan sinceLastPacketIntoJb = DateTime.Now - cBuffer.lastPacketIntoJbTime;
                             // Per-sender end of a talk spurt: after talksproutEndDetectionTime
                             // seconds without a packet into this jitter buffer, its statistics are
                             // logged once and its counters are cleared.
-                            if (ipr.TotalSeconds > ConfigManager.talksproutEndDetectionTime && !cBuffer.rxNoFramePacketsReceived)
+                            if (sinceLastPacketIntoJb.TotalSeconds > ConfigManager.talksproutEndDetectionTime && !cBuffer.rxNoFramePacketsReceived)
                             {
                                 cBuffer.rxNoFramePacketsReceived = true;
                                 if (ConfigManager.logRxStatistics)
@@ -1841,11 +1841,11 @@ namespace VoiceConf
 
                             lastBufferWasReplayOrSilent = true;
 
-                            TimeSpan lpr = DateTime.Now - lastPacketRecTime;
+                            TimeSpan sinceLastPacket = DateTime.Now - lastPacketRecTime;
                             // Stream-end statistics are logged once after more than 5 s without
                             // any received packet. OnWriteBuffer re-arms this when the next packet
                             // arrives.
-                            if (lpr.TotalSeconds > 5 && !rxNoFramePacketsReceived)
+                            if (sinceLastPacket.TotalSeconds > 5 && !rxNoFramePacketsReceived)
                             {
                                 rxNoFramePacketsReceived = true;
                                 if (ConfigManager.logRxStatistics)
@@ -2005,10 +2005,10 @@ namespace VoiceConf
                 byte[] rtpFrame = aPacket.mContentsData.GetBinary();
 
                 // statistics
-                TimeSpan lpr = DateTime.Now - lastPacketRecTime;
+                TimeSpan sinceLastPacket = DateTime.Now - lastPacketRecTime;
                 if (ConfigManager.logRxOnWriteBufFrames)
                 {
-                    ClientWarningManager.get().reportTrace("RX23 onWBuf " + lpr.TotalMilliseconds + " sn " + packetId + " snd " + senderId + " ch " + aPacket.mContentsData.mReceivers[0]);
+                    ClientWarningManager.get().reportTrace("RX23 onWBuf " + sinceLastPacket.TotalMilliseconds + " sn " + packetId + " snd " + senderId + " ch " + aPacket.mContentsData.mReceivers[0]);
                 }
                 if (ConfigManager.logRxWriteDataToPlayBufferWithFrame)
                 {
@@ -2043,12 +2043,12 @@ namespace VoiceConf
                 byte[] data = aPacket.mContentsData.GetBinary();
 
                 // statistics
-                TimeSpan lpr = DateTime.Now - lastPacketRecTime;
+                TimeSpan sinceLastPacket = DateTime.Now - lastPacketRecTime;
                 this.lastPacketId = packetId;
 
                 if (ConfigManager.logRxOnWriteBufFrames)
                 {
-                    ClientWarningManager.get().reportTrace("RX23 onWBuf " + lpr.TotalMilliseconds + " sn " + packetId + " snd " + senderId + " ch " + aPacket.mContentsData.mReceivers[0]);
+                    ClientWarningManager.get().reportTrace("RX23 onWBuf " + sinceLastPacket.TotalMilliseconds + " sn " + packetId + " snd " + senderId + " ch " + aPacket.mContentsData.mReceivers[0]);
                 }
                 if (ConfigManager.logRxWriteDataToPlayBufferWithFrame)
                 {
