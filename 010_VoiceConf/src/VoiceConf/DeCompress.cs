@@ -205,7 +205,7 @@ namespace VoiceConf
             // driver and stream.
             Int32 tmpDecompressidId = 0;
             Int32 has = 0;
-            UInt32 bfs = 0;
+            UInt32 bufferSize = 0;
             byte[] buff = null;
             // Both are pinned so the addresses given to the native stream stay valid during the
             // conversion.
@@ -228,12 +228,12 @@ namespace VoiceConf
            
             // The destination holds twice ConfigManager.BufferSize bytes, e.g. 2048 for a
             // BufferSize of 1024.
-            bfs = (uint)(ConfigManager.BufferSize * 2);
+            bufferSize = (uint)(ConfigManager.BufferSize * 2);
             
              
              //Allocate the destination buffer
              if(buff == null)
-                buff = new byte[bfs];
+                buff = new byte[bufferSize];
 
              handle_dataDest = GCHandle.Alloc(buff, GCHandleType.Pinned);
             
@@ -244,7 +244,7 @@ namespace VoiceConf
             strhdr.pbSrc = handle_srcData.AddrOfPinnedObject();
             strhdr.cbSrcLength = (UInt32)srcDataSize;
             strhdr.pbDst = handle_dataDest.AddrOfPinnedObject();
-	strhdr.cbDstLength = bfs;
+	strhdr.cbDstLength = bufferSize;
             
             //Prepare the stream headers
             if (AudioManagerNative.acmStreamPrepareHeader(has, ref strhdr, 0) != 0)
