@@ -15,7 +15,7 @@ namespace VoiceConf
         private IntPtr hdriverID = IntPtr.Zero;
         protected String codecname = "MS-ADPCM";
         private IntPtr myInstance;
-        private IntPtr pwf;
+        private IntPtr waveFormatPtr;
         /// <summary>
         /// Tag 2 is WAVE_FORMAT_ADPCM, matching codecname.
         /// </summary>
@@ -35,7 +35,7 @@ namespace VoiceConf
             // normal handle keeps the object reachable, so the finalizer cannot run until Dispose
             // frees it.
             myInstance = (IntPtr) GCHandle.Alloc(this);
-            pwf = IntPtr.Zero;
+            waveFormatPtr = IntPtr.Zero;
 
             // The delegates are kept in fields so they are not collected while native code holds
             // their function pointers.
@@ -57,10 +57,10 @@ namespace VoiceConf
                 ((GCHandle)myInstance).Free();
                 myInstance = IntPtr.Zero;
             }
-            if (pwf != IntPtr.Zero)
+            if (waveFormatPtr != IntPtr.Zero)
             {
-                Marshal.FreeHGlobal(pwf);
-                pwf = IntPtr.Zero;
+                Marshal.FreeHGlobal(waveFormatPtr);
+                waveFormatPtr = IntPtr.Zero;
             }
         }
         #endregion
@@ -113,7 +113,7 @@ namespace VoiceConf
             //  Driver needs to be found in advance.
             GetDriverFormat(hdriverID, wFormatTagID);
 
-            if (pwf == IntPtr.Zero)
+            if (waveFormatPtr == IntPtr.Zero)
             {
                 throw (new ApplicationException("Compress::GetFormatDetails : ERROR getting format info"));
             }
@@ -140,23 +140,23 @@ namespace VoiceConf
                 dwSize = (uint)sizeof(WaveFormatEx);
 
             //get memory for desired wave format
-            if (pwf != IntPtr.Zero)
+            if (waveFormatPtr != IntPtr.Zero)
             {
-                Marshal.FreeHGlobal(pwf);
-                pwf = IntPtr.Zero;
+                Marshal.FreeHGlobal(waveFormatPtr);
+                waveFormatPtr = IntPtr.Zero;
             }
-            pwf = Marshal.AllocHGlobal((int)dwSize);
+            waveFormatPtr = Marshal.AllocHGlobal((int)dwSize);
 
             // Required information in WAVEFORMATEX struct 
-            Marshal.WriteInt16(pwf, 0, (Int16)fTag);
+            Marshal.WriteInt16(waveFormatPtr, 0, (Int16)fTag);
             // Offset 8 * 2 = 16 is cbSize, after wFormatTag, nChannels, nSamplesPerSec,
             // nAvgBytesPerSec, nBlockAlign and wBitsPerSample. It gives the extra bytes beyond the
             // base structure.
-            Marshal.WriteInt16(pwf, 8 * Marshal.SizeOf(typeof(Int16)), (short)((long)dwSize - sizeof(WaveFormatEx)));
+            Marshal.WriteInt16(waveFormatPtr, 8 * Marshal.SizeOf(typeof(Int16)), (short)((long)dwSize - sizeof(WaveFormatEx)));
 
             AudioManagerNative.ACMFORMATDETAILS formatdetails = new AudioManagerNative.ACMFORMATDETAILS();
             formatdetails.cbStruct = (uint)Marshal.SizeOf(typeof(AudioManagerNative.ACMFORMATDETAILS));
-            formatdetails.pwfx = pwf;
+            formatdetails.pwfx = waveFormatPtr;
             formatdetails.cbwfx = dwSize;
             formatdetails.dwFormatTag = fTag;
 
@@ -177,7 +177,7 @@ namespace VoiceConf
         private static bool FormatEnumProcCallback(IntPtr hadid, IntPtr pafd, uint dwInstance, UInt32 fdwSupport)
         {
             // Returning false stops after the first enumerated format, which the driver has
-            // already written into pwf.
+            // already written into waveFormatPtr.
             return false;
         }
 
@@ -186,7 +186,7 @@ namespace VoiceConf
             wfSrc = wfSrcIn;
             srcDataToCompress = sourceData;
 
-            // The driver search and format lookup are repeated on every call, and pwf is
+            // The driver search and format lookup are repeated on every call, and waveFormatPtr is
             // reallocated each time.
             GetCodec();
             GetFormatDetails();
@@ -216,7 +216,7 @@ namespace VoiceConf
             try
             {
 
-            AudioManagerNative.acmStreamOpen(ref stream, has, srchandler.AddrOfPinnedObject(), pwf,
+            AudioManagerNative.acmStreamOpen(ref stream, has, srchandler.AddrOfPinnedObject(), waveFormatPtr,
                  IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, AudioManagerNative.ACM_STREAMOPENF_NONREALTIME);
 
             desthandler = GCHandle.Alloc(wBuff, GCHandleType.Pinned);
