@@ -19,7 +19,7 @@ namespace VoiceConf
         IntPtr hdriverID;
         protected string codecname;
         IntPtr myInstance;
-        IntPtr pwf;
+        IntPtr waveFormatPtr;
         protected ushort wFormatTagID;
         CompressLib.AudioManagerNative.ACMSTREAMHEADER strhdr;
         byte[] dstData;
@@ -38,7 +38,7 @@ namespace VoiceConf
             // The handle is passed as callback instance data so the static DriverEnumProcCallback
             // can reach this object. It keeps the object reachable, so only Dispose releases it.
             myInstance = ((IntPtr)GCHandle.Alloc(this));
-            pwf = IntPtr.Zero;
+            waveFormatPtr = IntPtr.Zero;
             wFormatTagID = WaveLib.WAVE_FORMATmp.WAVE_FORMAT_ADPCM;
             formaterType = NetDataLib.FormatterType.MS_ADPCM;
             // The delegates live in fields so they are not collected while native code still holds
@@ -61,10 +61,10 @@ namespace VoiceConf
                 ((GCHandle)myInstance).Free();
                 myInstance = IntPtr.Zero;
             }
-            if (pwf != IntPtr.Zero)
+            if (waveFormatPtr != IntPtr.Zero)
             {
-                Marshal.FreeHGlobal(pwf);
-                pwf = IntPtr.Zero;
+                Marshal.FreeHGlobal(waveFormatPtr);
+                waveFormatPtr = IntPtr.Zero;
             }
         }
         #endregion
@@ -122,7 +122,7 @@ namespace VoiceConf
         void GetFormatDetails()
         {
             GetDriverFormat(hdriverID, wFormatTagID);
-            if (pwf == System.IntPtr.Zero)
+            if (waveFormatPtr == System.IntPtr.Zero)
             {
                 throw new ApplicationException("DeCompress::GetFormatDetails : ERROR getting format info");
             }
@@ -153,35 +153,35 @@ namespace VoiceConf
                 // Any earlier block is freed first. The new one holds the tag at offset 0 and,
                 // after eight 16-bit words (offset 16), the extra size: 50 bytes over an 18-byte
                 // base gives 32.
-                if (pwf != IntPtr.Zero)
+                if (waveFormatPtr != IntPtr.Zero)
                 {
-                    Marshal.FreeHGlobal(pwf);
-                    pwf = IntPtr.Zero;
+                    Marshal.FreeHGlobal(waveFormatPtr);
+                    waveFormatPtr = IntPtr.Zero;
                 }
 
                 //Allocate memory for the WAVEFORMATEX structure including Format-Tags
-                pwf = Marshal.AllocHGlobal((int)cbwfx);
+                waveFormatPtr = Marshal.AllocHGlobal((int)cbwfx);
                 //Write the FormatTag to the structure
-                Marshal.WriteInt16(pwf, 0, (Int16)fTag);
+                Marshal.WriteInt16(waveFormatPtr, 0, (Int16)fTag);
 
                 //Write the size to the structure
-				Marshal.WriteInt16(pwf, 8*Marshal.SizeOf(typeof(Int16)), (short)((ulong)cbwfx - (uint)Marshal.SizeOf(typeof(WaveFormatEx))));
+				Marshal.WriteInt16(waveFormatPtr, 8*Marshal.SizeOf(typeof(Int16)), (short)((ulong)cbwfx - (uint)Marshal.SizeOf(typeof(WaveFormatEx))));
 
                 //Prepare the structure for the acmFormatEnum-Call
                 AudioManagerNative.ACMFORMATDETAILS fd = new AudioManagerNative.ACMFORMATDETAILS();
                 fd.cbStruct = (uint)Marshal.SizeOf(typeof(AudioManagerNative.ACMFORMATDETAILS));
-                fd.pwfx = pwf;
+                fd.pwfx = waveFormatPtr;
                 fd.cbwfx = cbwfx;
                 fd.dwFormatTag = fTag;
 
                 
                 // FormatEnumProcCallback returns false on its first call, which ends the
-                // enumeration after the first format written into pwf.
+                // enumeration after the first format written into waveFormatPtr.
                 if (AudioManagerNative.acmFormatEnum(drIdTemp, ref fd, this.dFormatDel, 0, 0x10000) != 0)
                 {
                     throw new ApplicationException("DeCompress::GetDriverFormat : could not perform acmFormatEnum");
                 }
-                // This driver handle serves only the format query; pwf outlives it and is used
+                // This driver handle serves only the format query; waveFormatPtr outlives it and is used
                 // later to open the stream.
                 if (AudioManagerNative.acmDriverClose((IntPtr)drIdTemp, 0) != 0)
                 {
@@ -224,7 +224,7 @@ namespace VoiceConf
 
             }
 
-            AudioManagerNative.acmStreamOpen(ref has, tmpDecompressidId, pwf, handle_wfDstOut.AddrOfPinnedObject(), IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, 4);
+            AudioManagerNative.acmStreamOpen(ref has, tmpDecompressidId, waveFormatPtr, handle_wfDstOut.AddrOfPinnedObject(), IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, 4);
            
             // The destination holds twice ConfigManager.BufferSize bytes, e.g. 2048 for a
             // BufferSize of 1024.
