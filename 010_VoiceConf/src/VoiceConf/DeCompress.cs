@@ -224,7 +224,7 @@ namespace VoiceConf
 
             }
 
-            AudioManagerNative.acmStreamOpen(ref has, tmpDecompressidId, waveFormatPtr, handle_wfDstOut.AddrOfPinnedObject(), IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, 4);
+            AudioManagerNative.acmStreamOpen(ref has, tmpDecompressidId, waveFormatPtr, handle_wfDstOut.AddrOfPinnedObject(), IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, AudioManagerNative.ACM_STREAMOPENF_NONREALTIME);
            
             // The destination holds twice ConfigManager.BufferSize bytes, e.g. 2048 for a
             // BufferSize of 1024.
