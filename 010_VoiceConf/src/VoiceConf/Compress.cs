@@ -161,7 +161,7 @@ namespace VoiceConf
             formatdetails.dwFormatTag = fTag;
 
             // Call to the driver with this preconfigured structure (enumerate by format tag)
-            if (AudioManagerNative.acmFormatEnum(has, ref formatdetails, dFormatDel, 0, 0x00010000) != AudioManagerNative.MMSYSERR_NOERROR)
+            if (AudioManagerNative.acmFormatEnum(has, ref formatdetails, dFormatDel, 0, (int)VoiceConfTypes.acmFormatEnumFlags.ACM_FORMATENUMF_WFORMATTAG) != AudioManagerNative.MMSYSERR_NOERROR)
             {
                 throw (new ApplicationException("Compress::GetDriverFormat : could not perform acmFormatEnum"));
             }

@@ -177,7 +177,7 @@ namespace VoiceConf
                 
                 // FormatEnumProcCallback returns false on its first call, which ends the
                 // enumeration after the first format written into waveFormatPtr.
-                if (AudioManagerNative.acmFormatEnum(drIdTemp, ref fd, this.dFormatDel, 0, 0x10000) != 0)
+                if (AudioManagerNative.acmFormatEnum(drIdTemp, ref fd, this.dFormatDel, 0, (int)acmFormatEnumFlags.ACM_FORMATENUMF_WFORMATTAG) != 0)
                 {
                     throw new ApplicationException("DeCompress::GetDriverFormat : could not perform acmFormatEnum");
                 }
