@@ -86,7 +86,7 @@ namespace VoiceConf
                 int stat = AudioManagerNative.acmDriverEnum(this.dEnumDel, myInstance, 0);
             
               
-            if (stat != 0)
+            if (stat != AudioManagerNative.MMSYSERR_NOERROR)
             {
                 throw new ApplicationException("DeCompress::find_driver() : Failed to find driver");
             }
@@ -98,7 +98,7 @@ namespace VoiceConf
             CompressLib.AudioManagerNative.ACMDRIVERDETAILS ss = new CompressLib.AudioManagerNative.ACMDRIVERDETAILS();
             ss.cbStruct = (uint)Marshal.SizeOf(typeof(CompressLib.AudioManagerNative.ACMDRIVERDETAILS));
             int iret = AudioManagerNative.acmDriverDetails(hadid, ref ss, 0);
-            if (iret != 0)
+            if (iret != AudioManagerNative.MMSYSERR_NOERROR)
             {
                 throw new ApplicationException("DeCompress::DriverEnumProcCallback :  Failed to do DriverEnumProc");
             }
@@ -134,13 +134,13 @@ namespace VoiceConf
                 UInt32 cbwfx = 0;
                 Int32 drIdTemp = 0;
                 
-                    if (AudioManagerNative.acmDriverOpen(ref drIdTemp, pId, 0) != 0)
+                    if (AudioManagerNative.acmDriverOpen(ref drIdTemp, pId, 0) != AudioManagerNative.MMSYSERR_NOERROR)
                 {
                     throw new ApplicationException("DeCompress::GetDriverFormat : Error open Driver");
 
                 }
 
-                if (AudioManagerNative.acmMetrics(drIdTemp, (uint)AudioManagerNative.ACMMETRIC.ACM_METRIC_MAX_SIZE_FORMAT, ref cbwfx) != 0)
+                if (AudioManagerNative.acmMetrics(drIdTemp, (uint)AudioManagerNative.ACMMETRIC.ACM_METRIC_MAX_SIZE_FORMAT, ref cbwfx) != AudioManagerNative.MMSYSERR_NOERROR)
                 {
                     throw new ApplicationException("DeCompress::GetDriverFormat : Could not perform acmMetric");
 				}
@@ -177,13 +177,13 @@ namespace VoiceConf
                 
                 // FormatEnumProcCallback returns false on its first call, which ends the
                 // enumeration after the first format written into waveFormatPtr.
-                if (AudioManagerNative.acmFormatEnum(drIdTemp, ref fd, this.dFormatDel, 0, (int)acmFormatEnumFlags.ACM_FORMATENUMF_WFORMATTAG) != 0)
+                if (AudioManagerNative.acmFormatEnum(drIdTemp, ref fd, this.dFormatDel, 0, (int)acmFormatEnumFlags.ACM_FORMATENUMF_WFORMATTAG) != AudioManagerNative.MMSYSERR_NOERROR)
                 {
                     throw new ApplicationException("DeCompress::GetDriverFormat : could not perform acmFormatEnum");
                 }
                 // This driver handle serves only the format query; waveFormatPtr outlives it and is used
                 // later to open the stream.
-                if (AudioManagerNative.acmDriverClose((IntPtr)drIdTemp, 0) != 0)
+                if (AudioManagerNative.acmDriverClose((IntPtr)drIdTemp, 0) != AudioManagerNative.MMSYSERR_NOERROR)
                 {
                     throw new ApplicationException("DeCompress::GetDriverFormat : could not perform acmDriverClose");
                 }
@@ -218,7 +218,7 @@ namespace VoiceConf
             GetCodec();
             GetFormatDetails();
             
-            if (AudioManagerNative.acmDriverOpen(ref tmpDecompressidId, hdriverID, 0) != 0)
+            if (AudioManagerNative.acmDriverOpen(ref tmpDecompressidId, hdriverID, 0) != AudioManagerNative.MMSYSERR_NOERROR)
             {
                 throw new ApplicationException("DeCompress::ConvertSound : Failed to open driver");
 
@@ -247,14 +247,14 @@ namespace VoiceConf
 	strhdr.cbDstLength = bufferSize;
             
             //Prepare the stream headers
-            if (AudioManagerNative.acmStreamPrepareHeader(has, ref strhdr, 0) != 0)
+            if (AudioManagerNative.acmStreamPrepareHeader(has, ref strhdr, 0) != AudioManagerNative.MMSYSERR_NOERROR)
             {
                 throw new ApplicationException("DeCompress::ConvertSound : Failed to do PrepareHeader");
 
             }
             //Do the decompression
 
-            if (AudioManagerNative.acmStreamConvert(has, ref strhdr, 0) != 0)
+            if (AudioManagerNative.acmStreamConvert(has, ref strhdr, 0) != AudioManagerNative.MMSYSERR_NOERROR)
             {
                 throw new ApplicationException("DeCompress::ConvertSound : Failed to do compression");
 
@@ -265,19 +265,19 @@ namespace VoiceConf
              dstData = new byte[strhdr.cbDstLengthUsed];
             Marshal.Copy(strhdr.pbDst, dstData, 0, (int)strhdr.cbDstLengthUsed);
             
-            if (AudioManagerNative.acmStreamUnprepareHeader(has, ref strhdr, 0) != 0)
+            if (AudioManagerNative.acmStreamUnprepareHeader(has, ref strhdr, 0) != AudioManagerNative.MMSYSERR_NOERROR)
             {
                 throw new ApplicationException("DeCompress::ConvertSound :ailed to do acmStreamUnprepareHeader compression");
 
             }
 
-            if (AudioManagerNative.acmStreamClose(has, 0) != 0)
+            if (AudioManagerNative.acmStreamClose(has, 0) != AudioManagerNative.MMSYSERR_NOERROR)
             {
                 throw new ApplicationException("DeCompress::ConvertSound : Failed to do close stream");
 
             }
 
-            if (AudioManagerNative.acmDriverClose(tmpDecompressidId, 0) != 0)
+            if (AudioManagerNative.acmDriverClose(tmpDecompressidId, 0) != AudioManagerNative.MMSYSERR_NOERROR)
             {
                 throw new ApplicationException("DeCompress::ConvertSound : Failed to do close driver");
 
