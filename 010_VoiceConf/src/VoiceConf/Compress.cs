@@ -19,7 +19,7 @@ namespace VoiceConf
         /// <summary>
         /// Tag 2 is WAVE_FORMAT_ADPCM, matching codecname.
         /// </summary>
-        protected UInt16 wFormatTagID = (ushort)2;
+        protected UInt16 wFormatTagID = WaveLib.WAVE_FORMATmp.WAVE_FORMAT_ADPCM;
         private WaveFormatEx wfSrc = new WaveFormatEx();
         private Byte[] srcDataToCompress = null;
         private Byte[] dstData;

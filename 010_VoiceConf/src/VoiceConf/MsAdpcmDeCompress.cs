@@ -8,7 +8,7 @@ namespace VoiceConf
         public MsAdpcmDeCompress()
         {
             codecname = "MS-ADPCM";
-            wFormatTagID = 2;
+            wFormatTagID = WaveLib.WAVE_FORMATmp.WAVE_FORMAT_ADPCM;
             formaterType = NetDataLib.FormatterType.MS_ADPCM;
         }
     }
