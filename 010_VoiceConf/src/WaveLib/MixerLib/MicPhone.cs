@@ -393,7 +393,7 @@ namespace WaveLib.MixerLib
 
             // Uses the control found by GetVolumeMicControl. If that never succeeded, the ID is 0.
             mxcd.dwControlID = dwVolumeControllID;
-            mxcd.cChannels = (uint)1;
+            mxcd.cChannels = 1;
             mxcd.cMultipleItems = 0;
             mxcd.cbDetails = (UInt32)sizeof(MIXERCONTROLDETAILS_UNSIGNED);
 
