@@ -124,8 +124,8 @@ namespace WaveLib.MixerLib
 			{
 				// if not, try the destination
 				speakerLine.cbStruct        = (uint) sizeof(MIXERLINE);
-				speakerLine.dwComponentType = (uint) 0;
-				speakerLine.dwDestination   = (uint) 0;
+				speakerLine.dwComponentType = 0;
+				speakerLine.dwDestination   = 0;
 				
 				if (MixerNative.mixerGetLineInfo(hMixer, 
 					ref speakerLine, 
