@@ -101,9 +101,9 @@ namespace VoiceConf {
             this.audioRouteEnabledChangeHandler=arh;                    
         }
         private VirtualManikinEnabledChangedHandler virtualManikinEnabledChangeHandler;
-        public void addVirtualManikinEnabledChangeHandler(VirtualManikinEnabledChangedHandler arh)
+        public void addVirtualManikinEnabledChangeHandler(VirtualManikinEnabledChangedHandler handler)
         {
-            this.virtualManikinEnabledChangeHandler = arh;
+            this.virtualManikinEnabledChangeHandler = handler;
         }
 
         private AudioRouteOutputDevice AudioRouteOutputDevice;
