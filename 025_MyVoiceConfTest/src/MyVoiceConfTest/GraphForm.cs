@@ -103,10 +103,10 @@ namespace MyVoiceConfTest
         /// myPane is overwritten by each CreateGraph method. After construction it refers to the
         /// events pane.
         /// </summary>
-        private void CreateGraph_Jitter(ZedGraphControl zgc)
+        private void CreateGraph_Jitter(ZedGraphControl graphControl)
         {
             // get a reference to the GraphPane
-            myPane = zgc.GraphPane;
+            myPane = graphControl.GraphPane;
             // Set the Titles
             myPane.Title.Text = "VCA RX jitter";
             myPane.XAxis.Title.Text = "seconds";
@@ -136,9 +136,9 @@ namespace MyVoiceConfTest
         #endregion
 
         #region BUFFER GRAPH
-        private void CreateGraph_Buffer(ZedGraphControl zgc)
+        private void CreateGraph_Buffer(ZedGraphControl graphControl)
         {
-            myPane = zgc.GraphPane;
+            myPane = graphControl.GraphPane;
             myPane.Title.Text = "VCA RX Buffers";
             myPane.XAxis.Title.Text = "seconds";
             myPane.YAxis.Title.Text = "frames";
@@ -168,10 +168,10 @@ namespace MyVoiceConfTest
         #endregion
 
         #region EVENTS GRAPH
-        private void CreateGraph_Events(ZedGraphControl zgc)
+        private void CreateGraph_Events(ZedGraphControl graphControl)
         {
             // set graph title
-            myPane = zgc.GraphPane;
+            myPane = graphControl.GraphPane;
             myPane.Title.Text = "VCA RX Events";
             myPane.XAxis.Title.Text = "seconds";
             myPane.YAxis.Title.Text = "event";
@@ -350,9 +350,9 @@ namespace MyVoiceConfTest
             zedGraphCtrlEvents.Refresh();
         }
 
-        private void SetAutoScaleInterval(ZedGraphControl zgc, double interval)
+        private void SetAutoScaleInterval(ZedGraphControl graphControl, double interval)
         {
-            Scale xScale = zgc.GraphPane.XAxis.Scale;
+            Scale xScale = graphControl.GraphPane.XAxis.Scale;
             // The view scrolls only once the counter passes one major step short of the right
             // edge. With MajorStep 5, interval 60, Max 100 and TimerCounter 101, Max becomes 106
             // and Min becomes 46. If Max was set by hand far ahead, scrolling waits until the
