@@ -687,7 +687,7 @@ namespace NetDataLib
                         break;
                     }
                 }
-                Thread.Sleep( (int)50);
+                Thread.Sleep(50);
             }
         }
 
