@@ -34,8 +34,7 @@ namespace simmanager_lib
             using (WebResponse webResponse = _req.GetResponse())
             using (var reader = new StreamReader(webResponse.GetResponseStream(), System.Text.Encoding.UTF8))
             {
-                T data = serializer.Deserialize<T>(reader.ReadToEnd());
-                return data;
+                return serializer.Deserialize<T>(reader.ReadToEnd());
             }
         }
 
@@ -46,8 +45,7 @@ namespace simmanager_lib
             {
                 var serializer = new JavaScriptSerializer();
 
-                T data = serializer.Deserialize<T>(reader.ReadToEnd());
-                return data;
+                return serializer.Deserialize<T>(reader.ReadToEnd());
             }
         }
     }
@@ -156,15 +154,13 @@ namespace simmanager_lib
             public static string EncodeTo64(string toEncode)
             {
                 byte[] toEncodeAsBytes = System.Text.Encoding.ASCII.GetBytes(toEncode);
-                string returnValue = System.Convert.ToBase64String(toEncodeAsBytes);
-                return returnValue;
+                return System.Convert.ToBase64String(toEncodeAsBytes);
             }
 
             public static string DecodeFrom64(string encodedData)
             {
                 byte[] encodedDataAsBytes = System.Convert.FromBase64String(encodedData);
-                string returnValue = System.Text.Encoding.ASCII.GetString(encodedDataAsBytes);
-                return returnValue;
+                return System.Text.Encoding.ASCII.GetString(encodedDataAsBytes);
             }
         }
     }
