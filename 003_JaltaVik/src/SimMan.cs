@@ -226,8 +226,7 @@ namespace JaltaVik
 
             try
             {
-                bool ok = this.remObj.RunScript(Encrypt(script), RunScriptTimeout, out result, out error);
-                return ok;
+                return this.remObj.RunScript(Encrypt(script), RunScriptTimeout, out result, out error);
             }
             catch (Exception e)
             {
