@@ -77,39 +77,39 @@ namespace UnifiedTools_CS
 			}
 			if (this.HandledProducts != null && this.HandledProducts.Count > 0 && this.HandledProducts != null)
 			{
-				bool flag = false;
+				bool anyValid = false;
 				if (this.HandledProducts != null)
 				{
-					foreach (SpecificProductVersion specificProductVersion2 in this.HandledProducts)
+					foreach (SpecificProductVersion specificProductVersion in this.HandledProducts)
 					{
-						if (specificProductVersion2.IsValid())
+						if (specificProductVersion.IsValid())
 						{
-							flag = true;
+							anyValid = true;
 							break;
 						}
 					}
 				}
-				if (!flag)
+				if (!anyValid)
 				{
 					return false;
 				}
 			}
 			if (this.HandledProducts != null && this.HandledProducts.Count > 0 && this.PatchID != 0 && this.HandledProducts != null)
 			{
-				int num = 0;
-				int num2 = 0;
-				foreach (SpecificProductVersion specificProductVersion3 in this.HandledProducts)
+				int validCount = 0;
+				int blockedCount = 0;
+				foreach (SpecificProductVersion specificProductVersion in this.HandledProducts)
 				{
-					if (specificProductVersion3.IsValid())
+					if (specificProductVersion.IsValid())
 					{
-						num++;
-						if (InstallationManager.Instance.IsPatchBlocked(specificProductVersion3.Product, (PatchProductInfo.PatchEnum)this.PatchID))
+						validCount++;
+						if (InstallationManager.Instance.IsPatchBlocked(specificProductVersion.Product, (PatchProductInfo.PatchEnum)this.PatchID))
 						{
-							num2++;
+							blockedCount++;
 						}
 					}
 				}
-				if (num2 == num)
+				if (blockedCount == validCount)
 				{
 					return false;
 				}
@@ -163,23 +163,23 @@ namespace UnifiedTools_CS
 				if (!string.IsNullOrEmpty(this.IconName))
 				{
 					string path = Path.Combine(Path.GetTempPath(), "Zalrevel Simulation Setup Assistant");
-					string text = Path.GetFullPath(Path.Combine(path, this.IconName));
+					string iconPath = Path.GetFullPath(Path.Combine(path, this.IconName));
 					string baseFolder = Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
-					if (!text.StartsWith(baseFolder, StringComparison.OrdinalIgnoreCase))
+					if (!iconPath.StartsWith(baseFolder, StringComparison.OrdinalIgnoreCase))
 					{
 						return;
 					}
-					if (!File.Exists(text))
+					if (!File.Exists(iconPath))
 					{
 						WebClient webClient = new WebClient();
 						if (!Directory.Exists(path))
 						{
 							Directory.CreateDirectory(path);
 						}
-						string text2 = this.DownloadURL + ".png";
-						if (!File.Exists(text))
+						string iconUrl = this.DownloadURL + ".png";
+						if (!File.Exists(iconPath))
 						{
-							webClient.DownloadFile(new Uri(text2), text);
+							webClient.DownloadFile(new Uri(iconUrl), iconPath);
 						}
 					}
 				}
@@ -431,13 +431,13 @@ namespace UnifiedTools_CS
 					return false;
 				}
 				string md5 = "";
-				using (MD5 mD = System.Security.Cryptography.MD5.Create())
+				using (MD5 md5Hasher = System.Security.Cryptography.MD5.Create())
 				{
 					using (FileStream fileStream = File.OpenRead(path))
 					{
-						byte[] array = mD.ComputeHash(fileStream);
-						StringBuilder stringBuilder = new StringBuilder(array.Length * 2);
-						byte[] array2 = array;
+						byte[] hash = md5Hasher.ComputeHash(fileStream);
+						StringBuilder stringBuilder = new StringBuilder(hash.Length * 2);
+						byte[] array2 = hash;
 						for (int i = 0; i < array2.Length; i++)
 						{
 							byte b = array2[i];
