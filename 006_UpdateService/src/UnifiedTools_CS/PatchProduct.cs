@@ -437,10 +437,8 @@ namespace UnifiedTools_CS
 					{
 						byte[] hash = md5Hasher.ComputeHash(fileStream);
 						StringBuilder stringBuilder = new StringBuilder(hash.Length * 2);
-						byte[] array2 = hash;
-						for (int i = 0; i < array2.Length; i++)
+						foreach (byte b in hash)
 						{
-							byte b = array2[i];
 							stringBuilder.AppendFormat("{0:x2}", b);
 						}
 						md5 = stringBuilder.ToString();
