@@ -65,7 +65,7 @@ namespace UnifiedTools_CS
 			{
 				return false;
 			}
-			if (this.RequiredProducts != null && this.RequiredProducts.Count > 0 && this.RequiredProducts != null)
+			if (this.RequiredProducts != null && this.RequiredProducts.Count > 0)
 			{
 				foreach (SpecificProductVersion specificProductVersion in this.RequiredProducts)
 				{
@@ -75,7 +75,7 @@ namespace UnifiedTools_CS
 					}
 				}
 			}
-			if (this.HandledProducts != null && this.HandledProducts.Count > 0 && this.HandledProducts != null)
+			if (this.HandledProducts != null && this.HandledProducts.Count > 0)
 			{
 				bool anyValid = false;
 				if (this.HandledProducts != null)
@@ -94,7 +94,7 @@ namespace UnifiedTools_CS
 					return false;
 				}
 			}
-			if (this.HandledProducts != null && this.HandledProducts.Count > 0 && this.PatchID != 0 && this.HandledProducts != null)
+			if (this.HandledProducts != null && this.HandledProducts.Count > 0 && this.PatchID != 0)
 			{
 				int validCount = 0;
 				int blockedCount = 0;
