@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Windows.Forms;
 
-internal class Module1
+internal partial class Module1
 {
     #region unmanaged Pointer Wrapper Helpers
     /// <summary>
