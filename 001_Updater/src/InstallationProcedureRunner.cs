@@ -343,6 +343,7 @@ namespace Updater
                             {
                                 Log.Info("Found action " + UnifiedTools_CS.InstallationActionsBuiltIn.LSH_Abort.ToString());
 
+                                ClearStoredProcedure();
                                 this.Hide();
                                 doneCallback(-1, "Installation cancelled");
                                 return;
@@ -549,6 +550,7 @@ namespace Updater
                     if (retVal != 0 && retVal != 3010)
                     {
                         Log.Info("Step failed");
+                        ClearStoredProcedure();
                         this.Invoke(new Action(() =>
                         {
                             if (relaunchGUIAfterStep)
@@ -577,6 +579,7 @@ namespace Updater
                 catch (Exception ex)
                 {
                     Log.Info("Error:  While calling \"" + step.Executable + "\" " + step.Arguments + " : " + ex.ToString());
+                    ClearStoredProcedure();
                     this.Invoke(new Action(() =>
                     {
                         this.Hide();

@@ -210,5 +210,20 @@ namespace Updater.Tests
             Assert.False(File.Exists(StoredProcedure));
             Assert.Equal("0", File.ReadAllText(Path.Combine(dir, "tmp", "installproc.ret.txt")));
         }
+
+        [Fact]
+        public void Procedure_ResumedRestFails_NextProcedureRunsItsOwnSteps()
+        {
+            string proc = WriteProcedure("proc.xml",
+                Step("Reboot", "echo", "x", "<Action>LSH_Reboot</Action>") +
+                Step("Fails", "exit", "7"));
+            Assert.True(RunUpdater("/runinstallationprocedure=" + proc, "isdetached").WaitForExit(60000));
+            Assert.True(RunUpdater("/runinstallationprocedure=" + proc, "isdetached").WaitForExit(60000));
+            Assert.Equal("7", File.ReadAllText(Path.Combine(dir, "tmp", "installproc.ret.txt")));
+
+            string other = WriteProcedure("other.xml", Step("Other", "echo", "other &gt;&gt; {PATH}/out.txt"));
+            Assert.True(RunUpdater("/runinstallationprocedure=" + other, "isdetached").WaitForExit(60000));
+            Assert.Equal(new[] { "other" }, File.ReadAllLines(Path.Combine(dir, "out.txt")));
+        }
     }
 }
