@@ -750,6 +750,8 @@ namespace Updater
                             }
                             catch
                             {
+                                if (Process.GetProcessesByName(launchedProcessName).Length > 0)
+                                    continue;
                             }
                             break;
                         }
