@@ -243,8 +243,8 @@ namespace NetworkConfig
                             // then kept as a name server entry.
                             DnsServers.AddRange(dnsserverList.Split(new char[] { ',' }));
                             break;
-                        // The full export stores the registration flag under this name, and it is
-                        // read back into the same field that AutoDNS sets.
+                        // The full export stores the automatic name server flag under this name, and it
+                        // is read back into the same field that AutoDNS sets.
                         case "FullDNSRegistrationEnabled": AutoDnsEnabled = xr.ReadElementContentAsBoolean();
                             break;
                         case "WLANProfile":
@@ -293,7 +293,8 @@ namespace NetworkConfig
             {
                 DnsServers.AddRange((String[])objMO["DNSServerSearchOrder"]);
             }
-            AutoDnsEnabled = (bool)objMO["FullDNSRegistrationEnabled"];
+            // Name servers are automatic when the adapter's Tcpip interface key holds no static NameServer.
+            AutoDnsEnabled = String.IsNullOrEmpty(Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Services\Tcpip\Parameters\Interfaces\" + objMO["SettingID"], "NameServer", null) as string);
             if (objMO["DefaultIPGateway"] != null)
             {
                 // Keeps the first gateway address of the array.
