@@ -140,6 +140,13 @@ namespace UpdateService.Tests
             Assert.Equal("/s /t 10", File.ReadAllText(called).Trim());
         }
 
+        [Fact]
+        public void SystemMonitor_AbortWithoutShutdownListener_Returns()
+        {
+            // listenForShutdown false: the listener thread never started
+            new SystemMonitor().Abort();
+        }
+
         private static byte[] SubArray(byte[] data, int start, int length)
         {
             byte[] part = new byte[length];

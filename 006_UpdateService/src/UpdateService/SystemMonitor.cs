@@ -470,7 +470,8 @@ namespace UpdateService
             {
                 AcceptedSocket.Disconnect(false);
             }
-            tcpListener.Stop();
+            if (tcpListener != null)
+                tcpListener.Stop();
         }
 
         public bool IsDotNet4Installed()
