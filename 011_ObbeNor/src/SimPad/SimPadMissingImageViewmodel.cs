@@ -570,7 +570,7 @@ namespace ObbeNor.SimPad
 						string simPadtype = "classic";
 						string extension = Path.GetExtension(target);
 						var version = SimPadViewModel.ExtractSPUVersion(target);
-						if (!Path.GetFileName(target).ToLower().Contains("classic"))
+						if (_isPlusPlatform)
 						{
 							simPadtype = "plus";
 						}
