@@ -538,6 +538,7 @@ namespace ManikinUpdateClient
                         forT1 = new byte[dataLen + 4];
                         forT1.Initialize();
                         newRow = true;
+                        ln--;       // the record is read again, after the ln++ below, to start the next row
                         break;
 
                     case RECTYPE_EXTSTARTLINADDR:

@@ -61,5 +61,21 @@ namespace ManikinUpdateClient.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void Stm32Rows_TakeTheUpperWordOfALaterExtendedAddressRecord()
+        {
+            string path = HexFile(Line(4, 0, 0x08, 0x00), Line(0, 0x0000, Fill(0x11)), Line(4, 0, 0x08, 0x01), Line(0, 0x0000, Fill(0x22)), Line(1, 0));
+            try
+            {
+                ArrayList rows = new iHexConv(path).makeSTM32rows(128);
+                Assert.Equal(2, rows.Count);
+                Assert.Equal(new byte[] { 0x08, 0x01, 0x00, 0x00 }, ((byte[])rows[1]).Take(4).ToArray());
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }
