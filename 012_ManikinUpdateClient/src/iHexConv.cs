@@ -132,7 +132,7 @@ namespace ManikinUpdateClient
                 if (RECTYPE_EXTLINADDR == this.getRecTypeFromHexLine(this.fileData[currLine]))
                 {
                     // Extended linear address, this is the H address
-                    baseAddress = Convert.ToUInt32(this.getAddrHFromHexLine(this.fileData[currLine]) << 16);
+                    baseAddress = Convert.ToUInt32(this.getAddrHFromHexLine(this.fileData[currLine])) << 16;
                     this.addH = baseAddress;
                     currLine++;
                     // Add the Hex line address into baseAddress
@@ -443,7 +443,7 @@ namespace ManikinUpdateClient
 
                         case RECTYPE_EXTLINADDR:
                             // Extended linear address, like C000 or 8000 .....
-                            baseAddress = Convert.ToUInt32(this.getAddrHFromHexLine(this.fileData[ln]) << 16);
+                            baseAddress = Convert.ToUInt32(this.getAddrHFromHexLine(this.fileData[ln])) << 16;
                             this.addH = baseAddress;
                             ln++;
                             // Add the Hex line address into baseAddress							

@@ -77,5 +77,21 @@ namespace ManikinUpdateClient.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void Rows_TakeAnUpperAddressWordFrom0x8000()
+        {
+            string path = HexFile(Line(4, 0, 0x90, 0x00), Line(0, 0x0000, Fill(0x11)), Line(1, 0));
+            try
+            {
+                byte[] row = (byte[])Assert.Single(new iHexConv(path).makeSTM32rows(128));
+                Assert.Equal(new byte[] { 0x90, 0x00, 0x00, 0x00 }, row.Take(4).ToArray());
+                Assert.Single(new iHexConv(path).makePIC24Hrows());
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }
