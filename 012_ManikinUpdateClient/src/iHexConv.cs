@@ -281,6 +281,7 @@ namespace ManikinUpdateClient
 
         /// <summary>
         /// The 16-byte result holds the record's data bytes, with zeros beyond the record length.
+        /// A longer record sets err and gives all zeros.
         /// </summary>
         private byte[] getDataFromHexLine(string hexLine)
         {
@@ -293,6 +294,7 @@ namespace ManikinUpdateClient
             if (outData.Length < dataLen)
             {
                 this.err = true;
+                return outData;
             }
             pos = 9;
             for (uint i = 0; i < dataLen; i++)
@@ -504,6 +506,12 @@ namespace ManikinUpdateClient
                         }
 
                         tmpData = this.getDataFromHexLine(this.fileData[ln]);
+                        if (this.err)
+                        {
+                            // A record longer than 16 bytes aborts with an empty list, as an unknown type does.
+                            rows.Clear();
+                            return rows;
+                        }
                         for (ushort i = 0; i < lenTmpData; i++)
                         {
                             forT1[fts++] = tmpData[i];

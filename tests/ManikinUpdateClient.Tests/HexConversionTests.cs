@@ -93,5 +93,20 @@ namespace ManikinUpdateClient.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void Rows_RejectADataRecordLongerThan16Bytes()
+        {
+            string path = HexFile(Line(4, 0, 0x08, 0x00), Line(0, 0x0000, Fill(0x11).Concat(Fill(0x22)).ToArray()), Line(1, 0));
+            try
+            {
+                Assert.Empty(new iHexConv(path).makePIC24Hrows());
+                Assert.Empty(new iHexConv(path).makeSTM32rows(128));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }
