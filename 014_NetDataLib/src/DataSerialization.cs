@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Text;
 using System.Xml.Serialization;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using NetCommonLib;
 using System.IO;
@@ -13,7 +15,7 @@ namespace NetDataLib
     {
         public static readonly Encoding DefaultEncoding = Encoding.GetEncoding("windows-1252");
 
-        private static BinaryFormatter binaryFormatter = new BinaryFormatter();
+        private static BinaryFormatter binaryFormatter = new BinaryFormatter() { Binder = new PacketBinder() };
         private static DataPacketFormatter dataPacketFormatter = new DataPacketFormatter();
 
         private static XmlSerializer mXmlAliveDataFormatter = new XmlSerializer(typeof(AliveData));
@@ -21,6 +23,25 @@ namespace NetDataLib
         private static XmlSerializer mXmlExceptionFormatter = new XmlSerializer(typeof(ExceptionData));
 
         public static FormatterType mPacketFormatterType = FormatterType.C1;
+
+        /// <summary>
+        /// Restricts deserialized types to what DataPacket, AliveData and SoundData hold: this library's own
+        /// types, simple system values and AliveData's list of link names.
+        /// </summary>
+        private sealed class PacketBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type != null &&
+                    (type.Assembly == typeof(DataPacket).Assembly || type == typeof(List<string>) ||
+                     (type.Assembly == typeof(object).Assembly && (type.IsPrimitive || type.IsEnum || type == typeof(string)))))
+                {
+                    return type;
+                }
+                throw new SerializationException("Type not allowed: " + typeName);
+            }
+        }
 
         public delegate byte[] BitConvertFrom<T>(T val);
         public delegate T BitConvertTo<T>(byte[] data, int index);

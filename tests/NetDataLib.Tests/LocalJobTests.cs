@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Threading;
 using NetCommonLib;
@@ -68,6 +69,26 @@ public class LocalJobTests
         ExceptionData lException = DataSerialization.DeserializeExceptionData(lExceptionPacket);
         Assert.Equal(ExceptionData.prio_enum.BugHigh, lException.mPriority);
         Assert.Equal("p", lException.mParameters);
+    }
+
+    [Serializable]
+    public class OtherPacket : DataPacket { }
+
+    static byte[] BinaryPacket(DataPacket aPacket)
+    {
+        // as SerializePacket writes it with dataPacketFormatter "binary"
+        MemoryStream lStream = new MemoryStream();
+        lStream.WriteByte(0); lStream.WriteByte((byte)FormatterType.BINARY);
+        new BinaryFormatter().Serialize(lStream, aPacket);
+        return lStream.ToArray();
+    }
+
+    [Fact]
+    public void BinaryPacketIsReadButNoTypeFromOutsideTheLibraryIsCreated()
+    {
+        DataPacket lBack = DataSerialization.DeserializePacket(BinaryPacket(Packet()));
+        Assert.Equal("sender/JOB/a,b/00-C8-07", lBack.mSenderId + "/" + lBack.mJobData.mName + "/" + string.Join(",", lBack.mContentsData.mReceivers) + "/" + BitConverter.ToString(lBack.mContentsData.GetBinary()));
+        Assert.Null(DataSerialization.DeserializePacket(BinaryPacket(new OtherPacket { mSenderId = "other" })));
     }
 
     [Fact]
