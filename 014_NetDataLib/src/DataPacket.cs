@@ -73,7 +73,7 @@ namespace NetDataLib
       // Both counters are narrowed from long to int32, so values above int.MaxValue wrap.
       bw.Write((int)packet.mJobData.mSendCounter);
       bw.Write((int)packet.mJobData.mJobsTotalCounter);
-      // Always written, even though readers without a packet version skip it.
+      // Always written; a reader given a null version or one below 2.3 skips it.
       bw.Write((long)packet.mJobData.mTimeOfLastSend);
       bw.Write((Int16)packet.mContentsData.mLayoutKind);
       byte[] arr = packet.mContentsData.GetBinary();
@@ -88,8 +88,8 @@ namespace NetDataLib
 
     public DataPacket GetDataPacket (bool base64decode)
     {
-      // Without a version the time field is not read, which only matches data written without it.
-      return GetDataPacket(base64decode, null);
+      // Without a version the packet is read as the constructor writes it, time field included.
+      return GetDataPacket(base64decode, new Version(2, 3));
     }
 
     public DataPacket GetDataPacket (bool base64decode, Version aPacketVersion)

@@ -71,6 +71,13 @@ public class LocalJobTests
         Assert.Equal("p", lException.mParameters);
     }
 
+    [Fact]
+    public void CompressedPacketReadWithoutAVersionKeepsItsLayoutAndPayload()
+    {
+        DataPacket lBack = new CompressedDataPacket(Packet(), true).GetDataPacket(true);
+        Assert.Equal(new object[] { 55L, LayoutKind.STREAM, "00-C8-07" }, new object[] { lBack.mJobData.mTimeOfLastSend, lBack.mContentsData.mLayoutKind, BitConverter.ToString(lBack.mContentsData.GetBinary()) });
+    }
+
     [Serializable]
     public class OtherPacket : DataPacket { }
 
