@@ -128,7 +128,9 @@ namespace NetDataLib
                         catch (Exception e)
                         {
                             ClientWarningManager.get().reportException(e, "Ping exception");
+                            operation.mPreviousPing = operation.mPing;
                             operation.mPing = mPingTimeout;
+                            operation.mAccumulatedPing = operation.mPreviousPing + operation.mPing;
                             operation.mPingDone = true;
                         }
                     }
@@ -165,8 +167,8 @@ namespace NetDataLib
                 if (reply != null && reply.Status == IPStatus.Success)
                 {
                     operation.mPing = (int)reply.RoundtripTime;
-                    operation.mAccumulatedPing = operation.mPreviousPing + operation.mPing;
                 }
+                operation.mAccumulatedPing = operation.mPreviousPing + operation.mPing;
                 int pingsDone = 0;
                 foreach (PingOperation pingOperation in pingOperations)
                 {

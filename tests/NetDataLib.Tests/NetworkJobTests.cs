@@ -48,4 +48,10 @@ public class NetworkJobTests
         string lOutput = Run("linkbox");
         Assert.Contains("RESULT linkbox sender=LinkBoxG2 seq=7 fmt=OPUS channel=LinkBoxChannel data=01-02-03", lOutput);
     }
+
+    [Fact]
+    public void PingSortsAHostThatNeverRepliesAfterOneThatDoes()
+    {
+        Assert.Contains("RESULT ping order=127.0.0.1,10.77.0.2", Run("ping"));
+    }
 }

@@ -22,6 +22,7 @@ public static class Scenarios
             case "discovery": lResult = Discovery(); break;
             case "jobs": lResult = Jobs(); break;
             case "linkbox": lResult = LinkBox(); break;
+            case "ping": lResult = Ping(); break;
         }
         Console.Out.Flush();
         Environment.Exit(lResult);
@@ -111,6 +112,18 @@ public static class Scenarios
         bool lTcp = WaitFor(() => { if (lTcpText == null) lTcpJob.SetSendData(Contents(ContentsType.PAR, "over tcp")); return lTcpText != null; }, 5000);
         Console.WriteLine("RESULT udp=" + lUdpText + " tcp=" + lTcpText + " filtered=" + (lFilteredText == null) + " received=" + lClient.GetJob("PARJOB").GetJobData().mReceiveTotalCounter);
         return lUdp && lTcp ? 0 : 1;
+    }
+
+    static int Ping()
+    {
+        // 10.77.0.2 is on the namespace's veth link, but nothing there answers
+        PingThread lPing = new PingThread();
+        lPing.add("10.77.0.2", IPAddress.Any);
+        lPing.add("127.0.0.1", IPAddress.Loopback);
+        lPing.Start();
+        bool lDone = WaitFor(() => lPing.mPingDone, 30000);
+        Console.WriteLine("RESULT ping order=" + string.Join(",", lPing.pingOperations.ConvertAll(o => o.mHost)));
+        return lDone ? 0 : 1;
     }
 
     static int LinkBox()
