@@ -371,7 +371,8 @@ namespace VoiceConf
 
                                 // The first compensateByRepeatNos missing frames repeat the last
                                 // played frame; later ones, or any when nothing has played yet,
-                                // are zeroed silence the size of the waiting frame.
+                                // are zeroed silence the size of a decoded frame (the waiting
+                                // frame is still compressed when reorderCompressedFrames is set).
                                 if (helpCounter <= lastSeqNoFetchFromJBuf + ConfigManager.compensateByRepeatNos && lastData != null)
                                 {
                                     data = lastData;
@@ -383,7 +384,7 @@ namespace VoiceConf
                                 }
                                 else
                                 {
-                                    data = new byte[soundData.Length];
+                                    data = new byte[ConfigManager.reorderCompressedFrames ? ConfigManager.BufferSize : soundData.Length];
                                     playStats.silenceFrames++;
                                     if (ConfigManager.logRxGetDataFromBuff)
                                     {
