@@ -294,7 +294,8 @@ namespace NetworkConfig
                 DnsServers.AddRange((String[])objMO["DNSServerSearchOrder"]);
             }
             // Name servers are automatic when the adapter's Tcpip interface key holds no static NameServer.
-            AutoDnsEnabled = String.IsNullOrEmpty(Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Services\Tcpip\Parameters\Interfaces\" + objMO["SettingID"], "NameServer", null) as string);
+            SystemInformation.GetIPConfiguration((string)objMO["SettingID"], out _, out _, out _, out _, out string nameServer);
+            AutoDnsEnabled = String.IsNullOrEmpty(nameServer);
             if (objMO["DefaultIPGateway"] != null)
             {
                 // Keeps the first gateway address of the array.
